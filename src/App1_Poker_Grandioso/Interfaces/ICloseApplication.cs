@@ -1,0 +1,7 @@
+namespace DaldeLia
+{
+    public interface ICloseApplication
+    {
+        void closexamarinformsapplication();
+    }
+}

@@ -1,0 +1,9 @@
+namespace DaldeLia
+{
+    public interface IHideButtomBar
+    {
+        void hideButtombar();
+
+        void ReturnFromImmersiveMode();
+    }
+}

@@ -1,0 +1,7 @@
+namespace DaldeLia
+{
+    public interface ILaunchChrome
+    {
+        void LaunchChromeFunct(string url);
+    }
+}

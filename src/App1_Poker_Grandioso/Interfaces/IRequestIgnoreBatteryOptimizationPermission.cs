@@ -1,0 +1,11 @@
+using System.Threading.Tasks;
+using Xamarin.Essentials;
+
+namespace DaldeLia
+{
+    public interface IRequestIgnoreBatteryOptimizationPermission
+    {
+        Task<PermissionStatus> CheckStatusAsync();
+        Task<PermissionStatus> RequestAsync();
+    }
+}

@@ -1,0 +1,18 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace DaldeLia
+{
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class WEbViewpage : ContentPage
+	{
+		public WEbViewpage()
+		{
+            InitializeComponent();
+
+			var Url = "http://payments.example/Cajero.aspx?Payer_User=" + Global_Variables.Global_user_cd;
+            WebViewvar.Source = Url;
+
+        }
+	}
+}
