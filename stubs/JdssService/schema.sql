@@ -1,0 +1,16 @@
+create table UserInApp(user_cd text primary key, password text, email text);
+create table ActualVersion(versionno text);
+create table BankAccount(bankaccount_cd integer primary key, user_cd text, bankname text, bankusername text, bankaccountnumber text);
+create table WithDraw(withdraw_cd integer primary key, bankaccount_cd integer, withdrawstatus_cd integer, amt real, date_of_withdraw text, Time_of_withdraw text);
+create table Servers(Ipaddress text);
+create table game(Game_cd integer primary key, descr text, blind_structure_cd integer, max_numberofplayer integer, game_status_cd integer, numb_of_player_to_start integer);
+create table BlindStructure(blind_structure_cd integer primary key, Descr text);
+create table BlindStructureDetail(blind_structure_cd integer, big_blind real, x_amount real);
+create table TableXgame(Game_cd integer, Tables_cd integer);
+create table Tables(Tables_cd integer primary key, descr text unique);
+create table Sesion(sesion_cd integer primary key, game_cd integer, Tables_cd integer, sesion_status_cd integer);
+create table OngoingTable(ongoingTable_id integer primary key, sesion_cd integer, Tables_cd integer);
+create table TableSit(tablesits_id integer primary key, tables_cd integer, playerind integer);
+create table Player_Card_History(user_cd text, card1 text, card2 text, Hand_cd integer, sesion_cd integer, game_cd integer, tables_cd integer);
+create table Final_Hand_Active_Player(sesion_cd integer, game_cd integer, tables_cd integer, user_cd text, Hand_cd integer, amt real);
+create table Board_Card_History(hand_cd integer, card1 text, card2 text, card3 text, card4 text, card5 text, sesion_cd integer, game_cd integer, tables_cd integer);

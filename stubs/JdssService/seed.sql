@@ -1,0 +1,15 @@
+insert into UserInApp values('UserTest01', 'PASSWORD_PLACEHOLDER', 'usertest01@example.com');
+insert into ActualVersion values('4.76');
+insert into BankAccount values(1, 'UserTest01', 'Banco General', 'Usuario Prueba', '0401001234567');
+insert into Servers values('127.0.0.1');
+insert into BlindStructure values(1, '0.25/0.50');
+insert into BlindStructureDetail values(1, 0.50, 100);
+insert into game values(1, 'NLH 6 MAX', 1, 6, 1, 2);
+insert into Tables values(1, 'Mesa 1'), (2, 'Mesa 2');
+insert into TableXgame values(1, 1), (1, 2);
+insert into Sesion values(10, 1, 1, 1001), (11, 1, 2, 1001);
+insert into OngoingTable values(1, 10, 1);
+insert into TableSit values(1, 1, 1), (2, 1, 2), (3, 2, 0);
+insert into Player_Card_History values('UserTest01', 'A-Corazon', 'K-Corazon', 1, 10, 1, 1), ('UserTest02', '10-Espada', '10-Trebol', 1, 10, 1, 1);
+insert into Final_Hand_Active_Player values(10, 1, 1, 'UserTest01', 1, 0.0), (10, 1, 1, 'UserTest02', 1, 2.50);
+insert into Board_Card_History values(1, '10-Diamante', '7-Trebol', '2-Corazon', ' ', ' ', 10, 1, 1);
