@@ -21,8 +21,6 @@ namespace DaldeLia
             for (int i = 0; i < 10; i++)
             {
                 Playercard[i] = new Playercards_cls();
-
-                Thread.Sleep(1000);
             }
 
             Playercard[0].Card01 = Player01Card01;

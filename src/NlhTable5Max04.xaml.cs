@@ -50,6 +50,12 @@ namespace DaldeLia
         Label child = new Label();
         List<GlobalModels.LastHand> LastHandLst_var = new List<GlobalModels.LastHand>();
         List<GlobalModels.Board_cards> Board_cards_var = new List<GlobalModels.Board_cards>();
+        ComunicationLayer Comm_Layer;
+        volatile int Command_Stop_Flag;
+        volatile bool Status_Sit_Flag, Flag_Userbalance, Global_Turn_Flag, IsDisconnectedVar;
+        bool Flag_Action_Panel_Open, WakeUp_Stop_Flag;
+        int Command_Stopped, Global_Myposition, SidePotIndex, TableIndex;
+        decimal Global_Userbalance, Public_Min_Entry_Amt;
 
         public NlhTable6Max04(object Comm_Layer_Param, object Cmm_Pull_Param, string TableInfoLbl_Param)
         {
@@ -98,8 +104,9 @@ namespace DaldeLia
             Command_Stopped = 0;
             IsConnected();
             Start_Process_Command();
+            new HeartbeatMonitor(this).mStartTaskAsync1();
 
-            if (TableInfoLblPar_Array[11] != "0")
+            if (TableInfoLblPar_Array.Length > 12 && TableInfoLblPar_Array[11] != "0")
             {
                 Entering_Sit_Flag = false;
                 Global_Myposition = int.Parse(TableInfoLblPar_Array[12]);
@@ -212,5 +219,64 @@ namespace DaldeLia
                 }
             }            
         }        
+
+        private void create_Control_Array(int Max_Players_Qty)
+        {
+            for (int i = 0; i < 10; i++)
+            {
+                string Pos = (i + 1).ToString("00");
+                Playercard[i] = new Playercards_cls
+                {
+                    Card01 = (Image)FindByName("Player0" + (i + 1) + "Card01"),
+                    Card02 = (Image)FindByName("Player0" + (i + 1) + "Card02"),
+                    Card03 = (Image)FindByName("Player0" + (i + 1) + "Card03"),
+                    Card04 = (Image)FindByName("Player0" + (i + 1) + "Card04"),
+                    Card05 = (Image)FindByName("Player0" + (i + 1) + "Card05")
+                };
+                PlayerBloc[i] = (Grid)FindByName("PlayerBlock" + Pos);
+                PlayerName[i] = (Label)FindByName("playername" + Pos);
+                Playerbalance[i] = (Label)FindByName("playerbalance" + Pos);
+                BetIcon[i] = (Image)FindByName("BetIcon" + Pos);
+                BetLbl[i] = (Label)FindByName("BetLbl" + Pos);
+                Boton[i] = (Image)FindByName("ButtonIcon" + Pos);
+                ProgressPlayer[i] = (SfLinearProgressBar)FindByName("PlayerProgress" + Pos);
+                PlyActiveCard[i] = (Image)FindByName("PlyActiveCard" + Pos);
+                PlayerAvatar[i] = (Syncfusion.XForms.AvatarView.SfAvatarView)FindByName("Avatar" + Pos);
+                Player_Action_Lbl[i] = (Label)FindByName("ActionTxt" + Pos);
+                EntrarObj[i] = (SfButton)FindByName("EntrarBtn" + Pos);
+            }
+
+            for (int i = 0; i < 5; i++)
+            {
+                Boardcard[i] = (Image)FindByName("Boardcard0" + (i + 1));
+                SidePoticon[i] = (Image)FindByName("Poticon" + i);
+                SidePotTxt[i] = (Label)FindByName("SidePot" + i + "Txt");
+            }
+        }
+
+        private void DisableOptions()
+        {
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                FondosBtn.IsEnabled = false;
+                CashBtn.IsEnabled = false;
+                AvatarBtn.IsEnabled = false;
+                LastHandBtn.IsEnabled = false;
+                ChatBtn.IsEnabled = false;
+            });
+        }
+
+        private void EnableOptions()
+        {
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                FondosBtn.IsEnabled = true;
+                CashBtn.IsEnabled = true;
+                HomeBtn.IsEnabled = true;
+                AvatarBtn.IsEnabled = true;
+                LastHandBtn.IsEnabled = true;
+                ChatBtn.IsEnabled = true;
+            });
+        }
 	}
 }

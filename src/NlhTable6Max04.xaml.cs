@@ -7,8 +7,6 @@ using Xamarin.Forms;
 using Timer = System.Timers.Timer;
 using Syncfusion.ListView.XForms;
 using Xamarin.Forms.Xaml;
-using DaldeLia.DataBase;
-using DaldeLia.GlobalClass;
 
 namespace DaldeLia
 {
@@ -16,11 +14,22 @@ namespace DaldeLia
     {
         private sealed partial class HeartbeatMonitor
         {
+            readonly NlhTable6Max04 iz;
+            PanPokerDbStructure T;
+            DateTime starttime, actualtime;
+            bool flg;
+            TimeSpan difference02;
+
+            internal HeartbeatMonitor(NlhTable6Max04 page)
+            {
+                iz = page;
+            }
+
             internal async Task mStartTaskAsync1()
             {
-                await Task.Delay(5000);
-                while (true)
+                while (iz.Command_Stop_Flag == 0)
                 {
+                    await Task.Delay(5000);
                     try
                     {
                         T = iz.Cmm_Pull.SetCommandValues("HRTBT", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", new byte[1024]);

@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using DaldeLia.ViewModel;
 using Newtonsoft.Json;
 using System.Timers;
 using Xamarin.Essentials;

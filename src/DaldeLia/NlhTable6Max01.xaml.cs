@@ -306,7 +306,7 @@ namespace DaldeLia
             {
                 buffer = System.Text.Encoding.UTF8.GetBytes(MessageSent.Text + MessageSent.Text.PadRight(1024 - MessageSent.Text.Length));
 
-                T_new = Cmm_Pull.SetCommandValues("CHATT", MessageSent.Text.Length.ToString(), "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", PlayerAvatar[0].ImageSource.ToString(), buffer);
+                T_new = Cmm_Pull.SetCommandValues("CHATT", MessageSent.Text.Length.ToString(), "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", PlayerAvatar[0].ImageSource.ToString(), buffer);
 
                 SendSerialized(T_new);
 
@@ -339,7 +339,7 @@ namespace DaldeLia
 
                 User_nm = User_nm.Substring(User_nm.IndexOf(':') + 2);
 
-                msg = System.Text.Encoding.ASCII.GetString(T.Binary_Data);
+                msg = System.Text.Encoding.UTF8.GetString(T.Binary_Data);
 
                 msg = msg.Substring(0, Convert.ToInt16(new string(T.SubCommand).Trim()));
 

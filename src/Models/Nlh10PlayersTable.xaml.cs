@@ -27,9 +27,7 @@ using Syncfusion.XForms.PopupLayout;
 
 
 using static System.Net.WebRequestMethods;
-using static Android.Graphics.ColorSpace;
 using System.Xml.Linq;
-using Android.Content;
 using Xamarin.Forms.Internals;
 
 
@@ -71,6 +69,20 @@ namespace DaldeLia
         public int get_tables_cd() { return Public_Tables_cd; }
 
         List<GlobalModels.Board_cards> Board_cards_var = new List<GlobalModels.Board_cards>();
+
+        static int Global_Myposition;
+        static volatile bool Global_Turn_Flag;
+        static bool Flag_Action_Panel_Open;
+
+        ComunicationLayer Comm_Layer;
+        Command_Pull Cmm_Pull;
+        GettingStartedViewModel Gsvm;
+        volatile int Command_Stop_Flag;
+        volatile bool Status_Sit_Flag, Flag_Userbalance;
+        bool WakeUp_Stop_Flag;
+        int Command_Stopped, Last_Hand_Last_Index, Last_Hand_Actual_Index, SidePotIndex, TableIndex;
+        int Public_Sesion_cd, Public_Game_cd, Public_Tables_cd;
+        decimal Global_Userbalance, Public_Big_Blind_Amt, Public_Min_Entry_Amt;
 
 
        
@@ -137,6 +149,7 @@ namespace DaldeLia
             
             
             Start_Process_Command();
+            Listen_Connection_Status();
 
             busyindicator.IsBusy = false;
         }
@@ -221,7 +234,7 @@ namespace DaldeLia
                             {
                                 Global_Variables.GametableList.Children.Remove(flg);
                                 this.DisplayAlert("Información", "Se ha desconectado del servidor", "OK");
-                                Application.Current.MainPage = new NavigationPage(new Activegames());
+                                Application.Current.MainPage = new NavigationPage(new NlhGames());
                             });
 
                             
@@ -251,7 +264,7 @@ namespace DaldeLia
                 DatalayerCls DataLayer = new DatalayerCls();
                 WakeUp_Stop_Flag = true;
 
-                while (WakeUp_Stop_Flag)
+                while (WakeUp_Stop_Flag && Command_Stop_Flag == 0)
                 {
                     try
                     {
@@ -271,7 +284,7 @@ namespace DaldeLia
                         }
                         else
                         {
-                            if (WakeUp_Stop_Flag== true)
+                            if (WakeUp_Stop_Flag== true && Command_Stop_Flag == 0)
                             {
 
                                 Command_Stop_Flag = 1;
@@ -284,16 +297,9 @@ namespace DaldeLia
                                 Device.BeginInvokeOnMainThread(() =>
                                 {
 
-                                    Application.Current.MainPage = new NavigationPage(new Activegames());
+                                    Application.Current.MainPage = new NavigationPage(new NlhGames());
+                                    Global_Variables.GametableList.Children.Remove(this);
                                 });
-
-                                var index = Global_Variables.TablePages.FindIndex(x =>x==this);
-                                var item = Global_Variables.TablePages[index];
-                                if (item != null)
-                                {
-                                    Global_Variables.TablePages.Remove(item);
-                                }
-                                item = null;
 
 
 
@@ -698,6 +704,21 @@ namespace DaldeLia
 
             Global_Userbalance = Convert.ToDecimal(new string(T.PlayerBalance).Trim());
             Flag_Userbalance = true;
+        }
+
+        void CHATT(PanPokerDbStructure T)
+        {
+            try
+            {
+                string User_nm = new string(T.Avatar).Trim();
+                User_nm = User_nm.Substring(User_nm.IndexOf(':') + 2);
+                string msg = System.Text.Encoding.UTF8.GetString(T.Binary_Data);
+                msg = msg.Substring(0, Convert.ToInt16(new string(T.SubCommand).Trim()));
+                Gsvm.Send_Message(new string(T.User_cd).Trim(), User_nm, msg);
+            }
+            catch (Exception)
+            {
+            }
         }
        
         void SHWAV(PanPokerDbStructure T)

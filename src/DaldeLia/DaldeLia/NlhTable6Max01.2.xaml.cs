@@ -269,7 +269,7 @@ namespace DaldeLia
                 }
             }
 
-            Global_Variables.ActiveGamesVar = new Activegames();
+            Global_Variables.ActiveGamesVar = new NlhGames();
             Xamarin.Forms.Application.Current.MainPage = new NavigationPage(Global_Variables.ActiveGamesVar);
 
 
@@ -301,7 +301,7 @@ namespace DaldeLia
                     }
                 }
 
-                Global_Variables.ActiveGamesVar = new Activegames();
+                Global_Variables.ActiveGamesVar = new NlhGames();
                 Xamarin.Forms.Application.Current.MainPage = new NavigationPage(Global_Variables.ActiveGamesVar);
 
 
@@ -521,7 +521,7 @@ namespace DaldeLia
 
         private void TableListPage(object sender, EventArgs e)
         {
-            Application.Current.MainPage = new NavigationPage(new Activegames());
+            Application.Current.MainPage = new NavigationPage(new NlhGames());
         }
 
         private void ImBack(object sender, EventArgs e)
@@ -658,6 +658,7 @@ namespace DaldeLia
 
             MenuExp.SetValue(AbsoluteLayout.LayoutBoundsProperty, new Rectangle(.055, .01, 25, 25));
 
+            AvatarList.Clear();
             for (index = 1; index < 13; index++)
             {
                 AvaLst = new GlobalModels.AvatarList();
@@ -679,7 +680,7 @@ namespace DaldeLia
             var selectedAvatar = (GlobalModels.AvatarList)AvatarListview.SelectedItem;
 
             PanPokerDbStructure Cmm_T = Cmm_Pull.SetCommandValues("ADDAV", "", "", "", Global_Variables.Global_user_cd, "", "", "", "", "", "", "", "", "", "", "", "", "", "", "",
-                                                                    "", "", "", "", "", "", selectedAvatar.Source, Ping_T);
+                                                                    "", "", "", "", "", "", "", selectedAvatar.Source, Ping_T);
 
             SendSerialized(Cmm_T);
 

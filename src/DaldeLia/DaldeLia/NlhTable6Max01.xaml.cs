@@ -3,13 +3,8 @@ using System.Collections.Generic;
 using System.Threading;
 using GlobalModels;
 using Newtonsoft.Json;
-using DaldeLia.gestiondecuenta;
-using DaldeLia.GettingStartedXaml.ViewModels;
-using DaldeLia.messages;
-using DaldeLia.Resources.App_GlobalResources;
 using Plugin.SimpleAudioPlayer;
 using Syncfusion.XForms.AvatarView;
-using Syncfusion.XForms.SmartTextLabel;
 using Syncfusion.XForms.TextInputLayout;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -76,6 +71,16 @@ namespace DaldeLia
 
         List<Board_cards> Board_cards_var= new List<Board_cards>();
 
+        ComunicationLayer Comm_Layer;
+        Command_Pull Cmm_Pull;
+        GettingStartedViewModel Gsvm;
+        volatile Int32 Command_Stop_Flag;
+        volatile Boolean Status_Sit_Flag, Flag_Userbalance, Global_Turn_Flag;
+        Boolean Flag_Action_Panel_Open, WakeUp_Stop_Flag;
+        Int32 Command_Stopped, Global_Myposition, Last_Hand_Last_Index, Last_Hand_Actual_Index, MsgQtyvar, SidePotIndex, TableIndex;
+        Int32 Public_Sesion_cd, Public_Game_cd, Public_Tables_cd;
+        Decimal Global_Userbalance, Public_Big_Blind_Amt, Public_Min_Entry_Amt, Public_MaxStreetAmt;
+
         public NlhTable6Max01(Object Comm_Layer_Param, Object Cmm_Pull_Param,String TableInfoLbl_Param)
         {
             Decimal BoardPot_var = 12.00M;
@@ -132,6 +137,7 @@ namespace DaldeLia
             TableDescr.Text = Public_Tables_cd.ToString() + " | " + TableInfoLbl_var[4].ToString() + " | " + TableInfoLbl_var[5].ToString();
 
             Start_Process_Command();
+            Listen_Connection_Status();
 
         }
 

@@ -7,6 +7,7 @@ using System.Timers;
 using System.Threading.Tasks;
 using Plugin.SimpleAudioPlayer;
 using Xamarin.Essentials;
+using LansaNexDbStructure = DaldeLia.PanPokerDbStructure;
 
 namespace DaldeLia
 {
@@ -334,13 +335,13 @@ namespace DaldeLia
             try
             {
                 bool answer = await DisplayAlert("", "Desea salir.?", "SI", "NO");
-                spo = Cmm_Pull.SetCommandValues("EXTBL", "", "", "", "", "", "",
-                        "", "", "", "", "", "", "", "", "", "",
-                        "", "", "", "", "", "", "", "", "", "", "", binary_Data);
-                SendSerialized(spo);
 
                 if (answer == true)
                 {
+                    spo = Cmm_Pull.SetCommandValues("EXTBL", "", "", "", "", "", "",
+                        "", "", "", "", "", "", "", "", "", "",
+                        "", "", "", "", "", "", "", "", "", "", "", binary_Data);
+                    SendSerialized(spo);
                     Command_Stop_Flag = 1;
                     WakeUp_Stop_Flag = false;
                     Global_Turn_Flag = true;
@@ -621,7 +622,7 @@ namespace DaldeLia
 
             LansaNexDbStructure spo = Cmm_Pull.SetCommandValues("IMBCK", "", "", "", "", "", "",
                 "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "",
-                "", "", "", "", "", "", binary_Data);
+                "", "", "", "", "", binary_Data);
             SendSerialized(spo);
         }
 
@@ -642,7 +643,7 @@ namespace DaldeLia
             MenuExp.IsVisible = false;
             LansaNexDbStructure spo = Cmm_Pull.SetCommandValues("GUSRBL", "", "", "", "",
                     "", "", "", "", "", "", "", "", "", "",
-                    "", "", "", "", "", "", "", "", "", "", "", "", binary_Data);
+                    "", "", "", "", "", "", "", "", "", "", "", "", "", binary_Data);
             SendSerialized(spo);
 
             while (Flag_Userbalance != true)

@@ -1,4 +1,4 @@
-using DaldeLia.GlobalModels;
+using GlobalModels;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -114,7 +114,7 @@ namespace DaldeLia
                         Pg_TBR = pg;
                     }
                 }
-                Global_Variables.ActiveGamesVar = new Activegames();
+                Global_Variables.ActiveGamesVar = new NlhGames();
                 Application.Current.MainPage = (new NavigationPage(Global_Variables.ActiveGamesVar));
                 Global_Variables.GametableList.Children.Remove(Pg_TBR);
 
@@ -365,7 +365,7 @@ namespace DaldeLia
 
         private void TableListPage(object sender, EventArgs e)
         {
-            Application.Current.MainPage = (new NavigationPage(new Activegames()));
+            Application.Current.MainPage = (new NavigationPage(new NlhGames()));
         }
 
         private void ImBack(object sender, EventArgs e)
@@ -489,6 +489,7 @@ namespace DaldeLia
         {
             int ix = 0;
 
+            AvatarList.Clear();
             for (ix = 1; ix < 13; ix++)
             {
                 AvatarList.Add(new GlobalModels.AvatarList { AvatarImg = new Image { Source = "Avatar" + Convert.ToInt32("0" + ix.ToString()).ToString("00") + ".png" }, Source = "Avatar" + Convert.ToInt32("0" + ix.ToString()).ToString("00") + ".png" });

@@ -1,23 +1,16 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using DaldeLia.Services;
-using DaldeLia.Models;
 using Xamarin.Essentials;
-using DaldeLia.Views;
 
 using Syncfusion.SfBusyIndicator.XForms;
 
-using CachupoLib;
-using LibObnorexCmd.Types;
 using Syncfusion.SfPopupLayout.XForms;
 using Syncfusion.XForms.ProgressBar;
 
 using Xamarin.Forms.Internals;
-using static DaldeLia.Services.Nlh10Services;
 
 namespace DaldeLia
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Nlh10PlayersTable : ContentPage
     {
         private static DataTemplate CreateImageItemTemplate()

@@ -146,7 +146,6 @@ namespace DaldeLia
 
         private async Task EnterToLobby02(object sender, Syncfusion.ListView.XForms.ItemSelectionChangedEventArgs e)
         {
-            Business business = new Business();
             string statsitflag = "";
             int i = 0;
             string TableInfo = "";
@@ -278,7 +277,7 @@ namespace DaldeLia
             R = Cmm_Pull.SetCommandValues("REGPL", "", "", "", "", "", "", "",
                                                 "", "", "", "", "", "", "", "",
                                                 "", "", "", "", "", "", "", "",
-                                                "", "", "", "", "", arr1);
+                                                "", "", "", "", arr1);
 
 
             Comm_Layer.Send(R, Cmm_Pull);

@@ -11,10 +11,10 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.Internals;
+using LansaNexDbStructure = DaldeLia.PanPokerDbStructure;
 
 namespace DaldeLia
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class NlhTable6Max04 : ContentPage
     {
         private void Clear_Action_Panel()
@@ -413,7 +413,7 @@ namespace DaldeLia
             string SubCmd = new String(T.SubCommand).Trim();
             Player_Pos = Get_Table_Relative_Pos(Player_Pos, Max_number_Of_Players);
 
-            if (Avatar_cd == " ")
+            if (Avatar_cd == "")
             {
                 Avatar_cd = "AvatarIcon01.png";
             }
@@ -467,7 +467,7 @@ namespace DaldeLia
                 PlayerName[Player_Pos - 1].Text = User_cd;
                 Playerbalance[Player_Pos - 1].Text = Balance.ToString("0.00");
                 PlayerName[Player_Pos - 1].IsVisible = true;
-                if (Avatar_cd != " ")
+                if (Avatar_cd != "")
                 {
                     PlayerAvatar[Player_Pos - 1].ImageSource = Avatar_cd;
                     PlayerAvatar[Player_Pos - 1].IsVisible = true;

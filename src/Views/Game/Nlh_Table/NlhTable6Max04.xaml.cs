@@ -15,7 +15,6 @@ using Xamarin.Forms.Xaml;
 
 namespace DaldeLia
 {
-    [Xamarin.Forms.Xaml.XamlCompilation(Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
     public partial class NlhTable6Max04 : ContentPage
     {
         private Command_Pull Cmm_Pull;
@@ -54,6 +53,7 @@ namespace DaldeLia
 
             int I = 0;
             I = 0;
+            AvatarList.Clear();
             for (I = 1; I < 13; I++)
             {
 
@@ -433,7 +433,7 @@ namespace DaldeLia
                 + MessageSent.Text.PadRight(1024 - MessageSent.Text.Length));
 
                 D = Cmm_Pull.SetCommandValues("CHATT", MessageSent.Text.Length.ToString(), "", "",
-                    "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", PlayerAvatar[0].ImageSource.ToString(),
+                    "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", PlayerAvatar[0].ImageSource.ToString(),
                     Bytes);
 
                 SendSerialized(D);
@@ -471,7 +471,7 @@ namespace DaldeLia
                 Avatar = Avatar.Trim();
                 Avatar=Avatar.Substring(Avatar.IndexOf(':')+2);
 
-                P = System.Text.Encoding.ASCII.GetString(T.Binary_Data);
+                P = System.Text.Encoding.UTF8.GetString(T.Binary_Data);
                 P = P.Substring(0, Convert.ToInt16(new string(T.SubCommand).Trim()));
 
                 string U = new string(T.User_cd).Trim();

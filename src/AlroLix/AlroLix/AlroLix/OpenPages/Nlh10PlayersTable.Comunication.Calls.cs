@@ -451,7 +451,7 @@ namespace DaldeLia
 
             Player_Pos = Get_Table_Relative_Pos(Player_Pos, MaximumTablePlayers);
 
-            if (Avatar_cd == " ")
+            if (Avatar_cd == "")
             {
                 Avatar_cd = "AvatarIcon01.png";
             }
@@ -552,7 +552,7 @@ namespace DaldeLia
 
 
 
-                if (Avatar_cd != " ")
+                if (Avatar_cd != "")
                 {
                     PlayerAvatar[Player_Pos - 1].ImageSource = Avatar_cd;
                     PlayerAvatar[Player_Pos - 1].IsVisible = true;

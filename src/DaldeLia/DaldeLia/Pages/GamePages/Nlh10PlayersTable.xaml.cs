@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace DaldeLia
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class Nlh10PlayersTable : ContentPage
 	{
 		private DataTemplate ExitConfirmHeaderTemplate => CreatePopupHeaderTemplate("¿Desea salir?");

@@ -9,13 +9,10 @@ using Syncfusion.SfChat.XForms;
 using Syncfusion.ListView.XForms;
 using System.Runtime.CompilerServices;
 using System.Timers;
-using Android.OS;
 using Syncfusion.XForms.ProgressBar;
 using GlobalModels;
 using Xamarin.Essentials;
 using Plugin.SimpleAudioPlayer;
-using Android.Graphics;
-using Server_Cls;
 using Syncfusion.XForms.Buttons;
 
 namespace DaldeLia
@@ -62,7 +59,7 @@ namespace DaldeLia
 
                                 Global_Variables.GametableList.Children.Remove(onDelete);
                                 DisplayAlert("Información", "Se ha desconectado del servidor", "OK");
-                                Application.Current.MainPage = new NavigationPage(new DaldeLia.Activegames());
+                                Application.Current.MainPage = new NavigationPage(new DaldeLia.NlhGames());
                             });
 
                             Command_Stop_Flag = 1;
@@ -85,7 +82,7 @@ namespace DaldeLia
             Task.Run(() =>
             {
                 WakeUp_Stop_Flag = true;
-                while (WakeUp_Stop_Flag)
+                while (WakeUp_Stop_Flag && Command_Stop_Flag == 0)
                 {
                     try
                     {
@@ -94,7 +91,7 @@ namespace DaldeLia
 
                         if (!Comm_Layer.Client_Is_Connected())
                         {
-                            if (WakeUp_Stop_Flag)
+                            if (WakeUp_Stop_Flag && Command_Stop_Flag == 0)
                             {
                                 Command_Stop_Flag = 1;
 
@@ -105,17 +102,9 @@ namespace DaldeLia
 
                                 Device.BeginInvokeOnMainThread(() =>
                                 {
-                                    Application.Current.MainPage = new NavigationPage(new DaldeLia.Activegames());
-
+                                    Application.Current.MainPage = new NavigationPage(new DaldeLia.NlhGames());
+                                    Global_Variables.GametableList.Children.Remove(this);
                                 });
-
-                                int foundItemIndex = Global_Variables.TablePages.FindIndex(x => x == this);
-                                Page itemToRemove = Global_Variables.TablePages[foundItemIndex];
-                                if (itemToRemove != null)
-                                {
-                                    Global_Variables.TablePages.Remove(itemToRemove);
-                                }
-                                itemToRemove = null;
                             }
                         }
                         else

@@ -1,4 +1,3 @@
-using PanPokerDBInstances;
 using Plugin.SimpleAudioPlayer;
 using Syncfusion.XForms.Buttons;
 using System;
@@ -7,7 +6,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static DaldeLia.GlobalModels;
+using GlobalModels;
 
 namespace DaldeLia
 {
@@ -139,8 +138,8 @@ namespace DaldeLia
                                     _ = Comm_Layer.Send(new PanPokerDbStructure()
                                     {
                                         Command = "OBSIN".ToCharArray(),
-                                        Game_cd = Public_Game_cd.ToCharArray(),
-                                        Tables_cd = Public_Tables_cd.ToCharArray(),
+                                        Game_cd = Public_Game_cd.ToString().ToCharArray(),
+                                        Table_cd = Public_Tables_cd.ToString().ToCharArray(),
                                         User_cd = Global_Variables.Global_user_cd.ToCharArray(),
                                         Player_Pos = Global_Myposition.ToString().ToCharArray()
                                     }, Cmm_Pull);

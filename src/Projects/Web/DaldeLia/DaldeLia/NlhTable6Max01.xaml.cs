@@ -560,7 +560,7 @@ namespace DaldeLia
 
             Player_Pos = Get_Table_Relative_Pos(Player_Pos, Max_NUm_Players);
 
-            if (Avatar_cd == " ")
+            if (Avatar_cd == "")
             {
                 Avatar_cd = "AvatarIcon01.png";
                 
@@ -655,7 +655,7 @@ namespace DaldeLia
                     PlayerName[Player_Pos - 1].IsVisible = true;
 
                     //Avatar Image
-                    if (Avatar_cd != " ")
+                    if (Avatar_cd != "")
                     {
                         PlayerAvatar[Player_Pos - 1].ImageSource = Avatar_cd;
                         PlayerAvatar[Player_Pos - 1].IsVisible = true;

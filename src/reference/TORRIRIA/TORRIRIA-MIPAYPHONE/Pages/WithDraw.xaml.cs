@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 using Syncfusion.SfBusyIndicator.XForms;
 using Syncfusion.XForms.PopupLayout;
 using Syncfusion.XForms.Buttons;
-using Android.Provider;
 
 namespace DaldeLia
 {

@@ -1,0 +1,33 @@
+// Stands in for Syncfusion.XForms.Buttons (SfButton, SfCheckBox).
+using System;
+
+namespace Syncfusion.XForms.Buttons
+{
+    public class StateChangedEventArgs : EventArgs
+    {
+    }
+
+    public class SfButton : Xamarin.Forms.Button
+    {
+    }
+
+    public class SfCheckBox : SfButton
+    {
+        bool isChecked;
+
+        public event EventHandler<StateChangedEventArgs> StateChanged;
+
+        public bool IsChecked
+        {
+            get => isChecked;
+            set
+            {
+                if (isChecked != value)
+                {
+                    isChecked = value;
+                    StateChanged?.Invoke(this, new StateChangedEventArgs());
+                }
+            }
+        }
+    }
+}

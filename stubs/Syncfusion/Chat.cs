@@ -1,0 +1,46 @@
+// Stands in for Syncfusion.XForms.Chat (SfChat, Author, TextMessage): the host sends with SendSendMessage.
+using System;
+using System.Collections.Generic;
+using Xamarin.Forms;
+
+namespace Syncfusion.XForms.Chat
+{
+    public class Author
+    {
+        public string Name { get; set; }
+        public ImageSource Avatar { get; set; }
+    }
+
+    public class TextMessage
+    {
+        public Author Author { get; set; }
+        public string Text { get; set; }
+    }
+
+    public class SendMessageEventArgs : EventArgs
+    {
+        public TextMessage Message { get; set; }
+    }
+
+    public class SfChat : View
+    {
+        public IList<object> Messages { get; set; }
+        public Author CurrentUser { get; set; }
+        public Editor Editor { get; } = new Editor();
+
+        public event EventHandler<SendMessageEventArgs> SendMessage;
+
+        public void SendSendMessage(string text)
+        {
+            SendMessage?.Invoke(this, new SendMessageEventArgs { Message = new TextMessage { Author = CurrentUser, Text = text } });
+        }
+    }
+}
+
+namespace Syncfusion.SfChat.XForms
+{
+    // The files name this namespace; nothing is used from it.
+    internal static class NamespaceAnchor
+    {
+    }
+}

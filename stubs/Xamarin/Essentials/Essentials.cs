@@ -1,0 +1,57 @@
+// Stands in for Xamarin.Essentials: the display of a phone, the browser and the permission types.
+using System;
+using System.Threading.Tasks;
+
+namespace Xamarin.Essentials
+{
+    public enum DisplayOrientation
+    {
+        Unknown, Portrait, Landscape
+    }
+
+    public enum DisplayRotation
+    {
+        Unknown, Rotation0, Rotation90, Rotation180, Rotation270
+    }
+
+    public enum BrowserLaunchMode
+    {
+        SystemPreferred
+    }
+
+    public enum PermissionStatus
+    {
+        Unknown, Denied, Disabled, Granted, Restricted
+    }
+
+    public struct DisplayInfo
+    {
+        public double Width { get; set; }
+        public double Height { get; set; }
+        public double Density { get; set; }
+        public DisplayOrientation Orientation { get; set; }
+        public DisplayRotation Rotation { get; set; }
+    }
+
+    public static class DeviceDisplay
+    {
+        public static DisplayInfo MainDisplayInfo => new DisplayInfo
+        {
+            Width = 720, Height = 1480, Density = 1.75, Orientation = DisplayOrientation.Portrait, Rotation = DisplayRotation.Rotation0
+        };
+    }
+
+    public static class Browser
+    {
+        // Prints the URL instead of opening a browser.
+        public static Task OpenAsync(Uri uri, BrowserLaunchMode launchMode)
+        {
+            Console.WriteLine(uri);
+            return Task.CompletedTask;
+        }
+    }
+
+    public static class Permissions
+    {
+    }
+}
