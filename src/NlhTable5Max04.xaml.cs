@@ -106,7 +106,7 @@ namespace DaldeLia
             Start_Process_Command();
             new HeartbeatMonitor(this).mStartTaskAsync1();
 
-            if (TableInfoLblPar_Array.Length > 12 && TableInfoLblPar_Array[11] != "0")
+            if (TableInfoLblPar_Array[11] != "0")
             {
                 Entering_Sit_Flag = false;
                 Global_Myposition = int.Parse(TableInfoLblPar_Array[12]);

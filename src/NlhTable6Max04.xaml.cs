@@ -43,7 +43,7 @@ namespace DaldeLia
 
                         while (difference02.TotalMilliseconds < 3000)
                         {
-                            T = iz.Cmm_Pull.Get_First_Command_By_Descr("HRTBT");
+                            T = iz.Cmm_Pull?.Get_First_Command_By_Descr("HRTBT");
                             if (T != null)
                             {
                                 if (new string(T.Command).Trim() == "HRTBT")

@@ -640,7 +640,7 @@ namespace DaldeLia
                 if (index - 1 >= 0)
                 {
                     ToShow = null;
-                    ToShow = Navigation.NavigationStack.FirstOrDefault(p => p.Title == Global_Variables.PagenameLst[index - 1]);
+                    ToShow = Global_Variables.TablePages[index - 1];
                     if (ToShow != null)
                     {
                         Application.Current.MainPage = new NavigationPage(ToShow);

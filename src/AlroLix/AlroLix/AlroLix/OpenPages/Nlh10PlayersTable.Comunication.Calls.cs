@@ -467,8 +467,6 @@ namespace DaldeLia
                 PlayerAvatar[Player_Pos - 1].ImageSource = Avatar_cd;
                 PlayerAvatar[Player_Pos - 1].IsVisible = true;
 
-            });
-
             if (SubsCommand != "Lobby")
             {
                 foreach (var My_sit in PlayerName)
@@ -484,6 +482,7 @@ namespace DaldeLia
                     };
                 }
             }
+            });
 
         }
 
