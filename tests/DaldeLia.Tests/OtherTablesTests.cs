@@ -1,0 +1,169 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using Syncfusion.XForms.Buttons;
+using Syncfusion.XForms.Chat;
+using Xamarin.Forms;
+using Xunit;
+using Program = DaldeLia.Example.Program;
+
+namespace DaldeLia.Tests
+{
+    // The table screens of other versions, opened with the arguments the lobby gives a table.
+    public class OtherTablesTests
+    {
+        // Logs in, connects and registers at the table as NlhGames.EnterToLobby02 does, builds the page and shows it.
+        private static T Open<T>(int table, string rest, Func<ComunicationLayer, Command_Pull, string, T> make) where T : ContentPage
+        {
+            Servers.Open_Lobby();
+            Command_Pull Pull = new Command_Pull(1, table, Global_Variables.Global_user_cd);
+            ComunicationLayer Link = new ComunicationLayer(Pull);
+            Link.Start_Conexion("localhost", 5090);
+            Link.Send(Pull.SetCommandValues("REGPL", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", new byte[1024]), Pull);
+            Servers.Wait_Until(() => Pull.Get_First_Command_By_Descr("STASIT") != null);
+            Pull.Remove_Command(Pull.Get_First_Command_By_Descr("STASIT"));
+            T Table = Task.Run(() => make(Link, Pull, "1|1|" + table + "|NLH|Mesa " + table + "|1.00/2.00|2|200|2|0|" + rest)).Result;
+            Servers.On_Main(() =>
+            {
+                Global_Variables.GametableList.Children.Add(Table);
+                Application.Current.MainPage = new NavigationPage(Global_Variables.GametableList);
+            });
+            return Table;
+        }
+
+        // Leaves NlhTable6Max04 by its Salir button: closing its link under it would only make its IsConnected loop reconnect.
+        private static void Leave(NlhTable6Max04 Table)
+        {
+            if (Servers.On_Main(() => Global_Variables.GametableList.Children.Contains(Table)))
+            {
+                Servers.Answers.Enqueue(true);
+                Servers.On_Main(() => Table.FindByName<SfButton>("SalirBtn").SendClicked());
+                Servers.Wait_Until(() => !Global_Variables.GametableList.Children.Contains(Table));
+            }
+        }
+
+        private static string Source(Page Table, string name)
+        {
+            Image View = Table.FindByName<Image>(name);
+            return View.IsVisible ? View.Source?.ToString() : null;
+        }
+
+        [Fact]
+        public void NlhTable6Max04_Sits_Shows_Cards_Acts_And_Chats()
+        {
+            NlhTable6Max04 Table = Open(7, "6|0|0", (l, p, i) => new NlhTable6Max04(l, p, i));
+            try
+            {
+                Assert.Equal("Mesa 7", Table.Title);
+                Servers.On_Main(() => Program.Do("tap EntrarBtn03"));
+                Servers.Wait_Until(() => Table.FindByName<Label>("playername01").Text == "UserTest01"
+                    && Enumerable.Range(1, 6).All(n => !Table.FindByName<SfButton>("EntrarBtn0" + n).IsVisible));
+
+                // Seats are relative to mine (3): seat 5 is the third from me.
+                Servers.Game.Send_Line("DEALP Card=A-Corazon CardNUmber=1 Player_Pos=3 MaxTablePlayers=6");
+                Servers.Game.Send_Line("DEALP Card=K-Trebol CardNUmber=1 Player_Pos=5 MaxTablePlayers=6");
+                Servers.Game.Send_Line("WPACT Player_Pos=3 MaxTablePlayers=6 Command_Sequential=CH|FO|BE NextPlayerMinBet=2.00 PlayerMaxTimetoAct=30");
+                Servers.Wait_Until(() => Source(Table, "Player01Card01") == "File: Corazon_A.png" && Source(Table, "PlyActiveCard03") == "File: Clear.png"
+                    && Table.FindByName<Grid>("ActionPanel").IsVisible && Table.FindByName<SfButton>("BetBtn").Text == "BET 2.00");
+                Assert.True(Servers.On_Main(() => Table.FindByName<SfButton>("CheckBtn").IsVisible && Table.FindByName<SfButton>("FoldBtn").IsVisible
+                    && !Table.FindByName<SfButton>("CallBtn").IsVisible && !Table.FindByName<SfButton>("RaiseBtn").IsVisible));
+
+                Servers.On_Main(() => Program.Do("tap BetBtn"));
+                Servers.Wait_Until(() => Table.FindByName<Label>("ActionTxt01").Text == "BET" && Table.FindByName<Label>("BetLbl01").Text == "2.00"
+                    && !Table.FindByName<Grid>("ActionPanel").IsVisible);
+
+                Servers.On_Main(() => Program.Do("tap ChatBtn"));
+                Servers.On_Main(() => Program.Do("type MessageSent Hola"));
+                Servers.On_Main(() => Program.Do("tap Enviar"));
+                Servers.Wait_Until(() => Table.FindByName<SfChat>("sfChat").Messages?.OfType<TextMessage>().Any(m => m.Author.Name == "UserTest01" && m.Text == "Hola") == true
+                    && Table.FindByName<Syncfusion.XForms.BadgeView.SfBadgeView>("MsgQty").BadgeText == "1");
+            }
+            finally
+            {
+                Leave(Table);
+            }
+        }
+
+        [Fact]
+        public void NlhTable6Max04_Heartbeat_Keeps_It_Open_And_A_Lost_Link_Reconnects_To_Its_Seat()
+        {
+            NlhTable6Max04 Table = Open(7, "6|0|0", (l, p, i) => new NlhTable6Max04(l, p, i));
+            try
+            {
+                Servers.On_Main(() => Program.Do("tap EntrarBtn02"));
+                Servers.Wait_Until(() => Table.FindByName<Label>("playername01").Text == "UserTest01");
+                // The monitor waits 5 s, sends HRTBT and ends the table if no HRTBT comes back within 3 s.
+                Thread.Sleep(9000);
+                Assert.True(Servers.On_Main(() => Global_Variables.GametableList.Children.Contains(Table)));
+
+                // The server drops every link and comes back: the IsConnected loop opens a new link and takes the seat again.
+                Servers.Game.Stop();
+                Servers.Game.Start(5090);
+                Servers.Wait_Until(() =>
+                {
+                    Servers.Game.Send_Line("DEALP Card=A-Corazon CardNUmber=1 Player_Pos=2 MaxTablePlayers=6");
+                    return Source(Table, "Player01Card01") == "File: Corazon_A.png";
+                });
+                Servers.On_Main(() => Program.Do("tap CheckBtn"));
+                Servers.Wait_Until(() => Table.FindByName<Label>("ActionTxt01").Text == "CHECK");
+                Assert.True(Servers.On_Main(() => Global_Variables.GametableList.Children.Contains(Table)));
+            }
+            finally
+            {
+                Leave(Table);
+            }
+        }
+
+        [Fact]
+        public void Nlh10PlayersTable_Sits_By_Name_Shows_Cards_Acts_And_Receives_Chat()
+        {
+            Nlh10PlayersTable Table = Open(8, "10", (l, p, i) => new Nlh10PlayersTable(l, p, i));
+            try
+            {
+                Assert.Equal("Mesa 8", Table.Title);
+                Servers.Game.Send_Line("SHWNE SubCommand=Lobby");
+                Servers.Wait_Until(() => Table.FindByName<Label>("playername03").Text == "Entrar");
+                Servers.On_Main(() => Program.Do("tap playername03"));
+                Servers.Wait_Until(() => Table.FindByName<Label>("playername01").Text == "UserTest01" && Table.FindByName<Label>("playername03").Text == "Libre");
+
+                // Seat 2 is the last of ten from mine (3).
+                Servers.Game.Send_Line("DEALP Card=A-Corazon CardNUmber=1 Player_Pos=3 MaxTablePlayers=10");
+                Servers.Game.Send_Line("DEALP Card=K-Trebol CardNUmber=1 Player_Pos=2 MaxTablePlayers=10");
+                Servers.Game.Send_Line("WPACT Player_Pos=3 MaxTablePlayers=10 Command_Sequential=CA|FO PlayerActionAmount=2.00 PlayerMaxTimetoAct=30");
+                Servers.Wait_Until(() => Source(Table, "Player01Card01") == "File: Corazon_A.png" && Source(Table, "Player10Card01") == "File: Clear.png"
+                    && Table.FindByName<Grid>("ActionPanel").IsVisible && Table.FindByName<SfButton>("CallBtn").Text == "CALL 2.00");
+                Assert.True(Servers.On_Main(() => Table.FindByName<SfButton>("FoldBtn").IsVisible && !Table.FindByName<SfButton>("CheckBtn").IsVisible));
+
+                Servers.On_Main(() => Program.Do("tap CallBtn"));
+                Servers.Wait_Until(() => Table.FindByName<Label>("ActionTxt01").Text == "CALL" && Table.FindByName<Label>("BetLbl01").Text == "2.00");
+
+                Servers.Game.Send_Line("CHATT SubCommand=4 User_cd=Otro Avatar=\"File: Avatar02.png\" Binary_Data=SG9sYQ==");
+                GettingStartedViewModel Chat = (GettingStartedViewModel)typeof(Nlh10PlayersTable).GetField("Gsvm", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Table);
+                Servers.Wait_Until(() => Chat.Messages.OfType<TextMessage>().Any(m => m.Author.Name == "Otro" && m.Author.Avatar?.ToString() == "File: Avatar02.png" && m.Text == "Hola"));
+            }
+            finally
+            {
+                Servers.Close_Tables();
+            }
+        }
+
+        [Fact]
+        public void Nlh10PlayersTable_Lost_Connection_Ends_The_Table()
+        {
+            Nlh10PlayersTable Table = Open(8, "10", (l, p, i) => new Nlh10PlayersTable(l, p, i));
+            try
+            {
+                Servers.Game.Stop();
+                Servers.Wait_Until(() => Servers.Alerted("Se ha desconectado del servidor") && !Global_Variables.GametableList.Children.Contains(Table)
+                    && Program.Shown_Page() is NlhGames);
+            }
+            finally
+            {
+                Servers.Game.Start(5090);
+                Servers.Close_Tables();
+            }
+        }
+    }
+}
