@@ -112,14 +112,15 @@ namespace DaldeLia.Tests
             return (NlhTable6Max01)On_Main(Program.Shown_Page);
         }
 
-        // Closes every open table's game link and removes the table, as leaving it does.
+        // Stops every open table's loops, closes its game link and removes the table, as leaving it does.
         public static void Close_Tables()
         {
             On_Main(() =>
             {
                 foreach (ContentPage Table in Global_Variables.GametableList.Children.ToList())
                 {
-                    ((ComunicationLayer)Table.GetType().GetField("Comm_Layer", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(Table)).Close_Conexion();
+                    Table.GetType().GetField("Command_Stop_Flag", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Table, 1);
+                    ((ComunicationLayer)Table.GetType().GetField("Comm_Layer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Table)).Close_Conexion();
                     Global_Variables.GametableList.Children.Remove(Table);
                 }
             });

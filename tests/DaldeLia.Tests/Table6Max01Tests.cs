@@ -65,12 +65,6 @@ namespace DaldeLia.Tests
             }
         }
 
-        // Closes the open tables and waits until their loops have shown the lobby.
-        private void Close()
-        {
-            Servers.Close_Tables();
-            Until(() => Program.Shown_Page() is NlhGames);
-        }
 
         // Enables the menu as the server does once the game starts, and opens it.
         private void Open_Menu()
@@ -100,7 +94,7 @@ namespace DaldeLia.Tests
             }
             finally
             {
-                Close();
+                Servers.Close_Tables();
             }
         }
 
@@ -128,7 +122,7 @@ namespace DaldeLia.Tests
             }
             finally
             {
-                Close();
+                Servers.Close_Tables();
             }
         }
 
@@ -184,7 +178,7 @@ namespace DaldeLia.Tests
             }
             finally
             {
-                Close();
+                Servers.Close_Tables();
             }
         }
 
@@ -220,7 +214,7 @@ namespace DaldeLia.Tests
             }
             finally
             {
-                Close();
+                Servers.Close_Tables();
             }
         }
 
@@ -256,7 +250,7 @@ namespace DaldeLia.Tests
             }
             finally
             {
-                Close();
+                Servers.Close_Tables();
             }
         }
 
@@ -290,7 +284,7 @@ namespace DaldeLia.Tests
             }
             finally
             {
-                Close();
+                Servers.Close_Tables();
             }
         }
 
@@ -316,7 +310,7 @@ namespace DaldeLia.Tests
             }
             finally
             {
-                Close();
+                Servers.Close_Tables();
             }
         }
 
@@ -346,7 +340,7 @@ namespace DaldeLia.Tests
             }
             finally
             {
-                Close();
+                Servers.Close_Tables();
                 Run_Sql("delete from Player_Card_History where Hand_cd = 2; delete from Final_Hand_Active_Player where Hand_cd = 2; delete from Board_Card_History where hand_cd = 2;");
             }
         }
@@ -376,7 +370,7 @@ namespace DaldeLia.Tests
             }
             finally
             {
-                Close();
+                Servers.Close_Tables();
             }
         }
 
@@ -405,7 +399,7 @@ namespace DaldeLia.Tests
             finally
             {
                 Console.SetOut(Console_Out);
-                Close();
+                Servers.Close_Tables();
             }
         }
 
@@ -425,7 +419,7 @@ namespace DaldeLia.Tests
             }
             finally
             {
-                Close();
+                Servers.Close_Tables();
             }
         }
 
@@ -453,7 +447,7 @@ namespace DaldeLia.Tests
             }
             finally
             {
-                Close();
+                Servers.Close_Tables();
             }
         }
 
@@ -476,7 +470,7 @@ namespace DaldeLia.Tests
             }
             finally
             {
-                Close();
+                Servers.Close_Tables();
             }
         }
 
@@ -494,7 +488,7 @@ namespace DaldeLia.Tests
             }
             finally
             {
-                Close();
+                Servers.Close_Tables();
             }
         }
 
