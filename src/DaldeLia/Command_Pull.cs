@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
 
 namespace DaldeLia
 {
@@ -20,10 +21,15 @@ namespace DaldeLia
             Pull_User_cd = User_cd;
         }
 
+        // Con la cola vacía espera hasta 1 ms a que llegue un comando, para que los ciclos de lectura no giren en vacío
         public PanPokerDbStructure Get_First_Command_Struct()
         {
             lock (Command_List)
             {
+                if (Command_List.Count == 0)
+                {
+                    Monitor.Wait(Command_List, 1);
+                }
                 return Command_List.Count > 0 ? Command_List[0] : null;
             }
         }
@@ -62,6 +68,7 @@ namespace DaldeLia
             lock (Command_List)
             {
                 Command_List.Add(Cmd);
+                Monitor.PulseAll(Command_List);
             }
         }
 
