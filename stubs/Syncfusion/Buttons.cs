@@ -3,10 +3,6 @@ using System;
 
 namespace Syncfusion.XForms.Buttons
 {
-    public class StateChangedEventArgs : EventArgs
-    {
-    }
-
     public class SfButton : Xamarin.Forms.Button
     {
     }
@@ -15,7 +11,7 @@ namespace Syncfusion.XForms.Buttons
     {
         bool isChecked;
 
-        public event EventHandler<StateChangedEventArgs> StateChanged;
+        public event EventHandler StateChanged;
 
         public bool IsChecked
         {
@@ -25,7 +21,7 @@ namespace Syncfusion.XForms.Buttons
                 if (isChecked != value)
                 {
                     isChecked = value;
-                    StateChanged?.Invoke(this, new StateChangedEventArgs());
+                    StateChanged?.Invoke(this, EventArgs.Empty);
                 }
             }
         }

@@ -17,22 +17,17 @@ namespace Syncfusion.XForms.Chat
         public string Text { get; set; }
     }
 
-    public class SendMessageEventArgs : EventArgs
-    {
-        public TextMessage Message { get; set; }
-    }
-
     public class SfChat : View
     {
         public IList<object> Messages { get; set; }
         public Author CurrentUser { get; set; }
         public Editor Editor { get; } = new Editor();
 
-        public event EventHandler<SendMessageEventArgs> SendMessage;
+        public event EventHandler SendMessage;
 
         public void SendSendMessage(string text)
         {
-            SendMessage?.Invoke(this, new SendMessageEventArgs { Message = new TextMessage { Author = CurrentUser, Text = text } });
+            SendMessage?.Invoke(this, EventArgs.Empty);
         }
     }
 }

@@ -13,7 +13,6 @@ namespace Syncfusion.ListView.XForms
     {
         public IEnumerable ItemsSource { get; set; }
         public object SelectedItem { get; set; }
-        public DataTemplate ItemTemplate { get; set; }
 
         public event EventHandler<ItemSelectionChangedEventArgs> SelectionChanged;
 

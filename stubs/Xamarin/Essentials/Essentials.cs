@@ -6,12 +6,10 @@ namespace Xamarin.Essentials
 {
     public enum DisplayOrientation
     {
-        Unknown, Portrait, Landscape
     }
 
     public enum DisplayRotation
     {
-        Unknown, Rotation0, Rotation90, Rotation180, Rotation270
     }
 
     public enum BrowserLaunchMode
@@ -21,7 +19,6 @@ namespace Xamarin.Essentials
 
     public enum PermissionStatus
     {
-        Unknown, Denied, Disabled, Granted, Restricted
     }
 
     public struct DisplayInfo
@@ -35,10 +32,7 @@ namespace Xamarin.Essentials
 
     public static class DeviceDisplay
     {
-        public static DisplayInfo MainDisplayInfo => new DisplayInfo
-        {
-            Width = 720, Height = 1480, Density = 1.75, Orientation = DisplayOrientation.Portrait, Rotation = DisplayRotation.Rotation0
-        };
+        public static DisplayInfo MainDisplayInfo => new DisplayInfo { Width = 720, Height = 1480, Density = 1.75 };
     }
 
     public static class Browser

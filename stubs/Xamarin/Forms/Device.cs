@@ -8,12 +8,12 @@ namespace Xamarin.Forms
 {
     public enum TargetIdiom
     {
-        Unsupported, Phone, Tablet
+        Phone, Tablet
     }
 
     public enum NamedSize
     {
-        Default, Micro, Small, Medium, Large, Body, Header, Title, Subtitle, Caption
+        Micro, Small, Medium, Body, Subtitle
     }
 
     public interface IDispatcher
@@ -87,7 +87,7 @@ namespace Xamarin.Forms
 
         public static double GetNamedSize(NamedSize size, Type targetElementType)
         {
-            return new double[] { 14, 10, 14, 17, 22, 14, 96, 24, 16, 12 }[(int)size];
+            return new double[] { 10, 14, 17, 14, 16 }[(int)size];
         }
 
         class MainDispatcher : IDispatcher
@@ -103,11 +103,6 @@ namespace Xamarin.Forms
     public static class DependencyService
     {
         static readonly ConcurrentDictionary<Type, object> Services = new ConcurrentDictionary<Type, object>();
-
-        public static void Register<T, TImpl>() where T : class where TImpl : class, T, new()
-        {
-            Services[typeof(T)] = new TImpl();
-        }
 
         public static void RegisterSingleton<T>(T instance) where T : class
         {

@@ -23,7 +23,6 @@ namespace Xamarin.Forms
 
     public class PropertyChangingEventArgs : EventArgs
     {
-        public string PropertyName { get; set; }
     }
 
     public delegate void PropertyChangingEventHandler(object sender, PropertyChangingEventArgs e);

@@ -5,12 +5,12 @@ namespace Xamarin.Forms
 {
     public class RowDefinition
     {
-        public GridLength Height { get; set; } = GridLength.Star;
+        public GridLength Height { get; set; }
     }
 
     public class ColumnDefinition
     {
-        public GridLength Width { get; set; } = GridLength.Star;
+        public GridLength Width { get; set; }
     }
 
     public class Layout : View
@@ -36,27 +36,23 @@ namespace Xamarin.Forms
 
     public class Grid : Layout<View>
     {
-        static readonly BindableProperty RowProperty = new BindableProperty(), ColumnProperty = new BindableProperty();
-
         public IList<RowDefinition> RowDefinitions { get; } = new List<RowDefinition>();
         public IList<ColumnDefinition> ColumnDefinitions { get; } = new List<ColumnDefinition>();
         public double ColumnSpacing { get; set; }
 
+        // Nothing reads a child's row or column.
         public static void SetRow(BindableObject bindable, int value)
         {
-            bindable.SetValue(RowProperty, value);
         }
 
         public static void SetColumn(BindableObject bindable, int value)
         {
-            bindable.SetValue(ColumnProperty, value);
         }
     }
 
     public class AbsoluteLayout : Layout<View>
     {
         public static readonly BindableProperty LayoutBoundsProperty = new BindableProperty();
-        static readonly BindableProperty LayoutFlagsProperty = new BindableProperty();
 
         public static void SetLayoutBounds(BindableObject bindable, Rectangle bounds)
         {
@@ -65,7 +61,6 @@ namespace Xamarin.Forms
 
         public static void SetLayoutFlags(BindableObject bindable, AbsoluteLayoutFlags flags)
         {
-            bindable.SetValue(LayoutFlagsProperty, flags);
         }
     }
 

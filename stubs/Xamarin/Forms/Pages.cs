@@ -103,7 +103,6 @@ namespace Xamarin.Forms
 
     public class NavigationPage : Page, INavigation
     {
-        static readonly BindableProperty HasNavigationBarProperty = new BindableProperty(), TitleViewProperty = new BindableProperty();
         readonly List<Page> Stack = new List<Page>();
 
         public NavigationPage(Page root)
@@ -127,14 +126,9 @@ namespace Xamarin.Forms
 
         internal override Page ShownChild => CurrentPage;
 
+        // No navigation bar is drawn.
         public static void SetHasNavigationBar(BindableObject page, bool value)
         {
-            page.SetValue(HasNavigationBarProperty, value);
-        }
-
-        public static void SetTitleView(BindableObject bindable, View value)
-        {
-            bindable.SetValue(TitleViewProperty, value);
         }
 
         public Task PushAsync(Page page)

@@ -9,10 +9,6 @@ namespace Xamarin.Forms
     {
     }
 
-    public class TextChangedEventArgs : EventArgs
-    {
-    }
-
     public class VisualElement : Element
     {
         public bool IsVisible { get; set; } = true;
@@ -30,16 +26,6 @@ namespace Xamarin.Forms
         public bool Focus()
         {
             return true;
-        }
-
-        public void SendFocused()
-        {
-            Focused?.Invoke(this, new FocusEventArgs());
-        }
-
-        public void SendUnfocused()
-        {
-            Unfocused?.Invoke(this, new FocusEventArgs());
         }
 
         // Animations end at once at their final value.
@@ -71,22 +57,14 @@ namespace Xamarin.Forms
         public IList<IGestureRecognizer> GestureRecognizers { get; } = new List<IGestureRecognizer>();
     }
 
-    public abstract class ImageSource
+    public class ImageSource
     {
-        public static ImageSource FromFile(string file)
-        {
-            return new FileImageSource { File = file };
-        }
+        string File;
 
         public static implicit operator ImageSource(string source)
         {
-            return FromFile(source);
+            return new ImageSource { File = source };
         }
-    }
-
-    public sealed class FileImageSource : ImageSource
-    {
-        public string File { get; set; }
 
         public override string ToString()
         {
@@ -130,23 +108,9 @@ namespace Xamarin.Forms
 
     public class InputView : View
     {
-        string text;
-
-        public event EventHandler<TextChangedEventArgs> TextChanged;
         public event EventHandler Completed;
 
-        public string Text
-        {
-            get => text;
-            set
-            {
-                if (text != value)
-                {
-                    text = value;
-                    TextChanged?.Invoke(this, new TextChangedEventArgs());
-                }
-            }
-        }
+        public string Text { get; set; }
 
         public void SendCompleted()
         {

@@ -11,7 +11,6 @@ using Xamarin.Forms.Internals;
 
 namespace Xamarin.Forms.Xaml
 {
-    [Flags]
     public enum XamlCompilationOptions
     {
         Compile = 2
@@ -194,7 +193,7 @@ namespace Xamarin.Forms.Xaml
 
         static double Number(string text)
         {
-            return text.Trim() == "AutoSize" ? -1 : double.Parse(text, CultureInfo.InvariantCulture);
+            return double.Parse(text, CultureInfo.InvariantCulture);
         }
 
         static object Convert(string text, Type type)
@@ -213,7 +212,6 @@ namespace Xamarin.Forms.Xaml
             }
             object Named = type.GetField(text, BindingFlags.Public | BindingFlags.Static)?.GetValue(null);
             MethodInfo FromString = type.GetMethod("op_Implicit", new[] { typeof(string) });
-            double[] N = type == typeof(Thickness) || type == typeof(Rectangle) ? text.Split(',').Select(Number).ToArray() : null;
             if (Named != null)
             {
                 return Named;
@@ -222,23 +220,17 @@ namespace Xamarin.Forms.Xaml
             {
                 return FromString.Invoke(null, new object[] { text });
             }
-            if (type == typeof(Color))
-            {
-                return Color.FromHex(text);
-            }
             if (type == typeof(GridLength))
             {
-                return text.EndsWith("*") ? new GridLength(text == "*" ? 1 : Number(text.TrimEnd('*')), GridUnitType.Star) : new GridLength(Number(text));
-            }
-            if (type == typeof(Thickness))
-            {
-                return N.Length == 1 ? new Thickness(N[0]) : N.Length == 2 ? new Thickness(N[0], N[1]) : new Thickness(N[0], N[1], N[2], N[3]);
+                return new GridLength(text == "*" || text == "Auto" ? 1 : Number(text.TrimEnd('*')));
             }
             if (type == typeof(Rectangle))
             {
+                double[] N = text.Split(',').Select(Number).ToArray();
                 return new Rectangle(N[0], N[1], N[2], N[3]);
             }
-            throw new FormatException("XAML: cannot convert '" + text + "' to " + type);
+            // Colours, thicknesses and layout options carry no value.
+            return type.IsValueType ? Activator.CreateInstance(type) : throw new FormatException("XAML: cannot convert '" + text + "' to " + type);
         }
     }
 }
