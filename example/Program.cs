@@ -8,6 +8,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using Syncfusion.ListView.XForms;
 using Syncfusion.SfBusyIndicator.XForms;
+using Syncfusion.XForms.AvatarView;
+using Syncfusion.XForms.BadgeView;
 using Syncfusion.XForms.Buttons;
 using Syncfusion.XForms.Chat;
 using Syncfusion.XForms.ComboBox;
@@ -59,7 +61,7 @@ namespace DaldeLia.Example
             Page.AlertHandler = Ask_Alert;
             Page.ActionSheetHandler = Ask_Action_Sheet;
             Device.InvokeOnMainThreadAsync(() => new App()).Wait();
-            Console.WriteLine("Órdenes: type NOMBRE TEXTO | tap NOMBRE-o-TEXTO | pick NOMBRE N | back | (línea vacía: mostrar)");
+            Console.WriteLine("Órdenes: type NOMBRE [TEXTO] | tap NOMBRE-o-TEXTO | pick NOMBRE N | back | (línea vacía: mostrar)");
             Show();
             string Line;
             while (!Phone.Closed && (Line = Console.ReadLine()) != null)
@@ -199,6 +201,9 @@ namespace DaldeLia.Example
                 case Image Img: return Img.Source?.ToString();
                 case SfComboBox Combo: return "[" + Combo.Text + "] " + string.Join(" | ", (Combo.DataSource ?? Combo.ComboBoxSource ?? new object[0]).Cast<object>().Select((o, i) => i + ") " + o));
                 case SfBusyIndicator Busy: return Busy.IsBusy ? "(" + (Busy.Title ?? "espere") + "...)" : null;
+                case SfAvatarView Avatar: return Avatar.ImageSource?.ToString();
+                case WebView Web: return (Web.Source as UrlWebViewSource)?.Url;
+                case SfBadgeView Badge: return Badge.BadgeText;
                 default: return null;
             }
         }
@@ -218,12 +223,17 @@ namespace DaldeLia.Example
                 case "back":
                     Application.Current.MainPage.SendBackButtonPressed();
                     return;
-                case "type" when Parts.Length == 3:
+                case "type" when Parts.Length >= 2:
                     object Target = Shown.FindByName(Parts[1]);
+                    string Typed = Parts.Length == 3 ? Parts[2] : "";
                     if (Target is SfChat Chat)
-                        Chat.SendSendMessage(Parts[2]);
+                        Chat.SendSendMessage(Typed);
                     else if (Target is InputView Input)
-                        Input.Text = Parts[2];
+                    {
+                        // The return key ends the entry on a phone.
+                        Input.Text = Typed;
+                        Input.SendCompleted();
+                    }
                     else
                         Console.WriteLine("no hay campo " + Parts[1]);
                     return;

@@ -75,7 +75,7 @@ namespace DaldeLia.Tests
 
             Servers.On_Main(() => { Program.Do("type pwdtxt mala"); Program.Do("tap Entrar"); });
             Servers.Wait_Until(() => Popup.IsOpen);
-            Servers.On_Main(() => { Program.Do("tap popup"); Page01.FindByName<Entry>("usertxt").Text = ""; Program.Do("type pwdtxt PASSWORD_PLACEHOLDER"); Program.Do("tap Entrar"); });
+            Servers.On_Main(() => { Program.Do("tap popup"); Program.Do("type usertxt"); Program.Do("type pwdtxt PASSWORD_PLACEHOLDER"); Program.Do("tap Entrar"); });
             Servers.Wait_Until(() => Popup.IsOpen);
             Assert.Null(Global_Variables.Global_user_cd);
 
@@ -134,7 +134,7 @@ namespace DaldeLia.Tests
                 Servers.On_Main(() => { Program.Do("pick AccountCmb 0"); Program.Do("type MontoTxt veinte"); Program.Do("tap Aceptar"); });
                 Assert.True(Servers.Alerted("Error|Coloque un monto valido"));
 
-                Servers.On_Main(() => { Program.Do("type MontoTxt 25"); Page01.FindByName<Entry>("MontoTxt").SendCompleted(); Program.Do("tap Aceptar"); });
+                Servers.On_Main(() => { Program.Do("type MontoTxt 25"); Program.Do("tap Aceptar"); });
                 Assert.Equal("25.00", Page01.FindByName<Entry>("MontoTxt").Text);
                 Assert.True(Page01.FindByName<SfPopupLayout>("popup").IsOpen);
                 Assert.Equal("1|1000|25.0", Sql("select group_concat(bankaccount_cd || '|' || withdrawstatus_cd || '|' || amt) from WithDraw"));

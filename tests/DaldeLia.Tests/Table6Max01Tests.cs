@@ -232,7 +232,6 @@ namespace DaldeLia.Tests
                 Assert.Equal(("2.00", "RAISE"), Raise());
 
                 Do("type ActionAmountTxt 1.00");
-                Servers.On_Main(() => View<Entry>("ActionAmountTxt").SendCompleted());
                 Until(() => Raise() == ("3.00", "RAISE"));
                 Do("tap +");
                 Assert.Equal("3.50", Raise().Item1);
@@ -243,7 +242,6 @@ namespace DaldeLia.Tests
                 Assert.Equal("2.40", Raise().Item1);
 
                 Do("type ActionAmountTxt 25");
-                Servers.On_Main(() => View<Entry>("ActionAmountTxt").SendCompleted());
                 Until(() => Raise() == ("20.00", "ALLIN"));
                 Do("tap RaiseBtn");
                 Until(() => Text("ActionTxt01") == "ALLIN" && Text("BetLbl01") == "20.00");
