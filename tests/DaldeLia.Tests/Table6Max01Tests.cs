@@ -377,22 +377,25 @@ namespace DaldeLia.Tests
         {
             TextWriter Console_Out = Console.Out;
             StringWriter Log = new StringWriter();
-            Console.SetOut(TextWriter.Synchronized(Log));
+            TextWriter Synced = TextWriter.Synchronized(Log);
+            Console.SetOut(Synced);
+            // The synchronized writer locks itself while it writes: read the log under the same lock.
+            Func<string> Logged = () => { lock (Synced) { return Log.ToString(); } };
             Open(1);
             try
             {
                 Servers.Game.Send_Line("BIGWAI");
                 Until(() => Shows("WaitForBigChk") && View<SfCheckBox>("WaitForBigChk").IsChecked);
-                Until(() => Log.ToString().Contains("received ONWAI"));
+                Until(() => Logged().Contains("received ONWAI"));
                 Do("tap WaitForBigChk");
-                Until(() => Log.ToString().Contains("received OFFWAI"));
+                Until(() => Logged().Contains("received OFFWAI"));
                 Type("OFFWAI Player_Pos=1");
                 Until(() => !Shows("WaitForBigChk"));
 
                 Type("IMBCK Player_Pos=1");
                 Until(() => Shows("ImBackBtn"));
                 Do("tap ImBackBtn");
-                Until(() => !Shows("ImBackBtn") && Log.ToString().Contains("received IMBCK"));
+                Until(() => !Shows("ImBackBtn") && Logged().Contains("received IMBCK"));
             }
             finally
             {
