@@ -168,7 +168,7 @@ namespace DaldeLia
                                         });
                                     }
 
-                                    LstBoard_cards = Board_cards_var.FindAll(x => x.Hand_cd == Last_Hand_Actual_Index);
+                                    LstBoard_cards = Board_cards_var.FindAll(x => x.Hand_cd == Last_Hand_Actual_Index).DefaultIfEmpty(new GlobalModels.Board_cards()).ToList();
 
                                     card1Img.Source = LstBoard_cards[0].Card1;
                                     card2Img.Source = LstBoard_cards[0].Card2;
@@ -184,7 +184,7 @@ namespace DaldeLia
             }
             catch (Exception)
             {
-
+                DisplayAlert("Error", "No se pudo obtener la última mano", "OK");
             }
         }
 
@@ -212,7 +212,7 @@ namespace DaldeLia
 
                 lastHandLst.ItemsSource = LstLastHand;
 
-                LstBoard_cards = Board_cards_var.FindAll(x => x.Hand_cd == Last_Hand_Actual_Index);
+                LstBoard_cards = Board_cards_var.FindAll(x => x.Hand_cd == Last_Hand_Actual_Index).DefaultIfEmpty(new GlobalModels.Board_cards()).ToList();
 
                 card1Img.Source = LstBoard_cards[0].Card1;
                 card2Img.Source = LstBoard_cards[0].Card2;
@@ -248,7 +248,7 @@ namespace DaldeLia
 
                 lastHandLst.ItemsSource = LstLastHand;
 
-                LstBoard_cards = Board_cards_var.FindAll(x => x.Hand_cd == Last_Hand_Actual_Index);
+                LstBoard_cards = Board_cards_var.FindAll(x => x.Hand_cd == Last_Hand_Actual_Index).DefaultIfEmpty(new GlobalModels.Board_cards()).ToList();
 
                 card1Img.Source = LstBoard_cards[0].Card1;
                 card2Img.Source = LstBoard_cards[0].Card2;
@@ -304,7 +304,7 @@ namespace DaldeLia
 
             try
             {
-                buffer = System.Text.Encoding.UTF8.GetBytes(MessageSent.Text + MessageSent.Text.PadRight(1024 - MessageSent.Text.Length));
+                buffer = System.Text.Encoding.UTF8.GetBytes(MessageSent.Text.PadRight(1024));
 
                 T_new = Cmm_Pull.SetCommandValues("CHATT", MessageSent.Text.Length.ToString(), "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", PlayerAvatar[0].ImageSource.ToString(), buffer);
 

@@ -186,6 +186,7 @@ namespace DaldeLia.Tests
             Assert.Equal(Height * 11.71875 / 100, Panel.HeightRequest, 6);
             Assert.Equal((1d, 0.29), (Bounds.X, Bounds.Y));
             Assert.Equal(Width * 28.5 / 100, Bounds.Width, 6);
+            Assert.Equal(AbsoluteLayoutFlags.PositionProportional, Table.FindByName<Grid>("PlayerBlock05").GetValue(AbsoluteLayout.LayoutFlagsProperty));
 
             Tabletest Test = Servers.On_Main(() => new Tabletest());
             Assert.False(Test.FindByName<SfButton>("FoldBtn").IsVisible);

@@ -2,6 +2,8 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using Microsoft.Data.Sqlite;
 using Syncfusion.ListView.XForms;
 using Syncfusion.XForms.AvatarView;
@@ -83,7 +85,8 @@ namespace DaldeLia.Tests
                 using Rival Other = new Rival(Table, 2);
                 Do("tap EntrarBtn02");
                 Until(() => Servers.Alerted("No se pudo obtener el lugar!"));
-                Do("tap EntrarBtn03");
+                // A second tap before the server answers takes no other seat
+                Servers.On_Main(() => { Program.Do("tap EntrarBtn03"); Program.Do("tap EntrarBtn04"); });
                 Until(() => Text("playername01") == "UserTest01" && Text("playername06") == "UserTest02");
                 Servers.On_Main(() =>
                 {
@@ -104,6 +107,8 @@ namespace DaldeLia.Tests
             Open(0);
             try
             {
+                Type("USRST SubCommand=Lobby User_cd=UserTest03 Player_Pos=4 PlayerBalance=5.00");
+                Until(() => Text("playername04") == "UserTest03");
                 using Rival Other = new Rival(Table, 2);
                 Other.Send("PACTI", "CALL", "", "0.50");
                 Until(() => Text("ActionTxt02") == "CALL");
@@ -168,6 +173,20 @@ namespace DaldeLia.Tests
                     Assert.True(Shows("Player02Card01") && Shows("Player02Card02") && !Shows("PlyActiveCard02"));
                 });
 
+                // Two side pots that arrive before the screen is updated each take their own slot
+                FieldInfo Pot_Index = typeof(NlhTable6Max01).GetField("SidePotIndex", BindingFlags.Instance | BindingFlags.NonPublic);
+                Servers.On_Main(() =>
+                {
+                    Type("ADDSP PotAmount=4.00");
+                    Type("ADDSP PotAmount=5.00");
+                    for (int i = 0; i < 500 && (int)Pot_Index.GetValue(Table) < 3; i++)
+                    {
+                        Thread.Sleep(10);
+                    }
+                });
+                Until(() => Text("SidePot3Txt") == "5.00");
+                Assert.Equal("4.00", Servers.On_Main(() => Text("SidePot2Txt")));
+
                 Type("CLRTB");
                 Until(() => !Shows("SidePot1Txt"));
                 Servers.On_Main(() =>
@@ -189,6 +208,7 @@ namespace DaldeLia.Tests
             try
             {
                 Type("UPDPB Player_Pos=1 PlayerBalance=20.00");
+                Do("type ActionAmountTxt veinte");
                 foreach ((string Options, string Button, string Action) in new[] { ("CA|RA|FO", "CallBtn", "CALL"), ("CH|BE", "CheckBtn", "CHECK"),
                     ("CH|BE", "BetBtn", "BET"), ("CA|RA|FO", "FoldBtn", "FOLD"), ("CA|RA|FO", "RaiseBtn", "RAISE") })
                 {
@@ -240,6 +260,10 @@ namespace DaldeLia.Tests
                 Do("type ActionAmountTxt 2.40");
                 Do("tap -");
                 Assert.Equal("2.40", Raise().Item1);
+
+                Do("type ActionAmountTxt");
+                Do("tap RaiseBtn");
+                Assert.True(Servers.On_Main(() => Shows("ActionPanel")));
 
                 Do("type ActionAmountTxt 25");
                 Until(() => Raise() == ("20.00", "ALLIN"));
@@ -335,11 +359,17 @@ namespace DaldeLia.Tests
                 Assert.StartsWith("UserTest01 Trebol_2", Hand());
                 Do("tap Siguiente");
                 Assert.StartsWith("UserTest01 Trebol_2", Hand());
+
+                // A last hand with no board row shows an empty board, not the one seen before
+                Run_Sql("insert into Player_Card_History values('UserTest01', '4-Trebol', '5-Trebol', 3, 10, 1, 1);");
+                Do("tap MenuExp");
+                Do("tap LastHandBtn");
+                Assert.Equal("UserTest01 Clear Clear 0.00 | File:  File: ", Hand());
             }
             finally
             {
                 Servers.Close_Tables();
-                Run_Sql("delete from Player_Card_History where Hand_cd = 2; delete from Final_Hand_Active_Player where Hand_cd = 2; delete from Board_Card_History where hand_cd = 2;");
+                Run_Sql("delete from Player_Card_History where Hand_cd in (2, 3); delete from Final_Hand_Active_Player where Hand_cd = 2; delete from Board_Card_History where hand_cd = 2;");
             }
         }
 

@@ -390,10 +390,13 @@ namespace DaldeLia
         private void RaiseBtn_Click(object sender, EventArgs e)
         {
             byte[] Ping_T = new byte[1024];
+            if (!decimal.TryParse(ActionAmountTxt.Text, out decimal amount))
+            {
+                return;
+            }
             Global_Turn_Flag = true;
             decimal Balance = 0.00m;
             decimal baseamt = Convert.ToDecimal(BetLbl[0].Text);
-            decimal amount = Convert.ToDecimal(ActionAmountTxt.Text);
             Balance = Get_User_Balance(1);
             if (amount >= Balance)
             {
@@ -414,7 +417,7 @@ namespace DaldeLia
                 ProgressPlayer[0].IsVisible = false;
                 ProgressPlayer[0].Progress = 0;
             });
-            PanPokerDbStructure Cmm_T = Cmm_Pull.SetCommandValues("PACTI", RaiseBtn.Text, "", "", "", "", "", "", "", "", "", "", amtToSend.ToString(), "", "", "", "", "", "", "",
+            PanPokerDbStructure Cmm_T = Cmm_Pull.SetCommandValues("PACTI", amount == Balance ? "ALLIN" : RaiseBtn.Text, "", "", "", "", "", "", "", "", "", "", amtToSend.ToString(), "", "", "", "", "", "", "",
                                                                     "", amount.ToString(), "", "", "", "", "", "", Ping_T);
             SendSerialized(Cmm_T);
         }

@@ -327,8 +327,8 @@ namespace DaldeLia
             Rct_Card_Width = ((2500.0 / ipx_height) * (ScreenWidthValue)) / 100.0;
 
             AbsoluteLayout.SetLayoutBounds(BetIcon03, new Rectangle(0.175, 0.315, Rct_Card_Width, Rct_Card_Height));
-            Rct_Card_Height = ((9000.0 / ipx_width) * (RowHeight1)) / 100.0;
-            Rct_Card_Width = ((9000.0 / ipx_height) * (ScreenWidthValue)) / 100.0;
+            Rct_Card_Height = ((3000.0 / ipx_width) * (RowHeight1)) / 100.0;
+            Rct_Card_Width = ((4000.0 / ipx_height) * (ScreenWidthValue)) / 100.0;
 
             AbsoluteLayout.SetLayoutBounds(ButtonIcon03, new Rectangle(0.115, 0.36, Rct_Card_Width, Rct_Card_Height));
             Rct_Card_Height = ((2000.0 / ipx_width) * (RowHeight1)) / 100.0;

@@ -1,4 +1,4 @@
-// Stands in for Xamarin.Forms' layouts: children, content, grid rows and columns, absolute bounds.
+// Stands in for Xamarin.Forms' layouts: children, content, grid rows and columns, absolute bounds and flags.
 using System.Collections.Generic;
 
 namespace Xamarin.Forms
@@ -53,6 +53,7 @@ namespace Xamarin.Forms
     public class AbsoluteLayout : Layout<View>
     {
         public static readonly BindableProperty LayoutBoundsProperty = new BindableProperty();
+        public static readonly BindableProperty LayoutFlagsProperty = new BindableProperty();
 
         public static void SetLayoutBounds(BindableObject bindable, Rectangle bounds)
         {
@@ -61,6 +62,7 @@ namespace Xamarin.Forms
 
         public static void SetLayoutFlags(BindableObject bindable, AbsoluteLayoutFlags flags)
         {
+            bindable.SetValue(LayoutFlagsProperty, flags);
         }
     }
 

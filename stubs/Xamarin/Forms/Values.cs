@@ -16,7 +16,7 @@ namespace Xamarin.Forms
 
     public enum AbsoluteLayoutFlags
     {
-        All
+        All, PositionProportional
     }
 
     public class Easing

@@ -27,15 +27,15 @@ namespace DaldeLia
         {
             DependencyService.Get<IHideButtomBar>()?.hideButtombar();
 
-            AbsoluteLayout.SetLayoutFlags(PlayerBlock05, AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(PlayerBlock06, AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(PlayerBlock03, AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(PlayerBlock01, AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(PlayerBlock02, AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(BoardCardBlock, AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(ActionPanel, AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(PlayerBlock04, AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(TableGrid01, AbsoluteLayoutFlags.All);
+            AbsoluteLayout.SetLayoutFlags(PlayerBlock05, AbsoluteLayoutFlags.PositionProportional);
+            AbsoluteLayout.SetLayoutFlags(PlayerBlock06, AbsoluteLayoutFlags.PositionProportional);
+            AbsoluteLayout.SetLayoutFlags(PlayerBlock03, AbsoluteLayoutFlags.PositionProportional);
+            AbsoluteLayout.SetLayoutFlags(PlayerBlock01, AbsoluteLayoutFlags.PositionProportional);
+            AbsoluteLayout.SetLayoutFlags(PlayerBlock02, AbsoluteLayoutFlags.PositionProportional);
+            AbsoluteLayout.SetLayoutFlags(BoardCardBlock, AbsoluteLayoutFlags.PositionProportional);
+            AbsoluteLayout.SetLayoutFlags(ActionPanel, AbsoluteLayoutFlags.PositionProportional);
+            AbsoluteLayout.SetLayoutFlags(PlayerBlock04, AbsoluteLayoutFlags.PositionProportional);
+            AbsoluteLayout.SetLayoutFlags(TableGrid01, AbsoluteLayoutFlags.PositionProportional);
 
             double ChipSizeHeight = 0;
             double TableBlockWidth = 0;

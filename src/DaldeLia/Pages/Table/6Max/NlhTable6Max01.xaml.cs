@@ -24,7 +24,6 @@ namespace DaldeLia
             DatalayerCls DataLayer = new DatalayerCls();
             Task.Run(() =>
             {
-                Command_Stopped = 1;
                 while (Command_Stop_Flag == 0)
                 {
 
@@ -71,7 +70,7 @@ namespace DaldeLia
                     }
 
                 }
-
+                Command_Stopped = 1;
             });
             Command_Stopped = 0;
         }
@@ -557,13 +556,14 @@ namespace DaldeLia
         {
             decimal SidePotamt = System.Convert.ToDecimal(new String(T.PotAmount).Trim());
             SidePotIndex++;
-            if (SidePotIndex < 5)
+            int Pot_Index = SidePotIndex;
+            if (Pot_Index < 5)
             {
                 Device.BeginInvokeOnMainThread(() =>
                 {
-                    SidePotTxt[SidePotIndex].Text = SidePotamt.ToString("0.00");
-                    SidePotTxt[SidePotIndex].IsVisible = true;
-                    SidePoticon[SidePotIndex].IsVisible = true;
+                    SidePotTxt[Pot_Index].Text = SidePotamt.ToString("0.00");
+                    SidePotTxt[Pot_Index].IsVisible = true;
+                    SidePoticon[Pot_Index].IsVisible = true;
                 });
             }
         }

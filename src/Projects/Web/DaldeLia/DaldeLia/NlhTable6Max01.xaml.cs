@@ -67,7 +67,7 @@ namespace DaldeLia
 
             if (ActionAmountTxt.Text.ToString() != "")
             {
-                Convert.ToDecimal(ActionAmountTxt.Text);
+                decimal.TryParse(ActionAmountTxt.Text, out decimal _);
             }
 
             if(Player_pos == 1)
@@ -558,7 +558,10 @@ namespace DaldeLia
             Player_Balance = Convert.ToDecimal(new string(T.PlayerBalance).Trim());
             SubCmd = new string(T.SubCommand).Trim();
 
-            Player_Pos = Get_Table_Relative_Pos(Player_Pos, Max_NUm_Players);
+            if (SubCmd != "Lobby")
+            {
+                Player_Pos = Get_Table_Relative_Pos(Player_Pos, Max_NUm_Players);
+            }
 
             if (Avatar_cd == "")
             {
@@ -703,7 +706,6 @@ namespace DaldeLia
             byte[] TahitiArray = new byte[1024];
 
 
-            Entering_Sit_Flag = true;
             Status_Sit_Flag = false;
 
 
@@ -719,6 +721,7 @@ namespace DaldeLia
                 while (!Status_Sit_Flag) ;
 
             });
+            Entering_Sit_Flag = true;
 
             if (Status_Sit_Value == "OK")
             {
