@@ -380,12 +380,19 @@ namespace DaldeLia
 
         private void IncreaseRaise(object sender, EventArgs ee)
         {
-            ActionAmountTxt.Text = (decimal.Parse(ActionAmountTxt.Text) + Public_Big_Blind_Amt).ToString("0.00");
+            if (decimal.TryParse(ActionAmountTxt.Text, out decimal amount))
+            {
+                ActionAmountTxt.Text = (amount + Public_Big_Blind_Amt).ToString("0.00");
+            }
         }
 
         private void DecreaseRaise(object sender, EventArgs ee)
         {
-            decimal temp = decimal.Parse(ActionAmountTxt.Text) - Public_Big_Blind_Amt;
+            if (!decimal.TryParse(ActionAmountTxt.Text, out decimal amount))
+            {
+                return;
+            }
+            decimal temp = amount - Public_Big_Blind_Amt;
 
             if (temp >= Public_MaxStreetAmt)
             {

@@ -92,6 +92,7 @@ namespace DaldeLia.Tests
                 {
                     Assert.Equal("0.00", Text("playerbalance01"));
                     Assert.True(Shows("PlayerBlock06"));
+                    Assert.Equal(AbsoluteLayoutFlags.PositionProportional, View<StackLayout>("PlayerBlock06").GetValue(AbsoluteLayout.LayoutFlagsProperty));
                     Assert.False(Shows("EntrarBtn01") || Shows("EntrarBtn04"));
                 });
             }
@@ -263,6 +264,8 @@ namespace DaldeLia.Tests
 
                 Do("type ActionAmountTxt");
                 Do("tap RaiseBtn");
+                Do("tap +");
+                Do("tap -");
                 Assert.True(Servers.On_Main(() => Shows("ActionPanel")));
 
                 Do("type ActionAmountTxt 25");
