@@ -237,13 +237,14 @@ namespace DaldeLia.Example
                     else
                         Console.WriteLine("no hay campo " + Parts[1]);
                     return;
-                case "pick" when Parts.Length == 3:
+                case "pick" when Parts.Length == 3 && int.TryParse(Parts[2], out int Index) && Index >= 0:
                     object Picked = Shown.FindByName(Parts[1]);
-                    int Index = int.Parse(Parts[2]);
-                    if (Picked is SfListView List)
+                    if (Picked is SfListView List && Index < List.ItemsSource.Cast<object>().Count())
                         List.SendSelectionChanged(List.ItemsSource.Cast<object>().ElementAt(Index));
-                    else if (Picked is SfComboBox Combo)
+                    else if (Picked is SfComboBox Combo && Index < (Combo.DataSource ?? Combo.ComboBoxSource).Cast<object>().Count())
                         Combo.SendSelectionChanged((Combo.DataSource ?? Combo.ComboBoxSource).Cast<object>().ElementAt(Index));
+                    else
+                        Console.WriteLine("no hay elemento " + Parts[2] + " en " + Parts[1]);
                     return;
                 case "tap" when Parts.Length >= 2:
                     string Key = line.Substring(4).Trim();

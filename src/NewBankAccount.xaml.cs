@@ -40,10 +40,10 @@ namespace DaldeLia
                 if (CnnStr != "")
                 {
                     Query = "select bankaccount_cd,user_cd,bankname,bankusername,bankaccountnumber from BankAccount";
-                    ParamList = "ConexionStr=" + CnnStr + "&" + "Select_var=" + Query + "&" + "WhereFields=user_cd" + "&" + "Wherevalues=" + Global_Variables.Global_user_cd;
+                    ParamList = "ConexionStr=" + Uri.EscapeDataString(CnnStr) + "&" + "Select_var=" + Query + "&" + "WhereFields=user_cd" + "&" + "Wherevalues=" + Uri.EscapeDataString(Global_Variables.Global_user_cd);
                     JsonStr = mws.CallWebService("DisconnectedSelect", ParamList);
 
-                    ParamList = "ConexionStr=" + CnnStr + "&" + "table_Var=BankAccount" + "&" + "FieldsToBeInserted=user_cd" + "|" + "bankname" + "|" + "bankusername" + "|" + "bankaccountnumber" + "&" + "ValiuesToBeInserted=" + Global_Variables.Global_user_cd + "|" + BankNameCmb.Text + "|" + benefusertxt.Text + "|" + bankaccountnumber.Text;
+                    ParamList = "ConexionStr=" + Uri.EscapeDataString(CnnStr) + "&" + "table_Var=BankAccount" + "&" + "FieldsToBeInserted=user_cd" + "|" + "bankname" + "|" + "bankusername" + "|" + "bankaccountnumber" + "&" + "ValiuesToBeInserted=" + Uri.EscapeDataString(Global_Variables.Global_user_cd + "|" + BankNameCmb.Text + "|" + benefusertxt.Text + "|" + bankaccountnumber.Text);
                     CnnStr = mws.CallWebService("DisconnectedInsert", ParamList);
                     if (int.TryParse(CnnStr, out int inserted) && inserted > 0)
                     {

@@ -49,7 +49,7 @@ namespace DaldeLia
                     ParamList = "sever=" + Global_Variables.Global_Db_Host + "&DataBaseName= YOUR_DATABASE&User= YOUR_DB_USER&Password=YOUR_DB_PASSWORD";
                     CnnStr = CallWebServices.CallWebService("Create_Conexion_String", ParamList);
 
-                    ParamList = "ConexionStr=" + CnnStr + "&email=" + Uri.EscapeDataString(emailtxt.Text ?? string.Empty) + "&user_cd=" + Uri.EscapeDataString(usertxt.Text ?? string.Empty) + "&password=" + Uri.EscapeDataString(password01.Text ?? string.Empty);
+                    ParamList = "ConexionStr=" + Uri.EscapeDataString(CnnStr) + "&email=" + Uri.EscapeDataString(emailtxt.Text ?? string.Empty) + "&user_cd=" + Uri.EscapeDataString(usertxt.Text ?? string.Empty) + "&password=" + Uri.EscapeDataString(password01.Text ?? string.Empty);
                     CnnStr = CallWebServices.CallWebService("Create_Account", ParamList);
 
                 });

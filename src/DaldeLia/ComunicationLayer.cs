@@ -77,7 +77,8 @@ namespace DaldeLia
             }
         }
 
-        // Cada línea recibida pasa, deserializada, a la cola de comandos
+        // Cada línea recibida pasa, deserializada, a la cola de comandos; una línea que no se deserializa se anota y se salta.
+        // Si la lectura falla o el servidor cierra, la conexión queda como desconectada (las mesas lo vigilan)
         private void Read_Commands()
         {
             try
@@ -86,7 +87,14 @@ namespace DaldeLia
                 string Line;
                 while ((Line = Reader.ReadLine()) != null)
                 {
-                    Cmm_Pull.Add_Command(Serializer.ByteToObj(Encoding.UTF8.GetBytes(Line)));
+                    try
+                    {
+                        Cmm_Pull.Add_Command(Serializer.ByteToObj(Encoding.UTF8.GetBytes(Line)));
+                    }
+                    catch (Exception Ex)
+                    {
+                        new DatalayerCls().Insert_Error(Ex.Message, "Read_Commands");
+                    }
                 }
             }
             catch (Exception)

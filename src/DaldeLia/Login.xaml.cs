@@ -82,7 +82,7 @@ namespace DaldeLia
                 });
 
                 string selVar = "select user_cd from UserInApp";
-                ParamList = "ConexionStr=" + CnnStr + "&Select_var=" + selVar + "&WhereFields=user_cd|password" + "&Wherevalues=" + usertxt.Text + "|" + pwdtxt.Text;
+                ParamList = "ConexionStr=" + Uri.EscapeDataString(CnnStr) + "&Select_var=" + selVar + "&WhereFields=user_cd|password" + "&Wherevalues=" + Uri.EscapeDataString(usertxt.Text + "|" + pwdtxt.Text);
                 JsonStr = "";
                 await Task.Run(() =>
                 {
@@ -136,7 +136,7 @@ namespace DaldeLia
             {
                 selVar = "select versionno from ActualVersion";
 
-                ParamList = "ConexionStr=" + verstionApp + "&Select_var=" + selVar + "&WhereFields=&Wherevalues=";
+                ParamList = "ConexionStr=" + Uri.EscapeDataString(verstionApp) + "&Select_var=" + selVar + "&WhereFields=&Wherevalues=";
                 tmpResult = wm01.CallWebService("DisconnectedSelect", ParamList);
                 if (tmpResult != "")
                 {

@@ -10,7 +10,7 @@ namespace DaldeLia
 		{
             InitializeComponent();
 
-			var Url = "http://payments.example/Cajero.aspx?Payer_User=" + Global_Variables.Global_user_cd;
+			var Url = "http://payments.example/Cajero.aspx?Payer_User=" + System.Uri.EscapeDataString(Global_Variables.Global_user_cd);
             WebViewvar.Source = Url;
 
         }

@@ -85,6 +85,23 @@ namespace DaldeLia.Tests
         }
 
         [Fact]
+        public void A_Password_With_Form_Characters_Logs_In()
+        {
+            Sql("insert into UserInApp (user_cd, password, email) values ('Nuevo03', 'a+b&c=d%', 'nuevo03@example.com')");
+            try
+            {
+                Servers.Start_App();
+                Servers.On_Main(() => { Program.Do("type usertxt Nuevo03"); Program.Do("type pwdtxt a+b&c=d%"); Program.Do("tap Entrar"); });
+                Servers.Wait_Until(() => Program.Shown_Page() is Obnorex);
+                Assert.Equal("Nuevo03", Global_Variables.Global_user_cd);
+            }
+            finally
+            {
+                Sql("delete from UserInApp where user_cd = 'Nuevo03'");
+            }
+        }
+
+        [Fact]
         public void Register_Refuses_Differing_Passwords_And_An_Existing_User_And_Creates_A_New_One()
         {
             Servers.Start_App();
@@ -134,6 +151,10 @@ namespace DaldeLia.Tests
                 Servers.On_Main(() => { Program.Do("pick AccountCmb 0"); Program.Do("type MontoTxt veinte"); Program.Do("tap Aceptar"); });
                 Assert.True(Servers.Alerted("Error|Coloque un monto valido"));
 
+                Servers.On_Main(() => { Program.Do("type MontoTxt -5"); Program.Do("tap Aceptar"); Program.Do("type MontoTxt 0"); Program.Do("tap Aceptar"); });
+                Assert.False(Page01.FindByName<SfPopupLayout>("popup").IsOpen);
+                Assert.Equal("0", Sql("select count(*) from WithDraw"));
+
                 Servers.On_Main(() => { Program.Do("type MontoTxt 25"); Program.Do("tap Aceptar"); });
                 Assert.Equal("25.00", Page01.FindByName<Entry>("MontoTxt").Text);
                 Assert.True(Page01.FindByName<SfPopupLayout>("popup").IsOpen);
@@ -156,11 +177,13 @@ namespace DaldeLia.Tests
                 Servers.On_Main(() =>
                 {
                     Program.Do("pick BankNameCmb 1");
-                    Program.Do("type benefusertxt Usuario Prueba");
+                    Program.Do("type benefusertxt Usuario & Hijos+Cia 100%");
                     Program.Do("type bankaccountnumber 0402009876543");
                     Program.Do("tap WithDrawAccept");
                 });
                 Servers.Wait_Until(() => Page02.FindByName<SfPopupLayout>("popup").IsOpen);
+
+                Assert.Equal("Usuario & Hijos+Cia 100%", Sql("select bankusername from BankAccount where bankaccount_cd = 2"));
 
                 Servers.On_Main(() => Program.Do("tap popup"));
                 Assert.Same(Page01, Servers.On_Main(Program.Shown_Page));

@@ -32,7 +32,7 @@ namespace DaldeLia
                 return;
             }
 
-            if (Decimal.TryParse(MontoTxt.Text, out _) == false)
+            if (Decimal.TryParse(MontoTxt.Text, out decimal Monto) == false || Monto <= 0)
             {
                 DisplayAlert("Error", "Coloque un monto valido", "OK");
                 return;
@@ -45,7 +45,7 @@ namespace DaldeLia
             if (Query != "")
             {
                 string[] Selements = AccountCmb.Text.Split('|');
-                Params = "ConexionStr=" + Query +
+                Params = "ConexionStr=" + Uri.EscapeDataString(Query) +
                     "&table_Var=WithDraw&FieldsToBeInserted=bankaccount_cd|withdrawstatus_cd|amt|date_of_withdraw|Time_of_withdraw&ValiuesToBeInserted=" +
                     Selements[0].Trim() + "|1000|" + MontoTxt.Text + "|" + DateTime.Now.ToShortDateString() + "|"+ DateTime.Now.ToShortTimeString();
 
@@ -72,7 +72,7 @@ namespace DaldeLia
             if (Query!="")
             {
                 string Select = "select bankaccount_cd,user_cd,bankname,bankusername,bankaccountnumber from BankAccount";
-                Params = "ConexionStr=" + Query + "&Select_var=" + Select + "&WhereFields=user_cd&Wherevalues=" + Global_Variables.Global_user_cd;
+                Params = "ConexionStr=" + Uri.EscapeDataString(Query) + "&Select_var=" + Select + "&WhereFields=user_cd&Wherevalues=" + Uri.EscapeDataString(Global_Variables.Global_user_cd);
                 var Result = _webmethods.CallWebService("DisconnectedSelect", Params);
 
                 if (Result != "")
