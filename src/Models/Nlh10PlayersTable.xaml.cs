@@ -792,12 +792,13 @@ namespace DaldeLia
 
 
             SidePotIndex = SidePotIndex + 1;
+            int Pot_Index = SidePotIndex;
             if (SidePotIndex < 5 )
                 Device.BeginInvokeOnMainThread(() =>
                 {
-                    SidePotTxt[SidePotIndex].Text = SidePotamt.ToString("0.00");
-                    SidePotTxt[SidePotIndex].IsVisible = true;
-                    SidePoticon[SidePotIndex].IsVisible = true;
+                    SidePotTxt[Pot_Index].Text = SidePotamt.ToString("0.00");
+                    SidePotTxt[Pot_Index].IsVisible = true;
+                    SidePoticon[Pot_Index].IsVisible = true;
                 });
 
         }

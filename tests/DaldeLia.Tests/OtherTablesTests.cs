@@ -125,6 +125,9 @@ namespace DaldeLia.Tests
                 Assert.Equal("Mesa 8", Table.Title);
                 Servers.Game.Send_Line("SHWNE SubCommand=Lobby");
                 Servers.Wait_Until(() => Table.FindByName<Label>("playername03").Text == "Entrar");
+                // Before I sit, seats come in the server's numbering.
+                Servers.Game.Send_Line("USRST SubCommand=Lobby User_cd=Otro Player_Pos=10 MaxTablePlayers=10 PlayerBalance=50.00");
+                Servers.Wait_Until(() => Table.FindByName<Label>("playername10").Text == "Otro");
                 Servers.On_Main(() => Program.Do("tap playername03"));
                 Servers.Wait_Until(() => Table.FindByName<Label>("playername01").Text == "UserTest01" && Table.FindByName<Label>("playername03").Text == "Libre");
 
@@ -138,6 +141,18 @@ namespace DaldeLia.Tests
 
                 Servers.On_Main(() => Program.Do("tap CallBtn"));
                 Servers.Wait_Until(() => Table.FindByName<Label>("ActionTxt01").Text == "CALL" && Table.FindByName<Label>("BetLbl01").Text == "2.00");
+
+                // Side pots read while the screen is busy each keep their own place.
+                FieldInfo Pots = typeof(Nlh10PlayersTable).GetField("SidePotIndex", BindingFlags.Instance | BindingFlags.NonPublic);
+                Servers.On_Main(() =>
+                {
+                    foreach (string Amount in new[] { "1.00", "2.00", "3.00", "4.00" })
+                    {
+                        Servers.Game.Send_Line("ADDSP PotAmount=" + Amount);
+                    }
+                    Servers.Wait_Until(() => (int)Pots.GetValue(Table) == 4);
+                });
+                Servers.Wait_Until(() => Enumerable.Range(1, 4).All(n => Table.FindByName<Label>("SidePot" + n + "Txt").Text == n + ".00"));
 
                 Servers.Game.Send_Line("CHATT SubCommand=4 User_cd=Otro Avatar=\"File: Avatar02.png\" Binary_Data=SG9sYQ==");
                 GettingStartedViewModel Chat = (GettingStartedViewModel)typeof(Nlh10PlayersTable).GetField("Gsvm", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Table);
@@ -162,6 +177,54 @@ namespace DaldeLia.Tests
             finally
             {
                 Servers.Game.Start(5090);
+                Servers.Close_Tables();
+            }
+        }
+
+        [Fact]
+        public void Nlh10PlayersTable_Left_Toggle_Shows_The_Previous_Table()
+        {
+            Nlh10PlayersTable Table = Open(8, "10", (l, p, i) => new Nlh10PlayersTable(l, p, i));
+            ContentPage Before = Servers.On_Main(() => new ContentPage { Title = "Mesa 1" });
+            try
+            {
+                // Shown as the lobby shows a table: the current page of the open tables.
+                Servers.On_Main(() =>
+                {
+                    Global_Variables.GametableList.Children.Insert(0, Before);
+                    Global_Variables.GametableList.SelectedItem = Table;
+                    Program.Do("tap <");
+                });
+                Assert.Same(Before, Servers.On_Main(Program.Shown_Page));
+            }
+            finally
+            {
+                Servers.On_Main(() => Global_Variables.GametableList.Children.Remove(Before));
+                Servers.Close_Tables();
+            }
+        }
+
+        [Fact]
+        public void Nlh10PlayersTable_Funds_Wait_For_The_Balance_Off_The_Screen()
+        {
+            Nlh10PlayersTable Table = Open(8, "10", (l, p, i) => new Nlh10PlayersTable(l, p, i));
+            try
+            {
+                Servers.Game.Send_Line("SHWNE SubCommand=Lobby");
+                Servers.Wait_Until(() => Table.FindByName<Label>("playername04").Text == "Entrar");
+                Servers.On_Main(() => Program.Do("tap playername04"));
+                Servers.Wait_Until(() => Table.FindByName<SfButton>("FondosBtn").IsEnabled);
+                Servers.On_Main(() => Program.Do("tap FondosBtn"));
+                Servers.Wait_Until(() => Table.FindByName<Frame>("AddFoundsFrm").IsVisible && Table.FindByName<Label>("ActualAccountFoundsLbl").Text.StartsWith("Saldo Actual: "));
+
+                // A balance that never comes (the table no longer reads the server) leaves the screen free.
+                typeof(Nlh10PlayersTable).GetField("Command_Stop_Flag", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Table, 1);
+                Task Tap = Device.InvokeOnMainThreadAsync(() => Program.Do("tap FondosBtn"));
+                Assert.True(SpinWait.SpinUntil(() => Tap.IsCompleted, 5000));
+            }
+            finally
+            {
+                typeof(Nlh10PlayersTable).GetField("Flag_Userbalance", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Table, true);
                 Servers.Close_Tables();
             }
         }

@@ -208,15 +208,18 @@ namespace DaldeLia
         private void RaiseBtn_Click(object sender, EventArgs e)
         {
             byte[] dummybytearray = new byte[1024];
+            decimal RaisedAmt;
 
-
+            if (!decimal.TryParse(ActionAmountTxt.Text, out RaisedAmt))
+            {
+                return;
+            }
 
             Global_Turn_Flag = true;
             decimal Balance = 00.00m;
 
 
             decimal BetAmt = Convert.ToDecimal(BetLbl[0].Text);
-            decimal RaisedAmt = Convert.ToDecimal(ActionAmountTxt.Text);
 
             Balance = Get_User_Balance(1);
 
@@ -247,7 +250,7 @@ namespace DaldeLia
             });
 
 
-            PanPokerDbStructure T = Cmm_Pull.SetCommandValues("PACTI", RaiseBtn.Text, "", "", "", "", "", "", "", "", "", "", BetAmt_.ToString(), "", "", "", "", "", "", "", "", RaisedAmt.ToString(), "", "", "", "", "", "", dummybytearray);
+            PanPokerDbStructure T = Cmm_Pull.SetCommandValues("PACTI", RaisedAmt == Balance ? "ALLIN" : RaiseBtn.Text, "", "", "", "", "", "", "", "", "", "", BetAmt_.ToString(), "", "", "", "", "", "", "", "", RaisedAmt.ToString(), "", "", "", "", "", "", dummybytearray);
 
             SendSerialized(T);
 
@@ -396,15 +399,18 @@ namespace DaldeLia
         }
 
 
-        private void FondosBtn_Click(object sender, EventArgs e)
+        private async void FondosBtn_Click(object sender, EventArgs e)
         {
             byte[] dummybytearray = new byte[1024];
             PanPokerDbStructure T = Cmm_Pull.SetCommandValues("GUSRBL", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", dummybytearray);
             SendSerialized(T);
-            while (!Flag_Userbalance)
+            await System.Threading.Tasks.Task.Run(() =>
             {
-                Thread.Sleep(10);
-            }
+                while (!Flag_Userbalance)
+                {
+                    Thread.Sleep(10);
+                }
+            });
             Flag_Userbalance = false;
             Device.BeginInvokeOnMainThread(() =>
             {
@@ -463,7 +469,7 @@ namespace DaldeLia
         private void ToggleLefTable(object sender, EventArgs e)
         {
             int index_;
-            Page Page_ = Navigation.NavigationStack.FirstOrDefault(p => p.Title == this.Title);
+            Page Page_ = Global_Variables.TablePages.FirstOrDefault(p => p.Title == this.Title);
 
             if (Page_ != null)
             {
@@ -473,7 +479,7 @@ namespace DaldeLia
 
 
                     Page_ = null;
-                    Page_ = Navigation.NavigationStack.FirstOrDefault(p => p.Title == Global_Variables.PagenameLst[index_ - 1]);
+                    Page_ = Global_Variables.TablePages.FirstOrDefault(p => p.Title == Global_Variables.PagenameLst[index_ - 1]);
                     if (Page_ != null)
                     {
 
@@ -683,6 +689,7 @@ namespace DaldeLia
             }
             catch (Exception)
             {
+                DisplayAlert("Última mano", "No se pudo cargar la última mano", "OK");
             }
         }
 

@@ -16,7 +16,7 @@ namespace DaldeLia
                 FoldBtn.IsVisible = false;
                 CheckBtn.IsVisible = false;
                 CallBtn.IsVisible = false;
-                BetBtn.IsEnabled = false;
+                BetBtn.IsVisible = false;
                 RaiseBtn.IsVisible = false;
 
                 FoldBtn.IsEnabled = true;
@@ -204,7 +204,7 @@ namespace DaldeLia
             var Index = App.Server_Original_card.IndexOf(p);
             Card = App.Mobile_card[Index];
 
-            Device.BeginInvokeOnMainThread(() =>
+            Device.BeginInvokeOnMainThread(async () =>
             {
                 if ((Player_pos == 1) && (SubsCommand != "Lobby"))
                 {
@@ -252,7 +252,7 @@ namespace DaldeLia
                         Playercard[Player_pos - 1].Card01.Rotation = 0;
                     }
 
-                    Task.Delay(300);
+                    await Task.Delay(300);
 
                     var _player = CrossSimpleAudioPlayer.Current;
                     _player.Load("cardSlide5.wav");
@@ -449,7 +449,10 @@ namespace DaldeLia
             decimal Player_Balance = Convert.ToDecimal(new String(T.PlayerBalance).Trim());
             string SubsCommand = new String(T.SubCommand).Trim();
 
-            Player_Pos = Get_Table_Relative_Pos(Player_Pos, MaximumTablePlayers);
+            if (SubsCommand != "Lobby")
+            {
+                Player_Pos = Get_Table_Relative_Pos(Player_Pos, MaximumTablePlayers);
+            }
 
             if (Avatar_cd == "")
             {
