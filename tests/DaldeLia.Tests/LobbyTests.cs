@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using GlobalModels;
 using Newtonsoft.Json;
 using Syncfusion.ListView.XForms;
@@ -40,6 +41,45 @@ namespace DaldeLia.Tests
         }
 
         [Fact]
+        public void Lobby_Says_So_When_The_Web_Service_Is_Unreachable()
+        {
+            Servers.Open_Lobby();
+            Servers.On_Main(() => Program.Do("back"));
+            Servers.Wait_Until(() => Program.Shown_Page() is Obnorex);
+            Global_Variables.Global_Services_Host = "localhost:1";
+            try
+            {
+                Servers.On_Main(() => Program.Do("tap MesasBtn"));
+                Servers.Wait_Until(() => Servers.Alerted("Alerta|No se pudo obtener la lista de mesas"));
+            }
+            finally
+            {
+                Global_Variables.Global_Services_Host = "localhost:5080";
+            }
+        }
+
+        [Fact]
+        public void The_Table_Page_Is_Made_On_The_Main_Thread()
+        {
+            Servers.Open_Lobby();
+            using ManualResetEventSlim Main_Free = new ManualResetEventSlim();
+            try
+            {
+                // the main thread is held after the tap: a page made off it would join the open tables meanwhile
+                Xamarin.Forms.Device.BeginInvokeOnMainThread(() => { Program.Do("pick nlhgameslst 0"); Main_Free.Wait(); });
+                Thread.Sleep(2000);
+                Assert.Empty(Global_Variables.GametableList.Children);
+                Main_Free.Set();
+                Servers.Wait_Until(() => Program.Shown_Page() is NlhTable6Max01);
+            }
+            finally
+            {
+                Main_Free.Set();
+                Servers.Close_Tables();
+            }
+        }
+
+        [Fact]
         public void A_Table_Refused_Or_Silent_Gives_Its_Alert()
         {
             const string Recent = "Alerta|Puede que hallas estado en esta mesa recientemente", Unavailable = "Alerta|la mesa no se encuentra disponible";
@@ -49,6 +89,14 @@ namespace DaldeLia.Tests
             TcpListener Listener = new TcpListener(IPAddress.Loopback, 0);
             Listener.Start();
             Global_Variables.Port = ((IPEndPoint)Listener.LocalEndpoint).Port;
+            Thread Main = Servers.On_Main(() => Thread.CurrentThread);
+            bool Alert_On_Main = false;
+            var Answer_Alert = Xamarin.Forms.Page.AlertHandler;
+            Xamarin.Forms.Page.AlertHandler = (page, title, message, accept, cancel) =>
+            {
+                Alert_On_Main |= Thread.CurrentThread == Main;
+                return Answer_Alert(page, title, message, accept, cancel);
+            };
             try
             {
                 // null: the server says nothing and the lobby gives up after its ~30 s wait
@@ -71,9 +119,12 @@ namespace DaldeLia.Tests
                 }
                 Assert.Empty(Global_Variables.GametableList.Children);
                 Assert.Same(Lobby, Servers.On_Main(Program.Shown_Page));
+                // the silent table's alert comes from the worker that waits for the reply: it must go through the main thread
+                Assert.True(Alert_On_Main);
             }
             finally
             {
+                Xamarin.Forms.Page.AlertHandler = Answer_Alert;
                 Listener.Stop();
                 Global_Variables.Port = 5090;
             }

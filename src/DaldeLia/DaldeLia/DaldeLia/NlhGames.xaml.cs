@@ -80,7 +80,7 @@ namespace DaldeLia
                                 "on\r\n" +
                                 "F.sesion_cd=E.sesion_cd\r\n" +
                                 "and\r\n" +
-                                "F.Tables_cd=F.Tables_cd";
+                                "F.Tables_cd=E.Tables_cd";
 
                     result = "ConexionStr=" + conexionstring + "&Select_var=" + query + "&WhereFields=E.sesion_status_cd&Wherevalues=1001";
 
@@ -104,7 +104,7 @@ namespace DaldeLia
                                 dttable01 = (DataTable) JsonConvert.DeserializeObject(result01, (typeof(DataTable)));
                                 PlayerCount_var = dttable01.Rows[0]["PlayerCount"].ToString();
                             }
-                            if (PlayerCount_var == null)
+                            if (result01 == "")
                                 PlayerCount_var = "0";
 
                             Gameslst.Add(new GameInfo()
@@ -125,6 +125,10 @@ namespace DaldeLia
                         }
                     });
                 }
+                else
+                {
+                    await DisplayAlert("Alerta", "No se pudo obtener la lista de mesas, por favor vuelve a intentarlo.", "OK");
+                }
 
                 nlhgameslst.ItemsSource = Gameslst;
                 busyindicator.IsBusy = false;
@@ -132,16 +136,20 @@ namespace DaldeLia
             catch (WebException ex)
             {
                 var msg = ex.Message;
+                busyindicator.IsBusy = false;
+                await DisplayAlert("Alerta", "No se pudo obtener la lista de mesas, por favor vuelve a intentarlo.", "OK");
             }
             catch (Exception e)
             {
                 DataLayer.Insert_Error(e.Message, "Start_Process_Command");
+                busyindicator.IsBusy = false;
+                await DisplayAlert("Alerta", "No se pudo obtener la lista de mesas, por favor vuelve a intentarlo.", "OK");
             }
         }
 
-        private void EnterToLobby(object sender, Syncfusion.ListView.XForms.ItemSelectionChangedEventArgs e)
+        private async void EnterToLobby(object sender, Syncfusion.ListView.XForms.ItemSelectionChangedEventArgs e)
         {
-            EnterToLobby02(sender, e);
+            await EnterToLobby02(sender, e);
         }
 
         private async Task EnterToLobby02(object sender, Syncfusion.ListView.XForms.ItemSelectionChangedEventArgs e)
@@ -214,9 +222,12 @@ namespace DaldeLia
 
                         if ((statsitflag != "STASIT"))
                         {
-                            busyindicator.IsBusy = false;
-                            Comm_Layer.Close_Conexion();
-                            DisplayAlert("Alerta", "la mesa no se encuentra disponible", "OK");
+                            Device.BeginInvokeOnMainThread(() =>
+                            {
+                                busyindicator.IsBusy = false;
+                                Comm_Layer.Close_Conexion();
+                                DisplayAlert("Alerta", "la mesa no se encuentra disponible", "OK");
+                            });
                             return;
                         }
                         statsitflag = new string(T.SubCommand).Trim();
@@ -224,7 +235,7 @@ namespace DaldeLia
 
                     if (statsitflag == "OK")
                     {
-                        await Task.Run(() =>
+                        await Device.InvokeOnMainThreadAsync(() =>
                         {
                             Cmm_Pull.Remove_Command(T);
                             Global_Variables.GametableList.Children.Add(new NlhTable6Max01(Comm_Layer, Cmm_Pull, TableInfo));
@@ -251,7 +262,7 @@ namespace DaldeLia
                         Comm_Layer.Close_Conexion();
                         await DisplayAlert("Alerta", "la mesa no se encuentra disponible", "OK");
                     }
-                    else
+                    else if (i < 3000) // i at 3000: no start reply, already closed and told above
                     {
                         busyindicator.IsBusy = false;
                         Comm_Layer.Close_Conexion();
