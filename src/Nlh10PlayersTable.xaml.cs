@@ -270,7 +270,7 @@ namespace DaldeLia
             AbsoluteLayout.SetLayoutFlags(Player10Card04, Xamarin.Forms.AbsoluteLayoutFlags.All);
             AbsoluteLayout.SetLayoutFlags(Player10Card05, Xamarin.Forms.AbsoluteLayoutFlags.All);
 
-            AbsoluteLayout.SetLayoutFlags(PokerTableImg, Xamarin.Forms.AbsoluteLayoutFlags.All);
+            AbsoluteLayout.SetLayoutFlags(PokerTableImg, Xamarin.Forms.AbsoluteLayoutFlags.PositionProportional);
 
             //board card
 

@@ -123,6 +123,7 @@ namespace DaldeLia.Tests
             try
             {
                 Assert.Equal("Mesa 8", Table.Title);
+                Assert.Equal(AbsoluteLayoutFlags.PositionProportional, Table.FindByName<Image>("PokerTableImg").GetValue(AbsoluteLayout.LayoutFlagsProperty));
                 Servers.Game.Send_Line("SHWNE SubCommand=Lobby");
                 Servers.Wait_Until(() => Table.FindByName<Label>("playername03").Text == "Entrar");
                 // Before I sit, seats come in the server's numbering.
