@@ -117,6 +117,81 @@ namespace DaldeLia.Tests
         }
 
         [Fact]
+        public void NlhTable6Max04_Raise_Takes_The_Typed_Amount_And_An_Emptied_Or_Wrong_One_Does_Nothing()
+        {
+            NlhTable6Max04 Table = Open(7, "6|0|0", (l, p, i) => new NlhTable6Max04(l, p, i));
+            try
+            {
+                Servers.On_Main(() => Program.Do("tap EntrarBtn02"));
+                Servers.Wait_Until(() => Table.FindByName<Label>("playername01").Text == "UserTest01");
+                Servers.Game.Send_Line("UPDPB Player_Pos=2 MaxTablePlayers=6 PlayerBalance=100.00");
+                Servers.On_Main(() => Program.Do("type ActionAmountTxt x"));
+                Servers.Game.Send_Line("WPACT Player_Pos=2 MaxTablePlayers=6 Command_Sequential=CA|RA|FO PlayerActionAmount=2.00 Player_Bet_Total_Amt=4.00 PlayerMaxTimetoAct=30");
+                Servers.Wait_Until(() => Table.FindByName<Grid>("ActionPanel").IsVisible && Table.FindByName<Label>("playerbalance01").Text == "100.00");
+
+                Servers.On_Main(() => Program.Do("type ActionAmountTxt"));
+                Servers.On_Main(() => Program.Do("tap RaiseBtn"));
+                Servers.On_Main(() => Program.Do("tap +"));
+                Servers.On_Main(() => Program.Do("tap -"));
+                Assert.True(Servers.On_Main(() => Table.FindByName<Grid>("ActionPanel").IsVisible && Table.FindByName<Label>("ActionTxt01").Text == ""));
+
+                Servers.On_Main(() => Program.Do("type ActionAmountTxt 10.00"));
+                Servers.On_Main(() => Program.Do("tap RaiseBtn"));
+                Servers.Wait_Until(() => Table.FindByName<Label>("ActionTxt01").Text == "RAISE" && Table.FindByName<Label>("BetLbl01").Text == "10.00"
+                    && !Table.FindByName<Grid>("ActionPanel").IsVisible);
+            }
+            finally
+            {
+                Leave(Table);
+            }
+        }
+
+        [Fact]
+        public void NlhTable6Max04_Funds_Wait_For_A_Slow_Balance_Without_Freezing_The_Screen()
+        {
+            NlhTable6Max04 Table = Open(7, "6|0|0", (l, p, i) => new NlhTable6Max04(l, p, i));
+            try
+            {
+                Servers.On_Main(() => Program.Do("tap EntrarBtn02"));
+                Servers.Wait_Until(() => Table.FindByName<Label>("playername01").Text == "UserTest01");
+                // The game server is busy for a while before it answers the balance.
+                object Busy = typeof(GameServer.Server).GetField("gate", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Servers.Game);
+                lock (Busy)
+                {
+                    Device.BeginInvokeOnMainThread(() => Program.Do("tap FondosBtn"));
+                    Assert.True(Device.InvokeOnMainThreadAsync(() => true).Wait(1000), "la pantalla quedó congelada");
+                }
+                Servers.Wait_Until(() => Table.FindByName<Frame>("AddFoundsFrm").IsVisible && Table.FindByName<Label>("ActualAccountFoundsLbl").Text.StartsWith("Saldo Actual: "));
+            }
+            finally
+            {
+                Leave(Table);
+            }
+        }
+
+        [Fact]
+        public void NlhTable6Max04_Side_Pots_Arriving_Together_Show_Each_In_Its_Own_Place()
+        {
+            NlhTable6Max04 Table = Open(7, "6|0|0", (l, p, i) => new NlhTable6Max04(l, p, i));
+            try
+            {
+                // Both side pots arrive while the screen is still busy.
+                Servers.On_Main(() =>
+                {
+                    Servers.Game.Send_Line("ADDSP PotAmount=10.00");
+                    Servers.Game.Send_Line("ADDSP PotAmount=20.00");
+                    Thread.Sleep(1000);
+                });
+                Servers.Wait_Until(() => Table.FindByName<Label>("SidePot1Txt").Text == "10.00" && Table.FindByName<Label>("SidePot1Txt").IsVisible
+                    && Table.FindByName<Label>("SidePot2Txt").Text == "20.00");
+            }
+            finally
+            {
+                Leave(Table);
+            }
+        }
+
+        [Fact]
         public void Nlh10PlayersTable_Sits_By_Name_Shows_Cards_Acts_And_Receives_Chat()
         {
             Nlh10PlayersTable Table = Open(8, "10", (l, p, i) => new Nlh10PlayersTable(l, p, i));

@@ -475,13 +475,16 @@ namespace DaldeLia
         private void RaiseBtn_Click(object sender, EventArgs e)
         {
             byte[] binary_Data = new byte[1024];
+            if (!decimal.TryParse(ActionAmountTxt.Text, out decimal RiseAmt))
+            {
+                return;
+            }
             Global_Turn_Flag = true;
             decimal Balance = 0.00M;
             decimal Call_Amt;
             string Action = string.Empty;
 
             decimal BetAmt = Convert.ToDecimal(BetLbl[0].Text);
-            decimal RiseAmt = Convert.ToDecimal(ActionAmountTxt.Text);
             Action = RaiseBtn.Text;
 
             Balance = this.Get_User_Balance(1);
@@ -496,15 +499,15 @@ namespace DaldeLia
             if (RiseAmt == Balance)
             {
                 Action = "ALLIN";
-                Device.BeginInvokeOnMainThread(() =>
-                {
-                    ActionPanel.IsVisible = false;
-                    ProgressPlayer[0].IsVisible = false;
-                    ProgressPlayer[0].Progress = 0;
-                    if (RiseAmt == Balance)
-                        RaiseBtn.Text = "ALLIN";
-                });
             }
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                ActionPanel.IsVisible = false;
+                ProgressPlayer[0].IsVisible = false;
+                ProgressPlayer[0].Progress = 0;
+                if (RiseAmt == Balance)
+                    RaiseBtn.Text = "ALLIN";
+            });
 
             LansaNexDbStructure spo = Cmm_Pull.SetCommandValues("PACTI", Action, "", "", "", "", "",
                                 "", "", "", "", "", Call_Amt.ToString(), "",
@@ -637,18 +640,32 @@ namespace DaldeLia
             busyindicator.IsBusy = false;
         }
 
-        private void FondosBtn_Click(object sender, EventArgs e)
+        private async void FondosBtn_Click(object sender, EventArgs e)
         {
             byte[] binary_Data = new byte[1024];
+            int i = 0;
             MenuExp.IsVisible = false;
             LansaNexDbStructure spo = Cmm_Pull.SetCommandValues("GUSRBL", "", "", "", "",
                     "", "", "", "", "", "", "", "", "", "",
                     "", "", "", "", "", "", "", "", "", "", "", "", "", binary_Data);
             SendSerialized(spo);
 
-            while (Flag_Userbalance != true)
+            await Task.Run(() =>
             {
-                Task.Delay(10).Wait();
+                while (Flag_Userbalance != true && i < 3000)
+                {
+                    Task.Delay(10).Wait();
+                    i = i + 1;
+                }
+            });
+
+            if (Flag_Userbalance != true)
+            {
+                Device.BeginInvokeOnMainThread(async () =>
+                {
+                    await DisplayAlert("Fondos", "No se pudo obtener el saldo", "OK");
+                });
+                return;
             }
 
             Flag_Userbalance = false;

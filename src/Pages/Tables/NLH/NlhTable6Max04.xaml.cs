@@ -77,7 +77,7 @@ namespace DaldeLia
                 Player_pos = Get_Table_Relative_Pos(Player_pos, Max_number_Of_Players);
             if(ActionAmountTxt.Text.ToString() != "")
             {
-                Decimal aaa = Convert.ToDecimal(ActionAmountTxt.Text);
+                decimal.TryParse(ActionAmountTxt.Text, out Decimal aaa);
             }
             if ((Player_pos == 1) && (SubCmd != "Lobby"))
             {

@@ -512,13 +512,20 @@ namespace DaldeLia
 
         private void IncreaseRaise(object sender, EventArgs e)
         {
-            this.ActionAmountTxt.Text = (decimal.Parse(ActionAmountTxt.Text) + Public_Big_Blind_Amt).ToString("0.00");
+            if (decimal.TryParse(ActionAmountTxt.Text, out decimal amt))
+            {
+                this.ActionAmountTxt.Text = (amt + Public_Big_Blind_Amt).ToString("0.00");
+            }
         }
 
         private void DecreaseRaise(object sender, EventArgs e)
         {
             decimal Var;
-            Var= decimal.Parse(ActionAmountTxt.Text) - Public_Big_Blind_Amt;
+            if (!decimal.TryParse(ActionAmountTxt.Text, out Var))
+            {
+                return;
+            }
+            Var= Var - Public_Big_Blind_Amt;
 
             if (Var>= Public_MaxStreetAmt)
             {

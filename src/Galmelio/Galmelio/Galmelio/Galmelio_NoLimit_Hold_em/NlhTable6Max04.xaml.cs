@@ -771,13 +771,14 @@ namespace DaldeLia
             decimal SidePotamt = Convert.ToDecimal(new string(T.PotAmount).Trim());
 
             SidePotIndex = SidePotIndex + 1;
+            int Index = SidePotIndex;
             if (SidePotIndex < 5)
             {
                 Device.BeginInvokeOnMainThread(() =>
                 {
-                    SidePotTxt[SidePotIndex].Text = SidePotamt.ToString("0.00");
-                    SidePotTxt[SidePotIndex].IsVisible = true;
-                    SidePoticon[SidePotIndex].IsVisible = true;
+                    SidePotTxt[Index].Text = SidePotamt.ToString("0.00");
+                    SidePotTxt[Index].IsVisible = true;
+                    SidePoticon[Index].IsVisible = true;
                 });
             }
         }
