@@ -62,6 +62,7 @@ namespace DaldeLia
                     catch (Exception error)
                     {
                         string errorMsg = error.Message;
+                        iz.IsDisconnectedVar = true;
                     }
                 }
             }

@@ -159,7 +159,8 @@ namespace DaldeLia.Tests
                 lock (Busy)
                 {
                     Device.BeginInvokeOnMainThread(() => Program.Do("tap FondosBtn"));
-                    Assert.True(Device.InvokeOnMainThreadAsync(() => true).Wait(1000), "la pantalla quedó congelada");
+                    Task<bool> Answered = Device.InvokeOnMainThreadAsync(() => true);
+                    Assert.True(SpinWait.SpinUntil(() => Answered.IsCompleted, 1000), "la pantalla quedó congelada");
                 }
                 Servers.Wait_Until(() => Table.FindByName<Frame>("AddFoundsFrm").IsVisible && Table.FindByName<Label>("ActualAccountFoundsLbl").Text.StartsWith("Saldo Actual: "));
             }

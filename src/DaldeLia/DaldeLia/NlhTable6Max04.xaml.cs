@@ -292,6 +292,11 @@ namespace DaldeLia
 
                 if (Global_Variables.GametableList.Children.Count > 1)
                 {
+                    Device.BeginInvokeOnMainThread(async () =>
+                    {
+                        await DisplayAlert(title, msg, "OK");
+                    });
+
                     Device.BeginInvokeOnMainThread(() =>
                     {
                        Global_Variables.GametableList.Children.Remove(flg01);

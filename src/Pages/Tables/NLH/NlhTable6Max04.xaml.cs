@@ -24,7 +24,7 @@ namespace DaldeLia
                 FoldBtn.IsVisible = false;
                 CheckBtn.IsVisible = false;
                 CallBtn.IsVisible = false;
-                BetBtn.IsEnabled = false;
+                BetBtn.IsVisible = false;
                 RaiseBtn.IsVisible = false;
                 FoldBtn.IsEnabled = true;
                 CheckBtn.IsEnabled = true;
@@ -199,7 +199,7 @@ namespace DaldeLia
                 Player_pos = Get_Table_Relative_Pos(Player_pos, Max_number_Of_Players);
             String A = App.Server_Original_card.Find(x => x.Contains(Card_Name_01));
             Card_Name_01 = App.Mobile_card[App.Server_Original_card.IndexOf(A)];
-            Device.BeginInvokeOnMainThread(() =>
+            Device.BeginInvokeOnMainThread(async () =>
             {
                 var Sound = CrossSimpleAudioPlayer.Current;
                 Sound.Load("cardSlide5.wav");
@@ -228,10 +228,7 @@ namespace DaldeLia
                         PlyActiveCard[Player_pos - 1].Source = "Clear.png";
                         PlyActiveCard[Player_pos - 1].Scale = 0.5;
                         PlyActiveCard[Player_pos - 1].IsVisible = true;
-                        Task.Run(async () =>
-                        {
-                            await RoatetImageAsync(PlyActiveCard[Player_pos - 1]);
-                        });
+                        await RoatetImageAsync(PlyActiveCard[Player_pos - 1]);
                         PlyActiveCard[Player_pos - 1].Rotation = 0;
                     }
                     else
@@ -244,10 +241,7 @@ namespace DaldeLia
                         PlyActiveCard[Player_pos - 1].Scale = 0.8;
                         PlyActiveCard[Player_pos - 1].Rotation = 0;
                         PlyActiveCard[Player_pos - 1].IsVisible = true;
-                        Task.Run(async () =>
-                        {
-                            await RoatetImageAsync(PlyActiveCard[Player_pos - 1]);
-                        });
+                        await RoatetImageAsync(PlyActiveCard[Player_pos - 1]);
                         PlyActiveCard[Player_pos - 1].Rotation = 0;
                     }
                 }

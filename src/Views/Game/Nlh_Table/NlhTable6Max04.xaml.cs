@@ -254,7 +254,7 @@ namespace DaldeLia
                                 retVarServer = MyWebSer.CallWebService("DisconnectedSelect", Var);
                             });
 
-                            if (retVarServer != "[]")
+                            if (retVarServer != "" && retVarServer != "[]")
                             {
                                 datatable = (DataTable)JsonConvert.DeserializeObject(retVarServer, typeof(DataTable));
 
@@ -287,7 +287,7 @@ namespace DaldeLia
                                         }) ;
                                     }
 
-                                    Bc = Board_cards_var.FindAll(x => x.Hand_cd == Last_Hand_Actual_Index);
+                                    Bc = Board_cards_var.FindAll(x => x.Hand_cd == Last_Hand_Actual_Index).DefaultIfEmpty(new Board_cards()).ToList();
 
                                     card1Img.Source = Bc[0].Card1;
                                     card2Img.Source = Bc[0].Card2;
@@ -311,7 +311,7 @@ namespace DaldeLia
             catch (Exception ex)
             {
                 busyindicator.IsBusy = false;
-
+                new DatalayerCls().Insert_Error(ex.Message, "LastHand_Clicked");
             }
 
         }
@@ -340,7 +340,7 @@ namespace DaldeLia
                 x = LastHandLst_var.FindAll(h => h.Hand_cd == Last_Hand_Actual_Index);
                 lastHandLst.ItemsSource = x;
 
-                Bc= Board_cards_var.FindAll(h => h.Hand_cd == Last_Hand_Actual_Index);
+                Bc= Board_cards_var.FindAll(h => h.Hand_cd == Last_Hand_Actual_Index).DefaultIfEmpty(new Board_cards()).ToList();
 
                 card1Img.Source = Bc[0].Card1;
                 card2Img.Source = Bc[0].Card2;
@@ -377,7 +377,7 @@ namespace DaldeLia
                 lastHandLst.ItemsSource = x;
 
 
-                Bc = Board_cards_var.FindAll(h => h.Hand_cd == Last_Hand_Actual_Index);
+                Bc = Board_cards_var.FindAll(h => h.Hand_cd == Last_Hand_Actual_Index).DefaultIfEmpty(new Board_cards()).ToList();
 
                 card1Img.Source = Bc[0].Card1;
                 card2Img.Source = Bc[0].Card2;
@@ -429,8 +429,7 @@ namespace DaldeLia
 
             try
             {
-                Bytes = System.Text.Encoding.UTF8.GetBytes(MessageSent.Text
-                + MessageSent.Text.PadRight(1024 - MessageSent.Text.Length));
+                Bytes = System.Text.Encoding.UTF8.GetBytes(MessageSent.Text.PadRight(1024));
 
                 D = Cmm_Pull.SetCommandValues("CHATT", MessageSent.Text.Length.ToString(), "", "",
                     "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", PlayerAvatar[0].ImageSource.ToString(),
@@ -447,7 +446,7 @@ namespace DaldeLia
             }
             catch (Exception ex)
             {
-
+                DisplayAlert("Chat", "No se pudo enviar el mensaje", "OK");
             }
 
         }
@@ -483,7 +482,7 @@ namespace DaldeLia
 
             catch (Exception ex)
             {
-
+                new DatalayerCls().Insert_Error(ex.Message, "CHATT");
             }
 
 

@@ -108,6 +108,7 @@ namespace DaldeLia
         /// </summary>
         private async void IsConnected()
         {
+            DatalayerCls DataLayer = new DatalayerCls();
             IsDisconnectedVar = false;
             await Task.Run(async () =>
             {
@@ -157,8 +158,9 @@ namespace DaldeLia
                             }
 
                         }
-                        catch (Exception)
+                        catch (Exception e)
                         {
+                            DataLayer.Insert_Error(e.Message, "IsConnected");
                         }
                     }
                 }
