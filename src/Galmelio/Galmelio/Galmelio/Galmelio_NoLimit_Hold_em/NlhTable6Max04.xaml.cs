@@ -108,6 +108,7 @@ namespace DaldeLia
         /// </summary>
         private async void IsConnected()
         {
+            DatalayerCls DataLayer = new DatalayerCls();
             IsDisconnectedVar = false;
             await Task.Run(async () =>
             {
@@ -157,8 +158,9 @@ namespace DaldeLia
                             }
 
                         }
-                        catch (Exception)
+                        catch (Exception e)
                         {
+                            DataLayer.Insert_Error(e.Message, "IsConnected");
                         }
                     }
                 }
@@ -771,13 +773,14 @@ namespace DaldeLia
             decimal SidePotamt = Convert.ToDecimal(new string(T.PotAmount).Trim());
 
             SidePotIndex = SidePotIndex + 1;
+            int Index = SidePotIndex;
             if (SidePotIndex < 5)
             {
                 Device.BeginInvokeOnMainThread(() =>
                 {
-                    SidePotTxt[SidePotIndex].Text = SidePotamt.ToString("0.00");
-                    SidePotTxt[SidePotIndex].IsVisible = true;
-                    SidePoticon[SidePotIndex].IsVisible = true;
+                    SidePotTxt[Index].Text = SidePotamt.ToString("0.00");
+                    SidePotTxt[Index].IsVisible = true;
+                    SidePoticon[Index].IsVisible = true;
                 });
             }
         }
