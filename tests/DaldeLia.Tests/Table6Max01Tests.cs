@@ -469,6 +469,8 @@ namespace DaldeLia.Tests
                 Assert.Contains(Table, Global_Variables.GametableList.Children);
                 Do("pick nlhgameslst 1");
                 Until(() => Program.Shown_Page() is NlhTable6Max01 Shown && Shown.Title == "Mesa 2");
+                Do("tap <");
+                Until(() => Program.Shown_Page() == Table);
                 Do("tap HomeBtn");
                 Until(() => Program.Shown_Page() is NlhGames Lobby && Lobby.FindByName<SfListView>("nlhgameslst").ItemsSource != null);
                 Do("pick nlhgameslst 0");

@@ -552,7 +552,7 @@ namespace DaldeLia
             busyindicator.IsBusy = false;
         }
 
-        private void FondosBtn_Click(object sender, EventArgs e)
+        private async void FondosBtn_Click(object sender, EventArgs e)
         {
             byte[] Ping_T = new byte[1024];
 
@@ -564,10 +564,13 @@ namespace DaldeLia
                                                                   "", "", "", "", "", "", "", "", Ping_T);
             SendSerialized(Cmm_T);
 
-            while (Flag_Userbalance == false)
+            await System.Threading.Tasks.Task.Run(() =>
             {
-                System.Threading.Thread.Sleep(10);
-            }
+                while (Flag_Userbalance == false)
+                {
+                    System.Threading.Thread.Sleep(10);
+                }
+            });
 
             Flag_Userbalance = false;
 
@@ -635,7 +638,7 @@ namespace DaldeLia
         private void ToggleLefTable(object sender, EventArgs e)
         {
 
-            Xamarin.Forms.Page ToShow = Navigation.NavigationStack.FirstOrDefault(p => p.Title == this.Title);
+            Xamarin.Forms.Page ToShow = Global_Variables.TablePages.FirstOrDefault(p => p.Title == this.Title);
             if (ToShow != null)
             {
                 int index = Global_Variables.PagenameLst.FindIndex(x => x == this.Title);

@@ -732,7 +732,7 @@ namespace DaldeLia
                 this.FoldBtn.IsVisible = false;
                 this.CheckBtn.IsVisible = false;
                 this.CallBtn.IsVisible = false;
-                this.BetBtn.IsEnabled = false;
+                this.BetBtn.IsVisible = false;
                 this.RaiseBtn.IsVisible = false;
                 this.FoldBtn.IsEnabled = true;
                 this.CheckBtn.IsEnabled = true;
