@@ -103,7 +103,7 @@ namespace DaldeLia
                 {
                     var query = Query;
 
-                    Parameters = "ConexionStr=" + Conexion_value + "&Select_var=" + query + "&WhereFields=AA.sesion_cd|AA.game_cd|AA.tables_cd" + "&Wherevalues=" + Public_Sesion_cd.ToString() + "|" + Public_Game_cd.ToString() + "|" + Public_Tables_cd.ToString(); ;
+                    Parameters = "ConexionStr=" + Uri.EscapeDataString(Conexion_value) + "&Select_var=" + query + "&WhereFields=AA.sesion_cd|AA.game_cd|AA.tables_cd" + "&Wherevalues=" + Public_Sesion_cd.ToString() + "|" + Public_Game_cd.ToString() + "|" + Public_Tables_cd.ToString(); ;
                     var result = wm.CallWebService("DisconnectedSelect", Parameters);
 
                     if (result != "")
@@ -146,7 +146,7 @@ namespace DaldeLia
 
                             query = Query;
 
-                            Parameters = "ConexionStr=" + Conexion_value + "&Select_var=" + query + "&WhereFields=sesion_cd|game_cd|tables_cd" + "&Wherevalues=" + Public_Sesion_cd.ToString() + "|" + Public_Game_cd.ToString() + "|" + Public_Tables_cd.ToString(); ;
+                            Parameters = "ConexionStr=" + Uri.EscapeDataString(Conexion_value) + "&Select_var=" + query + "&WhereFields=sesion_cd|game_cd|tables_cd" + "&Wherevalues=" + Public_Sesion_cd.ToString() + "|" + Public_Game_cd.ToString() + "|" + Public_Tables_cd.ToString(); ;
                             result = wm.CallWebService("DisconnectedSelect", Parameters);
 
                             if (result != "")

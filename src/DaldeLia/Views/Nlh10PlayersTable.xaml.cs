@@ -599,7 +599,7 @@ namespace DaldeLia
                 if (Constr != "")
                 {
                     var Select_var = SQLCom;
-                    SQLParams = "ConexionStr=" + Constr + "&Select_var=" + Select_var + "&WhereFields=AA.sesion_cd|AA.game_cd|AA.tables_cd&Wherevalues=" + Public_Sesion_cd.ToString() + "|" + Public_Game_cd.ToString() + "|" + Public_Tables_cd.ToString();
+                    SQLParams = "ConexionStr=" + Uri.EscapeDataString(Constr) + "&Select_var=" + Select_var + "&WhereFields=AA.sesion_cd|AA.game_cd|AA.tables_cd&Wherevalues=" + Public_Sesion_cd.ToString() + "|" + Public_Game_cd.ToString() + "|" + Public_Tables_cd.ToString();
 
                     string _Data = CK.CallWebService("DisconnectedSelect", SQLParams);
                     if (_Data != "")
@@ -640,7 +640,7 @@ namespace DaldeLia
                                 from
                                 [dbo].[Board_Card_History] A";
                             Select_var = SQLCom;
-                            SQLParams = "ConexionStr=" + Constr + "&Select_var=" + Select_var + "&WhereFields=sesion_cd|game_cd|tables_cd&Wherevalues=" + Public_Sesion_cd.ToString() + "|" + Public_Game_cd.ToString() + "|" + Public_Tables_cd.ToString();
+                            SQLParams = "ConexionStr=" + Uri.EscapeDataString(Constr) + "&Select_var=" + Select_var + "&WhereFields=sesion_cd|game_cd|tables_cd&Wherevalues=" + Public_Sesion_cd.ToString() + "|" + Public_Game_cd.ToString() + "|" + Public_Tables_cd.ToString();
 
                             _Data = CK.CallWebService("DisconnectedSelect", SQLParams);
                             if (_Data != "")

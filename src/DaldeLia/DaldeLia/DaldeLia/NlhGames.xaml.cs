@@ -50,7 +50,7 @@ namespace DaldeLia
                 if (conexionstring != "")
                 {
                     query = "select Ipaddress from Servers";
-                    result = "ConexionStr=" + conexionstring + "&Select_var=" + query + "&WhereFields=&Wherevalues=";
+                    result = "ConexionStr=" + Uri.EscapeDataString(conexionstring) + "&Select_var=" + query + "&WhereFields=&Wherevalues=";
                     await Task.Run(() => { result01 = Svc.CallWebService("DisconnectedSelect", result); });
                     if (result01 != "")
                     {
@@ -82,7 +82,7 @@ namespace DaldeLia
                                 "and\r\n" +
                                 "F.Tables_cd=E.Tables_cd";
 
-                    result = "ConexionStr=" + conexionstring + "&Select_var=" + query + "&WhereFields=E.sesion_status_cd&Wherevalues=1001";
+                    result = "ConexionStr=" + Uri.EscapeDataString(conexionstring) + "&Select_var=" + query + "&WhereFields=E.sesion_status_cd&Wherevalues=1001";
 
                     await Task.Run(() => { result01 = Svc.CallWebService("DisconnectedSelect", result); });
 
@@ -94,7 +94,7 @@ namespace DaldeLia
                         {
                             query = "select count([tablesits_id]) PlayerCount from [dbo].[TableSit] where tables_cd=" + int.Parse(row["Tables_cd"].ToString()).ToString() + " and playerind>0";
 
-                            result = "ConexionStr=" + conexionstring + "&Select_var=" + query + "&WhereFields=&Wherevalues=";
+                            result = "ConexionStr=" + Uri.EscapeDataString(conexionstring) + "&Select_var=" + query + "&WhereFields=&Wherevalues=";
 
                             result01 = Svc.CallWebService("DisconnectedSelect", result);
                             if (result01 != "")

@@ -177,7 +177,7 @@ namespace DaldeLia
                     string S = SQLStr;
 
 
-                    Var = "ConexionStr=" + RetVar +
+                    Var = "ConexionStr=" + Uri.EscapeDataString(RetVar) +
                     "&Select_var=" + S +
                     "&WhereFields=" + "AA.sesion_cd" + "|" + "AA.game_cd"
                     + "|" + "AA.tables_cd" +
@@ -240,7 +240,7 @@ namespace DaldeLia
                             S = SQLStr;
 
 
-                            Var = "ConexionStr=" + RetVar +
+                            Var = "ConexionStr=" + Uri.EscapeDataString(RetVar) +
                              "&Select_var=" + S +
                              "&WhereFields=" + "sesion_cd" + "|" + "game_cd"
                             + "|" + "tables_cd" +
