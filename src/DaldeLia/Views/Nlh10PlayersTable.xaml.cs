@@ -664,7 +664,7 @@ namespace DaldeLia
 
                                         });
                                     }
-                                    BoardLst = Board_cards_var.FindAll(x => x.Hand_cd == Last_Hand_Actual_Index);
+                                    BoardLst = Board_cards_var.FindAll(x => x.Hand_cd == Last_Hand_Actual_Index).DefaultIfEmpty(new Board_cards()).ToList();
 
                                     card1Img.Source = BoardLst[0].Card1;
                                     card2Img.Source = BoardLst[0].Card2;
@@ -718,7 +718,7 @@ namespace DaldeLia
 
 
 
-                BoardLst = Board_cards_var.FindAll(x => x.Hand_cd == Last_Hand_Actual_Index);
+                BoardLst = Board_cards_var.FindAll(x => x.Hand_cd == Last_Hand_Actual_Index).DefaultIfEmpty(new Board_cards()).ToList();
 
                 card1Img.Source = BoardLst[0].Card1;
                 card2Img.Source = BoardLst[0].Card2;
