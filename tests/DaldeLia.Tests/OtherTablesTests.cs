@@ -122,11 +122,11 @@ namespace DaldeLia.Tests
             NlhTable6Max04 Table = Open(7, "6|0|0", (l, p, i) => new NlhTable6Max04(l, p, i));
             try
             {
-                Servers.On_Main(() => Program.Do("tap EntrarBtn02"));
+                Servers.On_Main(() => Program.Do("tap EntrarBtn04"));
                 Servers.Wait_Until(() => Table.FindByName<Label>("playername01").Text == "UserTest01");
-                Servers.Game.Send_Line("UPDPB Player_Pos=2 MaxTablePlayers=6 PlayerBalance=100.00");
+                Servers.Game.Send_Line("UPDPB Player_Pos=4 MaxTablePlayers=6 PlayerBalance=100.00");
                 Servers.On_Main(() => Program.Do("type ActionAmountTxt x"));
-                Servers.Game.Send_Line("WPACT Player_Pos=2 MaxTablePlayers=6 Command_Sequential=CA|RA|FO PlayerActionAmount=2.00 Player_Bet_Total_Amt=4.00 PlayerMaxTimetoAct=30");
+                Servers.Game.Send_Line("WPACT Player_Pos=4 MaxTablePlayers=6 Command_Sequential=CA|RA|FO PlayerActionAmount=2.00 Player_Bet_Total_Amt=4.00 PlayerMaxTimetoAct=30");
                 Servers.Wait_Until(() => Table.FindByName<Grid>("ActionPanel").IsVisible && Table.FindByName<Label>("playerbalance01").Text == "100.00");
 
                 Servers.On_Main(() => Program.Do("type ActionAmountTxt"));
@@ -152,7 +152,7 @@ namespace DaldeLia.Tests
             NlhTable6Max04 Table = Open(7, "6|0|0", (l, p, i) => new NlhTable6Max04(l, p, i));
             try
             {
-                Servers.On_Main(() => Program.Do("tap EntrarBtn02"));
+                Servers.On_Main(() => Program.Do("tap EntrarBtn05"));
                 Servers.Wait_Until(() => Table.FindByName<Label>("playername01").Text == "UserTest01");
                 // The game server is busy for a while before it answers the balance.
                 object Busy = typeof(GameServer.Server).GetField("gate", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Servers.Game);
