@@ -87,13 +87,12 @@ namespace DaldeLia.Tests
                 Until(() => Servers.Alerted("No se pudo obtener el lugar!"));
                 // A second tap before the server answers takes no other seat
                 Servers.On_Main(() => { Program.Do("tap EntrarBtn03"); Program.Do("tap EntrarBtn04"); });
-                Until(() => Text("playername01") == "UserTest01" && Text("playername06") == "UserTest02");
+                Until(() => Text("playername01") == "UserTest01" && Text("playername06") == "UserTest02" && !Shows("EntrarBtn01") && !Shows("EntrarBtn04"));
                 Servers.On_Main(() =>
                 {
                     Assert.Equal("0.00", Text("playerbalance01"));
                     Assert.True(Shows("PlayerBlock06"));
                     Assert.Equal(AbsoluteLayoutFlags.PositionProportional, View<StackLayout>("PlayerBlock06").GetValue(AbsoluteLayout.LayoutFlagsProperty));
-                    Assert.False(Shows("EntrarBtn01") || Shows("EntrarBtn04"));
                 });
             }
             finally
