@@ -78,7 +78,7 @@ namespace DaldeLia
         /// <returns></returns>
         private async Task Re_Enter_To_Table()
         {
-            if (!Comm_Layer.Client_Is_Connected())
+            if (!Comm_Layer.Client_Is_Connected() && Command_Stop_Flag == 0)
             {
                 Cmm_Pull.ClearCommandPull();
 
