@@ -1,363 +1,972 @@
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-using System.Threading;
-using System.Security.Cryptography.X509Certificates;
-using System.Net.Security;
-using System.Net.Http;
-using System.Net.Http.Headers;
-using Newtonsoft.Json;
-using Xamarin.Essentials;
-using Syncfusion.SfChat.XForms;
+using System;
+using System.Collections.Generic;
 using System.Linq;
-using Syncfusion.SfPopupLayout.XForms;
+using Xamarin.Forms;
+using DaldeLia;
+using Syncfusion.XForms.BadgeView;
+using Syncfusion.XForms.Chat;
+using System.Threading.Tasks;
+using Syncfusion.XForms.ProgressBar;
+using Syncfusion.XForms.ComboBox;
+using System.Runtime.CompilerServices;
+
+
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Xamarin.Essentials;
+using System.Net.NetworkInformation;
+using Newtonsoft.Json;
+using System.IO.Pipes;
+using Syncfusion.XForms.AvatarView;
+using Plugin.SimpleAudioPlayer;
+using Syncfusion.XForms.Buttons;
+using Syncfusion.XForms.PopupLayout;
+
+
+
+
+using static System.Net.WebRequestMethods;
+using System.Xml.Linq;
+using Xamarin.Forms.Internals;
+
+
 
 namespace DaldeLia
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Nlh10PlayersTable : ContentPage
     {
-        private void create_Control_Array() {
+        List<GlobalModels.AvatarList> AvatarList = new List<GlobalModels.AvatarList>();
 
-            for (int i = 0; i < 10; i++)
+        Playercards_cls[] Playercard = new Playercards_cls[10];
+
+        Label[] PlayerName = new Label[10];
+        Label[] Playerbalance = new Label[10];
+        Image[] BetIcon = new Image[10];
+        Label[] BetLbl = new Label[10];
+        Image[] Boton = new Image[10];
+        Label[] Player_Action_Lbl = new Label[10];
+        SfLinearProgressBar[] ProgressPlayer = new SfLinearProgressBar[10];
+        Image[] Boardcard = new Image[5];
+        Image[] SidePoticon = new Image[5];
+        Label[] SidePotTxt = new Label[5];
+        SfAvatarView[] PlayerAvatar = new SfAvatarView[10];
+
+        List<Adjacent_Players_Card_Cls> Adjacent_Players_Card = new List<Adjacent_Players_Card_Cls>();
+
+        object objk = new object();
+
+        List<GlobalModels.Big_No_Wait> Big_No_Wait_List = new List<GlobalModels.Big_No_Wait>();
+        string Status_Sit_Value = "";
+        bool Entering_Sit_Flag = true;
+
+        decimal Public_Player_Bet_Total_Amt = 0.00M;
+
+        List<GlobalModels.LastHand> LastHandLst_var= new List<GlobalModels.LastHand>();
+
+        public int get_Sesion_cd() { return Public_Sesion_cd; }
+        public int get_game_cd() { return Public_Game_cd; }
+        public int get_tables_cd() { return Public_Tables_cd; }
+
+        List<GlobalModels.Board_cards> Board_cards_var = new List<GlobalModels.Board_cards>();
+
+        static int Global_Myposition;
+        static volatile bool Global_Turn_Flag;
+        static bool Flag_Action_Panel_Open;
+
+        ComunicationLayer Comm_Layer;
+        Command_Pull Cmm_Pull;
+        GettingStartedViewModel Gsvm;
+        volatile int Command_Stop_Flag;
+        volatile bool Status_Sit_Flag, Flag_Userbalance;
+        bool WakeUp_Stop_Flag;
+        int Command_Stopped, Last_Hand_Last_Index, Last_Hand_Actual_Index, SidePotIndex, TableIndex;
+        int Public_Sesion_cd, Public_Game_cd, Public_Tables_cd;
+        decimal Global_Userbalance, Public_Big_Blind_Amt, Public_Min_Entry_Amt;
+
+
+       
+
+        private int get_TableIndex() { return TableIndex; }
+
+        public Nlh10PlayersTable(object Comm_Layer_Param, object Cmm_Pull_Param, string TableInfoLbl_Param)
+		{
+            decimal TotalBet = 12M;
+
+            InitializeComponent();
+
+            busyindicator.IsBusy = true;
+
+            System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.GetCultureInfo("en-US");
+            
+            format_And_Positioning_controls();
+
+            create_Control_Array();
+ 
+            clear_all_sit();
+
+            CLRTB();
+
+            DisableOptions();
+
+            Gsvm = new GettingStartedViewModel();
+
+            Status_Sit_Flag = false;
+
+
+            var TableInfo1 = TableInfoLbl_Param.Split('|');
+            this.Title = TableInfo1[4].ToString();
+            Public_Sesion_cd = int.Parse(TableInfo1[0]);
+            Public_Game_cd = int.Parse(TableInfo1[1]);
+            Public_Tables_cd = int.Parse(TableInfo1[2]);
+            Public_Big_Blind_Amt= decimal.Parse(TableInfo1[6]);
+            Public_Min_Entry_Amt = decimal.Parse(TableInfo1[7]);
+
+            SidePot0Txt.Text = TotalBet.ToString("0.00");
+
+
+            ActionPanel.IsVisible = false;
+
+
+            Comm_Layer = (ComunicationLayer)Comm_Layer_Param;
+            Cmm_Pull = (Command_Pull)Cmm_Pull_Param;
+
+            TableInfoLbl01.Text = "  " + TableInfo1[4].ToString();
+            TableInfoLbl02.Text = "  " + TableInfo1[5].ToString();
+            
+
+            foreach (var My_sit in PlayerName)
             {
-                Playercard[i] = new Playercards_cls();
+                if (My_sit != null)
+                {
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        My_sit.Text = "Obtener info.";
+                        My_sit.IsEnabled = (false);
+                    });
+                }
             }
+            
+            
+            Start_Process_Command();
+            Listen_Connection_Status();
 
-            Playercard[0].Card01 = Player01Card01;
-            Playercard[0].Card02 = Player01Card02;
-            Playercard[0].Card03 = Player01Card03;
-            Playercard[0].Card04 = Player01Card04;
-            Playercard[0].Card05 = Player01Card05;
-
-            Playercard[1].Card01 = Player02Card01;
-            Playercard[1].Card02 = Player02Card02;
-            Playercard[1].Card03 = Player02Card03;
-            Playercard[1].Card04 = Player02Card04;
-            Playercard[1].Card05 = Player02Card05;
-
-            Playercard[2].Card01 = Player03Card01;
-            Playercard[2].Card02 = Player03Card02;
-            Playercard[2].Card03 = Player03Card03;
-            Playercard[2].Card04 = Player03Card04;
-            Playercard[2].Card05 = Player03Card05;
-
-            Playercard[3].Card01 = Player04Card01;
-            Playercard[3].Card02 = Player04Card02;
-            Playercard[3].Card03 = Player04Card03;
-            Playercard[3].Card04 = Player04Card04;
-            Playercard[3].Card05 = Player04Card05;
-
-            Playercard[4].Card01 = Player05Card01;
-            Playercard[4].Card02 = Player05Card02;
-            Playercard[4].Card03 = Player05Card03;
-            Playercard[4].Card04 = Player05Card04;
-            Playercard[4].Card05 = Player05Card05;
-
-            Playercard[5].Card01 = Player06Card01;
-            Playercard[5].Card02 = Player06Card02;
-            Playercard[5].Card03 = Player06Card03;
-            Playercard[5].Card04 = Player06Card04;
-            Playercard[5].Card05 = Player06Card05;
-
-            Playercard[6].Card01 = Player07Card01;
-            Playercard[6].Card02 = Player07Card02;
-            Playercard[6].Card03 = Player07Card03;
-            Playercard[6].Card04 = Player07Card04;
-            Playercard[6].Card05 = Player07Card05;
-
-            Playercard[7].Card01 = Player08Card01;
-            Playercard[7].Card02 = Player08Card02;
-            Playercard[7].Card03 = Player08Card03;
-            Playercard[7].Card04 = Player08Card04;
-            Playercard[7].Card05 = Player08Card05;
-
-            Playercard[8].Card01 = Player09Card01;
-            Playercard[8].Card02 = Player09Card02;
-            Playercard[8].Card03 = Player09Card03;
-            Playercard[8].Card04 = Player09Card04;
-            Playercard[8].Card05 = Player09Card05;
-
-            Playercard[9].Card01 = Player10Card01;
-            Playercard[9].Card02 = Player10Card02;
-            Playercard[9].Card03 = Player10Card03;
-            Playercard[9].Card04 = Player10Card04;
-            Playercard[9].Card05 = Player10Card05;
-
-
-            PlayerName[0] = playername01;
-            PlayerName[1] = playername02;
-            PlayerName[2] = playername03;
-            PlayerName[3] = playername04;
-            PlayerName[4] = playername05;
-            PlayerName[5] = playername06;
-            PlayerName[6] = playername07;
-            PlayerName[7] = playername08;
-            PlayerName[8] = playername09;
-            PlayerName[9] = playername10;
-
-            Playerbalance[0] = playerbalance01;
-            Playerbalance[1] = playerbalance02;
-            Playerbalance[2] = playerbalance03;
-            Playerbalance[3] = playerbalance04;
-            Playerbalance[4] = playerbalance05;
-            Playerbalance[5] = playerbalance06;
-            Playerbalance[6] = playerbalance07;
-            Playerbalance[7] = playerbalance08;
-            Playerbalance[8] = playerbalance09;
-            Playerbalance[9] = playerbalance10;
-
-            BetIcon[0] = BetIcon01;
-            BetIcon[1] = BetIcon02;
-            BetIcon[2] = BetIcon03;
-            BetIcon[3] = BetIcon04;
-            BetIcon[4] = BetIcon05;
-            BetIcon[5] = BetIcon06;
-            BetIcon[6] = BetIcon07;
-            BetIcon[7] = BetIcon08;
-            BetIcon[8] = BetIcon09;
-            BetIcon[9] = BetIcon10;
-
-            BetLbl[0] = BetLbl01;
-            BetLbl[1] = BetLbl02;
-            BetLbl[2] = BetLbl03;
-            BetLbl[3] = BetLbl04;
-            BetLbl[4] = BetLbl05;
-            BetLbl[5] = BetLbl06;
-            BetLbl[6] = BetLbl07;
-            BetLbl[7] = BetLbl08;
-            BetLbl[8] = BetLbl09;
-            BetLbl[9] = BetLbl10;
-
-            Boton[0] = ButtonIcon01;
-            Boton[1] = ButtonIcon02;
-            Boton[2] = ButtonIcon03;
-            Boton[3] = ButtonIcon04;
-            Boton[4] = ButtonIcon05;
-            Boton[5] = ButtonIcon06;
-            Boton[6] = ButtonIcon07;
-            Boton[7] = ButtonIcon08;
-            Boton[8] = ButtonIcon09;
-            Boton[9] = ButtonIcon10;
-
-
-            ProgressPlayer[0] = PlayerProgress01;
-            ProgressPlayer[1] = PlayerProgress02;
-            ProgressPlayer[2] = PlayerProgress03;
-            ProgressPlayer[3] = PlayerProgress04;
-            ProgressPlayer[4] = PlayerProgress05;
-            ProgressPlayer[5] = PlayerProgress06;
-            ProgressPlayer[6] = PlayerProgress07;
-            ProgressPlayer[7] = PlayerProgress08;
-            ProgressPlayer[8] = PlayerProgress09;
-            ProgressPlayer[9] = PlayerProgress10;
-
-            Boardcard[0] = Boardcard01;
-            Boardcard[1] = Boardcard02;
-            Boardcard[2] = Boardcard03;
-            Boardcard[3] = Boardcard04;
-            Boardcard[4] = Boardcard05;
-
-            SidePoticon[0] = Poticon0;
-            SidePoticon[1] = Poticon1;
-            SidePoticon[2] = Poticon2;
-            SidePoticon[3] = Poticon3;
-            SidePoticon[4] = Poticon4;
-
-            SidePotTxt[0] = SidePot0Txt;
-            SidePotTxt[1] = SidePot1Txt;
-            SidePotTxt[2] = SidePot2Txt;
-            SidePotTxt[3] = SidePot3Txt;
-            SidePotTxt[4] = SidePot4Txt;
-
-            PlayerAvatar[0] = Avatar01;
-            PlayerAvatar[1] = Avatar02;
-            PlayerAvatar[2] = Avatar03;
-
-            PlayerAvatar[3] = Avatar04;
-            PlayerAvatar[4] = Avatar05;
-            PlayerAvatar[5] = Avatar06;
-
-            PlayerAvatar[6] = Avatar07;
-            PlayerAvatar[7] = Avatar08;
-            PlayerAvatar[8] = Avatar09;
-
-            PlayerAvatar[9] = Avatar10;
-
-            Player_Action_Lbl[0] = ActionTxt01;
-            Player_Action_Lbl[1] = ActionTxt02;
-            Player_Action_Lbl[2] = ActionTxt03;
-            Player_Action_Lbl[3] = ActionTxt04;
-            Player_Action_Lbl[4] = ActionTxt05;
-            Player_Action_Lbl[5] = ActionTxt06;
-            Player_Action_Lbl[6] = ActionTxt07;
-            Player_Action_Lbl[7] = ActionTxt08;
-            Player_Action_Lbl[8] = ActionTxt09;
-            Player_Action_Lbl[9] = ActionTxt10;
+            busyindicator.IsBusy = false;
         }
 
-        private void format_And_Positioning_controls() {
+        void Running()
+        { 
+     
+            format_And_Positioning_controls();
 
-            AbsoluteLayout.SetLayoutFlags(PlayerBlock01, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(PlayerBlock02, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(PlayerBlock03, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(PlayerBlock09, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(PlayerBlock10, Xamarin.Forms.AbsoluteLayoutFlags.All);
+            create_Control_Array();
+ 
+            clear_all_sit();
 
-            AbsoluteLayout.SetLayoutFlags(PlayerBlock04, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(PlayerBlock05, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(PlayerBlock07, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(PlayerBlock08, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(PlayerBlock06, Xamarin.Forms.AbsoluteLayoutFlags.All);
+            CLRTB();
 
+            DisableOptions();
 
-            AbsoluteLayout.SetLayoutFlags(Player01Card01, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player01Card02, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player01Card03, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player01Card04, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player01Card05, Xamarin.Forms.AbsoluteLayoutFlags.All);
+        }
 
-            AbsoluteLayout.SetLayoutFlags(Player02Card01, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player02Card02, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player02Card03, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player02Card04, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player02Card05, Xamarin.Forms.AbsoluteLayoutFlags.All);
+        void DisableOptions()
+        {
+            FondosBtn.IsEnabled = false;
+            CashBtn.IsEnabled = false;
+            AvatarBtn.IsEnabled = false;
+            LastHandBtn.IsEnabled = false;
+            ChatBtn.IsEnabled = false;
 
-            AbsoluteLayout.SetLayoutFlags(Player03Card01, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player03Card02, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player03Card03, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player03Card04, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player03Card05, Xamarin.Forms.AbsoluteLayoutFlags.All);
+        }
 
-            AbsoluteLayout.SetLayoutFlags(Player04Card01, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player04Card02, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player04Card03, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player04Card04, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player04Card05, Xamarin.Forms.AbsoluteLayoutFlags.All);
+        void EnableOptions()
+        {
+            FondosBtn.IsEnabled = true;
+            CashBtn.IsEnabled = true;
+            HomeBtn.IsEnabled = true;
+            AvatarBtn.IsEnabled = true;
+            LastHandBtn.IsEnabled = true;
+            ChatBtn.IsEnabled = true;
+        }
 
-            AbsoluteLayout.SetLayoutFlags(Player05Card01, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player05Card02, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player05Card03, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player05Card04, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player05Card05, Xamarin.Forms.AbsoluteLayoutFlags.All);
-
-            AbsoluteLayout.SetLayoutFlags(Player06Card01, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player06Card02, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player06Card03, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player06Card04, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player06Card05, Xamarin.Forms.AbsoluteLayoutFlags.All);
-
-            AbsoluteLayout.SetLayoutFlags(Player07Card01, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player07Card02, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player07Card03, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player07Card04, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player07Card05, Xamarin.Forms.AbsoluteLayoutFlags.All);
-
-            AbsoluteLayout.SetLayoutFlags(Player08Card01, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player08Card02, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player08Card03, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player08Card04, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player08Card05, Xamarin.Forms.AbsoluteLayoutFlags.All);
-
-            AbsoluteLayout.SetLayoutFlags(Player09Card01, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player09Card02, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player09Card03, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player09Card04, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player09Card05, Xamarin.Forms.AbsoluteLayoutFlags.All);
-
-            AbsoluteLayout.SetLayoutFlags(Player10Card01, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player10Card02, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player10Card03, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player10Card04, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Player10Card05, Xamarin.Forms.AbsoluteLayoutFlags.All);
-
-            AbsoluteLayout.SetLayoutFlags(PokerTableImg, Xamarin.Forms.AbsoluteLayoutFlags.PositionProportional);
-
-            //board card
-
-            AbsoluteLayout.SetLayoutFlags(Boardcard01, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Boardcard02, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Boardcard03, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Boardcard04, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Boardcard05, Xamarin.Forms.AbsoluteLayoutFlags.All);
-
-
-            AbsoluteLayout.SetLayoutFlags(PlayerBtnAndBetBlock01, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(PlayerBtnAndBetBlock02, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(PlayerBtnAndBetBlock03, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(PlayerBtnAndBetBlock04, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(PlayerBtnAndBetBlock05, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(PlayerBtnAndBetBlock06, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(PlayerBtnAndBetBlock07, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(PlayerBtnAndBetBlock08, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(PlayerBtnAndBetBlock09, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(PlayerBtnAndBetBlock10, Xamarin.Forms.AbsoluteLayoutFlags.All);
-
-
-            AbsoluteLayout.SetLayoutFlags(Poticon0, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Poticon1, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Poticon2, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Poticon3, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(Poticon4, Xamarin.Forms.AbsoluteLayoutFlags.All);
-
-            AbsoluteLayout.SetLayoutFlags(SidePot0Txt, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(SidePot1Txt, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(SidePot2Txt, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(SidePot3Txt, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(SidePot4Txt, Xamarin.Forms.AbsoluteLayoutFlags.All);
-
-
-            AbsoluteLayout.SetLayoutFlags(PotLbl, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(TotalPotLbl, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(TotalPotTxt, Xamarin.Forms.AbsoluteLayoutFlags.All);
-
-            AbsoluteLayout.SetLayoutFlags(ImBackBtn, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(WaitForBigChk, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(AddFoundsFrm, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(AvatarFrm, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(LastHandfrm, Xamarin.Forms.AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutFlags(ChattFrm, Xamarin.Forms.AbsoluteLayoutFlags.All);
-
-
-            if ((Global_Variables.ScreenHeight / Global_Variables.density) > 845.7142857142857)
+        void Start_Process_Command()
+        {
+            
+            
+            var Task = System.Threading.Tasks.Task.Run(() =>
             {
-                TableGrid01.RowDefinitions[0].Height = 50;
-                TableGrid01.RowDefinitions[1].Height = 675;
-                TableGrid01.RowDefinitions[2].Height = 120;
+                DatalayerCls DataLayer = new DatalayerCls();
 
+                Command_Stopped = 1;
+
+                while (Command_Stop_Flag == 0)
+                {
+                    try
+                    {
+                        if (Comm_Layer.Client_Is_Connected())
+                        {
+
+                            var myService = DependencyService.Get<ISet_Locks>();
+                            myService?.Set_Locks();
+
+                            var Temp_Buffer = Cmm_Pull.Get_First_Command_Struct();
+
+                            if (Temp_Buffer != null)
+                            {
+                                Process_Commands(Temp_Buffer);
+                                Cmm_Pull.Remove_Command(Temp_Buffer);
+
+                            }
+                        }
+                        else
+                        {
+
+                            ContentPage flg = null;
+                            foreach (var page in Global_Variables.GametableList.Children.ToList())
+                            {
+                                if (page.Title == this.Title)
+                                {
+                                    flg = page;
+                                }
+                            }
+
+                            Device.BeginInvokeOnMainThread(() =>
+                            {
+                                Global_Variables.GametableList.Children.Remove(flg);
+                                this.DisplayAlert("Información", "Se ha desconectado del servidor", "OK");
+                                Application.Current.MainPage = new NavigationPage(new NlhGames());
+                            });
+
+                            
+                            Command_Stop_Flag = 1;
+
+                        }
+                    }
+                    catch (Exception Ex)
+                    {
+                       DataLayer.Insert_Error(Ex.Message, "Start_Process_Command");
+                    }
+
+                }
+            });
+
+
+
+            Command_Stopped = 0;
+        }
+
+        void Listen_Connection_Status()
+        {
+            
+
+            var Task = System.Threading.Tasks.Task.Run(() =>
+            {
+                DatalayerCls DataLayer = new DatalayerCls();
+                WakeUp_Stop_Flag = true;
+
+                while (WakeUp_Stop_Flag && Command_Stop_Flag == 0)
+                {
+                    try
+                    {
+                        System.Threading.Tasks.Task.Delay(5000 ).Wait();
+
+                        var myService = DependencyService.Get<ISet_Locks>();
+                        myService?.Set_Locks();
+
+                        if (Comm_Layer.Client_Is_Connected())
+                        {
+
+                            PanPokerDbStructure Comm_Struct = Cmm_Pull.SetCommandValues("HRTBT", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", 
+                                                                                        new byte[1024]);
+               
+                            SendSerialized(Comm_Struct);
+
+                        }
+                        else
+                        {
+                            if (WakeUp_Stop_Flag== true && Command_Stop_Flag == 0)
+                            {
+
+                                Command_Stop_Flag = 1;
+
+                                Device.BeginInvokeOnMainThread(() =>
+                                {
+
+                                    this.DisplayAlert("Error", "Se ha desconectado del servidor", "OK");
+                                });
+                                Device.BeginInvokeOnMainThread(() =>
+                                {
+
+                                    Application.Current.MainPage = new NavigationPage(new NlhGames());
+                                    Global_Variables.GametableList.Children.Remove(this);
+                                });
+
+
+
+                            }
+                        }
+                    }
+                    catch (Exception Ex)
+                    {
+                        DataLayer.Insert_Error(Ex.Message, "Listen_Connection_Status");
+                    }
+
+                }
+            });
+
+        }
+
+        Boolean Process_Commands(PanPokerDbStructure T)
+		{
+            DatalayerCls DataLayer = new DatalayerCls();  
+
+			try
+			{
+                switch (new string(T.Command).Trim())
+				{
+                    case "SHWNE":
+                        SHWNE(T);
+                        break;
+
+                    case "USRST":
+                        USRST(T);
+                        break;
+                    
+					case "MOBT":
+                        MOBT(T);
+                        break;
+                    
+					case "PUTSM":
+                        PUTSM(T);
+                        break;
+                    
+					case "PUTBI":
+                        PUTBI(T);
+                        break;
+                    
+					case "POTBL":
+                        POTBL(T);
+                        break;
+                    
+					case "DEALP":
+                        DEALP(T);
+                        break;
+                    
+					case "WPACT":
+                        WPACT(T);
+                        break;
+                    
+					case "SONGO":
+                        SONGO(T);
+                        break;
+                    
+					case "PLACT":
+                        PLACT(T);
+                        break;
+                    
+					case "UPDPB":
+                        UPDPB(T);
+                        break;
+                    
+					case "CLBET":
+                        CLBET();
+                        break;
+                    
+					case "FLOP":
+                        FLOP(T);
+                        break;
+                    
+					case "WINAM":
+                        WINAM(T);
+                        break;
+                    
+					case "CLRTB":
+                        CLRTB();
+                        break;
+                    
+					case "ADDSP":
+                        ADDSP(T);
+                        break;
+                    
+					case "TURN":
+                        TURN(T);
+                        break;
+                    
+					case "RIVER":
+                        RIVER(T);
+                        break;
+                    
+					case "SHWAV":
+                        SHWAV(T);
+                        break;
+
+                    case "GUSRBL":
+                        GUSRBL(T);
+                        break;
+
+                    case "IMBCK":
+                        IMBCK(T);
+                        break;
+
+                    case "CLSIT":
+                        CLSIT(T);
+                        break;
+
+                    case "CLRPLY":
+                        CLRPLY(T);
+                        break;
+
+                    case "SHCRD":
+                        SHCRD(T);
+                        break;
+
+                    case "STPTUR":
+                        Global_Turn_Flag = true;
+                        break;
+
+                    case "CLRPO":
+                        CLRPO();
+                        break;
+
+                    case "BIGWAI":
+                        BIGWAI(); 
+                        break;
+
+                    case "OFFWAI":
+                        OFFWAI(T);
+                        break;
+
+                    case "PUTBIG":
+                        PUTBIG(T);
+                        break;
+
+                    case "STASIT":
+                        STASIT(T);
+                        break;
+
+                    case "CHATT":
+                        CHATT(T);
+                        break;
+
+                    case "TPOTBL":
+                        TPOTBL(T);
+                        break;
+
+                    case "ADDFO":
+                        ADDFO(T);
+                        break;
+                    case "SHWBB":
+                        SHWBB(T);
+                        break;
+
+
+                }
+
+
+				return true;
+			}
+			catch (System.Exception Ex)
+			{
+                DataLayer.Insert_Error(Ex.Message, "Listen_Connection_Status");
+
+                return false;
+			}
+			
+		}
+
+        void SHWBB(PanPokerDbStructure T)
+        {
+            int Maxtableplayers = Int32.Parse(new string(T.MaxTablePlayers).Trim());
+            int Small_Blind = Int32.Parse(new string(T.Small_Blind_Pos).Trim());
+            int Big_Blind = Int32.Parse(new string(T.Big_Blind_Pos).Trim());
+            int Button = Int32.Parse(new string(T.Button_Pos).Trim());
+            decimal Big_Blind_amt = Decimal.Parse(new string(T.Big_Blind).Trim());
+            decimal Small_Blind_amt = Decimal.Parse(new string(T.Small_Blind).Trim());
+
+            Button = Get_Table_Relative_Pos(Button, Maxtableplayers);
+
+            Lit_DealButtons(Button);
+        }
+
+        void ADDFO(PanPokerDbStructure T)
+        {
+
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                FondosBtn.IsEnabled=(true);
+
+            });
+
+        }
+
+        void STASIT(PanPokerDbStructure T)
+        {
+            Status_Sit_Value = new string(T.SubCommand).Trim();
+
+            Status_Sit_Flag = true;
+        }
+
+        void PUTBIG(PanPokerDbStructure T)
+        {
+            var Barcode = new string(T.SubCommand).Trim();
+            int Player_pos = Int32.Parse(new string(T.Player_Pos).Trim());
+            int Player_pos_tmp = Player_pos;
+            int Maxplayers = Int32.Parse(new string(T.MaxTablePlayers).Trim());
+            decimal Big_blind = Decimal.Parse(new string(T.Big_Blind).Trim());
+            
+            if (Barcode != "LOBBY")
+                Player_pos = Get_Table_Relative_Pos(Player_pos, Maxplayers);
+
+
+
+            Big_No_Wait_List.Add(new GlobalModels.Big_No_Wait { Big_No_Wait_Ind = true, Big_No_Wait_Pos = Player_pos_tmp });
+        
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                BetLbl[Player_pos - 1].Text = Big_blind.ToString("0.00");
+                BetIcon[Player_pos - 1].IsVisible = true;
+                BetLbl[Player_pos - 1].IsVisible = (true);
+            });
+        }
+
+        void CLRPO()
+        {
+
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    SidePotTxt[0].Text = "0.00";
+                    SidePotTxt[0].IsVisible = (true);
+                    SidePoticon[0].IsVisible = true;
+                });
+
+
+        }
+
+        void BigWaitChng(object sender, EventArgs e)
+        {
+            byte[] Temp_buffer = new byte[1024];
+
+            if (Cmm_Pull == null)
+                return;
+
+            if (WaitForBigChk.IsChecked == false)
+            {
+                PanPokerDbStructure Comm_Struct = Cmm_Pull.SetCommandValues("OFFWAI", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", Temp_buffer);
+                SendSerialized(Comm_Struct);
             }
             else
             {
-                /* Grid */
-
-                TableGrid01.RowDefinitions[0].Height = (Global_Variables.ScreenHeight / Global_Variables.density) * 6.65 / 100;
-                TableGrid01.RowDefinitions[1].Height = (Global_Variables.ScreenHeight / Global_Variables.density) * 79.0764 / 100;
-                TableGrid01.RowDefinitions[2].Height = (Global_Variables.ScreenHeight / Global_Variables.density) * 14.18918918918919 / 100;
-
+                PanPokerDbStructure Comm_Struct = Cmm_Pull.SetCommandValues("ONWAI", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", Temp_buffer);
+                SendSerialized(Comm_Struct);
             }
+        }
 
-            /* /Grid */
-
-            double TableWidth_Ltx;
-
-            if ((Global_Variables.ScreenWidth / Global_Variables.density) > 411.428571428571)
+        void BIGWAI()
+        {
+            Device.BeginInvokeOnMainThread(() =>
             {
+                WaitForBigChk.IsChecked = true;
+                WaitForBigChk.IsVisible = ( true);
+            });
+        }
 
-                TableGrid01.ColumnDefinitions[0].Width = 405;
-                TableWidth_Ltx = 405;
+        void OFFWAI ( PanPokerDbStructure T)
+        {
+            int Player_pos = Int32.Parse(new string(T.Player_Pos).Trim());
+            int Maxtableplayers = Int32.Parse(new string(T.MaxTablePlayers).Trim());
 
+            Player_pos = Get_Table_Relative_Pos(Player_pos, Maxtableplayers);
+
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                if (Int32.Parse(new string(T.Player_Pos).Trim()) == Global_Myposition)
+                {
+                    WaitForBigChk.IsChecked = false;
+                    WaitForBigChk.IsVisible = (false);
+                }
+
+            });
+        }
+        
+        void SHCRD(PanPokerDbStructure T)
+        {
+            
+            int Maxplayers = Convert.ToInt32(new string(T.MaxTablePlayers).Trim());
+            int Player_pos = Convert.ToInt32(new string(T.Player_Pos).Trim());
+
+            Player_pos = Get_Table_Relative_Pos(Player_pos, Maxplayers);
+
+            DatalayerCls DataLayer = new DatalayerCls();
+            try
+            {
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    if (Player_pos > 1)
+                    {
+                        if (Player_pos - 1 != 5)
+                            Playercard[Player_pos - 1].Card01.IsVisible = false;
+                        else
+                            Playercard[Player_pos - 1].Card02.IsVisible = false;
+                    
+
+                        var cards = Adjacent_Players_Card.FindAll(p => p.Player_Pos == Player_pos - 1);
+
+                        Adjacent_Players_Card_Cls Adjacent_Players_Card_Tmp = cards.Find(p => p.Card_Ind == 1);
+                        Playercard[Player_pos - 1].Card01.Source = Adjacent_Players_Card_Tmp.Card1;
+                        Playercard[Player_pos - 1].Card01.IsVisible = (true);
+                        Adjacent_Players_Card_Tmp = cards.Find(p => p.Card_Ind == 2);
+                        Playercard[Player_pos - 1].Card02.Source = Adjacent_Players_Card_Tmp.Card2;
+                        Playercard[Player_pos - 1].Card02.IsVisible = (true);
+
+                    }
+
+                });
+            }
+            catch (Exception e)
+            {
+                DataLayer.Insert_Error(e.Message, "SHCRD");
+            }
+        }
+
+        void CLSIT(PanPokerDbStructure T)
+        {
+            var SitStatus = "";
+
+            var Barcode = new string(T.SubCommand).Trim();
+            int Maxplayers = Convert.ToInt32(new string(T.MaxTablePlayers).Trim());
+            int Player_pos = Convert.ToInt32(new string(T.Player_Pos).Trim());
+
+            if (Barcode != "Lobby")
+            {
+                 Player_pos = Get_Table_Relative_Pos(Player_pos, Maxplayers);
+                 SitStatus = "Libre";
             }
             else
             {
-
-                TableGrid01.ColumnDefinitions[0].Width = (Global_Variables.ScreenWidth / Global_Variables.density) * 98.4375000000001 / 100;
-
-                TableWidth_Ltx = (Global_Variables.ScreenWidth / Global_Variables.density) * 98.4375000000001 / 100;
-
+                SitStatus = "Entrar";
             }
 
-            double NlhtableHeight_Ltx = ((Global_Variables.ScreenHeight / Global_Variables.density) * 79.8141891891892 / 100);
+               Device.BeginInvokeOnMainThread(() =>
+                {
+                    PlayerName[Player_pos - 1].Text =  SitStatus ;
+                    Playerbalance[Player_pos - 1].IsVisible = (false);
+                    PlayerAvatar[Player_pos - 1].ImageSource = "";
+                });
 
-            AbsoluteLayout.SetLayoutBounds(PokerTableImg, new Rectangle(0.5, 0.5, TableWidth_Ltx, NlhtableHeight_Ltx));
+            
+
+            Clear_Single_Player_Cards(Player_pos );
         }
-    }
+        
+        void IMBCK(PanPokerDbStructure T)
+        {
+            var Maxplayers = Convert.ToInt32(new string(T.MaxTablePlayers).Trim());
+            int Player_pos = Convert.ToInt32(new string(T.Player_Pos).Trim());
+
+            Player_pos = Get_Table_Relative_Pos(Player_pos, Maxplayers);
+
+            if (Player_pos == 1)
+            {
+                Clear_Single_Player_Cards(Player_pos );
+                 Device.BeginInvokeOnMainThread(() =>
+                {
+                    ImBackBtn.IsVisible = (true);
+                    ImBackBtn.IsEnabled=(true);
+
+                });
+            }
+            else
+            {
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    PlayerName[Player_pos-1].IsEnabled=(false);
+                   
+              
+
+                });
+            }
+        }
+
+        void Clear_Single_Player_Cards(int pos)
+        {
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                Playercard[pos -1].Card01.IsVisible=(false);
+                Playercard[pos - 1].Card02.IsVisible=(false);
+                Playercard[pos - 1].Card03.IsVisible=(false);
+                Playercard[pos - 1].Card04.IsVisible=(false);
+                Playercard[pos - 1].Card05.IsVisible=(false);
+            });
+        }
+
+        void GUSRBL(PanPokerDbStructure T)
+        {
+
+            Global_Userbalance = Convert.ToDecimal(new string(T.PlayerBalance).Trim());
+            Flag_Userbalance = true;
+        }
+
+        void CHATT(PanPokerDbStructure T)
+        {
+            try
+            {
+                string User_nm = new string(T.Avatar).Trim();
+                User_nm = User_nm.Substring(User_nm.IndexOf(':') + 2);
+                string msg = System.Text.Encoding.UTF8.GetString(T.Binary_Data);
+                msg = msg.Substring(0, Convert.ToInt16(new string(T.SubCommand).Trim()));
+                Gsvm.Send_Message(new string(T.User_cd).Trim(), User_nm, msg);
+            }
+            catch (Exception)
+            {
+            }
+        }
+       
+        void SHWAV(PanPokerDbStructure T)
+        {
+
+            var Avatar_cd = new string(T.Avatar).Trim();           
+
+            var Maxplayers = Convert.ToInt32(new string(T.MaxTablePlayers).Trim());
+            int Player_pos = Convert.ToInt32(new string(T.Player_Pos).Trim());
+
+            Player_pos = Get_Table_Relative_Pos(Player_pos, Maxplayers);  
+
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                PlayerAvatar[Player_pos - 1].ImageSource = Avatar_cd;
+  
+            });
+        }
+
+        void RIVER(PanPokerDbStructure T)
+        {
+            
+            var RiverCard = new string(T.River).Trim();
+            var Res  = App.Server_Original_card.Find(x => x.Contains (RiverCard));
+            var SplitList=App.Server_Original_card.IndexOf (Res );
+            RiverCard = App.Mobile_card[SplitList ];
+
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                ISimpleAudioPlayer Audio_PlayerB = Plugin.SimpleAudioPlayer .CrossSimpleAudioPlayer.Current;
+                Audio_PlayerB.Load("cardSlide5.wav");
+                Audio_PlayerB.Play();
+
+
+                SidePotTxt[0].Text = "0.00";
+                Boardcard[4].Source = RiverCard;
+                Boardcard[4].TranslationX = 25;
+                Boardcard[4].IsVisible = ( true);
+
+                 Boardcard[4].TranslationX = 0;
+
+            });
+        }
+
+        void TURN(PanPokerDbStructure T)
+        {
+
+            var TurnCard = new string(T.Turn).Trim();
+            var Res = App.Server_Original_card.Find(x => x.Contains(TurnCard));
+            var SplitList = App.Server_Original_card.IndexOf(Res);
+            TurnCard = App.Mobile_card[SplitList];
+
+
+            Device.BeginInvokeOnMainThread(() =>
+            {
+
+                ISimpleAudioPlayer Audio_PlayerB = Plugin.SimpleAudioPlayer.CrossSimpleAudioPlayer.Current;
+                Audio_PlayerB.Load("cardSlide5.wav");
+                Audio_PlayerB.Play();
+
+
+                SidePotTxt[0].Text = "0.00";
+                Boardcard[3].Source = TurnCard;
+                Boardcard[3].IsVisible = (true);
+            });
+        }
+
+        void ADDSP(PanPokerDbStructure T)
+        {
+            decimal SidePotamt = Convert.ToDecimal ( new string(T.PotAmount).Trim());
+
+
+            SidePotIndex = SidePotIndex + 1;
+            int Pot_Index = SidePotIndex;
+            if (SidePotIndex < 5 )
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    SidePotTxt[Pot_Index].Text = SidePotamt.ToString("0.00");
+                    SidePotTxt[Pot_Index].IsVisible = true;
+                    SidePoticon[Pot_Index].IsVisible = true;
+                });
+
+        }
+
+
+
+        void WINAM(PanPokerDbStructure T) 
+        {
+            var Barcode = new string(T.SubCommand).Trim();
+            decimal PlayerBalancevar = Convert.ToDecimal(new string(T.PlayerBalance).Trim());
+            int Player_pos = Convert.ToInt32(new string(T.Player_Pos).Trim());
+            int Maxplayers = Convert.ToInt32(new string(T.MaxTablePlayers).Trim());
+
+            if (Barcode != "Lobby")
+                Player_pos = Get_Table_Relative_Pos(Player_pos, Maxplayers);
+            decimal Current_Balance = Convert.ToDecimal(Playerbalance[Player_pos - 1].Text);
+            decimal Total_Balance = Current_Balance + PlayerBalancevar;
+                        
+           Device.BeginInvokeOnMainThread(() =>
+            {
+                BetLbl[Player_pos - 1].Text = (Decimal.Parse(BetLbl[Player_pos - 1].Text) + PlayerBalancevar).ToString("0.00");
+                BetLbl[Player_pos - 1].IsVisible = (true);
+                BetIcon[Player_pos - 1].IsVisible = (true);
+                Playerbalance[Player_pos - 1].Text = Total_Balance.ToString("0.00");
+
+            });
+
+        }
+
+        void FLOP(PanPokerDbStructure T)
+        {
+
+            var FlopCard1 = new string(T.Flop_Card_1).Trim();
+            var FlopCard2 = new string(T.Flop_Card_2).Trim();
+            var FlopCard3 = new string(T.Flop_Card_3).Trim();
+
+
+            Device.BeginInvokeOnMainThread(() =>
+            {
+
+                
+                SidePotTxt[0].Text = "0.00";
+                var Res = App.Server_Original_card.Find(x => x.Contains(FlopCard1));
+                var SplitList = App.Server_Original_card.IndexOf(Res);
+                var Flop_Client_card = App.Mobile_card[SplitList];
+                Boardcard[0].Source = Flop_Client_card;
+                Boardcard[0].IsVisible = (true);
+
+                ISimpleAudioPlayer Audio_Player = Plugin.SimpleAudioPlayer.CrossSimpleAudioPlayer.Current;
+                     Audio_Player.Load("cardSlide5.wav");
+                     Audio_Player.Play();
+
+
+                RoatetImageAsync(Boardcard[0]);
+                Boardcard[0].Rotation = 0;
+                Res = App.Server_Original_card.Find(x => x.Contains(FlopCard2));
+                 SplitList = App.Server_Original_card.IndexOf(Res);
+                 Flop_Client_card = App.Mobile_card[SplitList];
+                Boardcard[1].Source = Flop_Client_card;
+                Boardcard[1].IsVisible = (true);
+
+
+                 Audio_Player = Plugin.SimpleAudioPlayer.CrossSimpleAudioPlayer.Current;
+                     Audio_Player.Load("cardSlide5.wav");
+                     Audio_Player.Play();
+
+                RoatetImageAsync(Boardcard[1]);
+                Boardcard[1].Rotation = 0;
+                Res = App.Server_Original_card.Find(x => x.Contains(FlopCard3));
+                 SplitList = App.Server_Original_card.IndexOf(Res);
+                 Flop_Client_card = App.Mobile_card[SplitList];
+                Boardcard[2].Source = Flop_Client_card;
+                Boardcard[2].IsVisible = (true);
+
+                 Audio_Player = Plugin.SimpleAudioPlayer.CrossSimpleAudioPlayer.Current;
+                     Audio_Player.Load("cardSlide5.wav");
+                     Audio_Player.Play();
+
+                RoatetImageAsync(Boardcard[2]);
+                Boardcard[2].Rotation = 0;              
+            });
+
+        }
+
+        void UPDPB(PanPokerDbStructure T)
+        {
+
+            var Barcode = new string(T.SubCommand).Trim();
+            var Maxplayers = Convert.ToInt32(new string(T.MaxTablePlayers).Trim());
+            int Player_pos = Convert.ToInt32(new string(T.Player_Pos).Trim());
+
+            if (Barcode != "Lobby")
+                Player_pos = Get_Table_Relative_Pos(Player_pos, Maxplayers);
+
+            decimal PlayerBalancevar = Convert.ToDecimal(new string(T.PlayerBalance).Trim());
+
+            Set_User_Balance(Player_pos, PlayerBalancevar);
+
+
+        }
+
+        void PLACT(PanPokerDbStructure T)
+        {
+
+            var Barcode = new string(T.SubCommand).Trim();
+            string Player_Action_Cd = new string(T.PlayerAction).Trim();
+            decimal PlayerActionAmount = Convert.ToDecimal(new string(T.PlayerActionAmount).Trim());
+            int Player_pos = Convert.ToInt32(new string(T.Player_Pos).Trim());
+            var Maxplayers = Convert.ToInt32(new string(T.MaxTablePlayers).Trim());
+            int Player_pos1 = Get_Table_Relative_Pos(Player_pos, Maxplayers);
+            decimal Player_Bet_Total_Amt = Convert.ToDecimal(new string(T.Player_Bet_Total_Amt).Trim());
+            decimal Playerbalance = Convert.ToDecimal(new string(T.PlayerBalance).Trim());
+            Public_Player_Bet_Total_Amt = Player_Bet_Total_Amt;
+
+            int CalculedPos=0;
+            
+            if (Barcode == "Lobby")
+            { CalculedPos = Player_pos; }
+            else { CalculedPos = Player_pos1; }
+
+
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                if (Player_Action_Cd != "FOLD")
+                {
+                    if (PlayerActionAmount > 0.0M)
+                    {
+                        BetLbl[CalculedPos - 1].IsVisible=(true);
+                        BetLbl[CalculedPos - 1].Text = Player_Bet_Total_Amt.ToString("0.00");
+                        BetIcon[CalculedPos - 1].IsVisible = (true);
+
+                        ISimpleAudioPlayer Audio_Player = Plugin.SimpleAudioPlayer.CrossSimpleAudioPlayer.Current;
+                        Audio_Player.Load("chipsHandle1.wav");
+                        Audio_Player.Play();
+                    }
+
+                }
+                Player_Action_Lbl[CalculedPos - 1].IsVisible = (true);
+
+                Player_Action_Lbl[CalculedPos - 1].Text = Player_Action_Cd;
+                ProgressPlayer[CalculedPos - 1].IsVisible = (false);
+                 
+             
+                if (Player_Action_Cd == "CHECK")
+                {
+                    ISimpleAudioPlayer Audio_Player = Plugin.SimpleAudioPlayer.CrossSimpleAudioPlayer.Current;
+                    Audio_Player.Load("diceThrow1.wav");
+                    Audio_Player.Play();
+
+           
+                }
+
+            });
+        }
+
+        void SONGO(PanPokerDbStructure T)
+        {
+        }
+
+
+        decimal Get_User_Balance(int Player_pos)
+        {
+            if (PlayerName[Player_pos - 1].Text != "")
+                return  Convert.ToDecimal(Playerbalance[Player_pos - 1].Text);
+            else
+                return 0.00M;
+
+        }
+
+    }         
 }

@@ -444,8 +444,8 @@ namespace DaldeLia.Tests
             {
                 Open_Menu();
                 Do("tap CashBtn");
-                Until(() => Program.Shown_Page() is WEbViewpage);
-                WEbViewpage Cashier = (WEbViewpage)Servers.On_Main(Program.Shown_Page);
+                Until(() => Program.Shown_Page() is WebViewpage);
+                WebViewpage Cashier = (WebViewpage)Servers.On_Main(Program.Shown_Page);
                 Assert.Equal("http://payments.example/Cajero.aspx?Payer_User=UserTest01", ((UrlWebViewSource)Cashier.FindByName<WebView>("WebViewvar").Source).Url);
                 Do("back");
                 Until(() => Program.Shown_Page() == Table);

@@ -721,7 +721,7 @@ namespace DaldeLia
         private void CashBtn_Click(object sender, EventArgs e)
         {
             MenuExp.IsVisible = false;
-            Navigation.PushAsync(new WEbViewpage());
+            Navigation.PushAsync(new WebViewpage());
         }
 
         private void CancelFondosBtn_Click(object sender, EventArgs e)

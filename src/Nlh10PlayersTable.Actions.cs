@@ -457,7 +457,7 @@ namespace DaldeLia
 
         private void CashBtn_Click(object sender, EventArgs e)
         {
-            Navigation.PushAsync(new WEbViewpage());
+            Navigation.PushAsync(new WebViewpage());
         }
 
         private void CancelFondosBtn_Click(object sender, EventArgs e)

@@ -4,9 +4,9 @@ using Xamarin.Forms.Xaml;
 namespace DaldeLia
 {
 	[XamlCompilation(XamlCompilationOptions.Compile)]
-	public partial class WEbViewpage : ContentPage
+	public partial class WebViewpage : ContentPage
 	{
-		public WEbViewpage()
+		public WebViewpage()
 		{
             InitializeComponent();
 

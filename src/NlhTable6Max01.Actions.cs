@@ -626,7 +626,7 @@ namespace DaldeLia
         {
             MenuExp.IsExpanded = false;
             MenuExp.SetValue(AbsoluteLayout.LayoutBoundsProperty, new Rectangle(.055, .01, 25, 25));
-            this.Navigation.PushAsync(new WEbViewpage());
+            this.Navigation.PushAsync(new WebViewpage());
         }
 
         private void CancelFondosBtn_Click(object sender, EventArgs e)
