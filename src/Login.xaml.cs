@@ -121,7 +121,7 @@ namespace DaldeLia
 
         private bool Manage_Version()
         {
-            string verstionApp = "";
+            string CnnStr = "";
             string ParamList;
             string tmpResult;
             string selVar = string.Empty;
@@ -130,13 +130,13 @@ namespace DaldeLia
 
             ParamList = "sever=" + Global_Variables.Global_Db_Host + "&DataBaseName= dbowner_Obnorex&User= dbowner_sa&Password=DB_PASSWORD_PLACEHOLDER";
 
-            verstionApp = wm01.CallWebService("Create_Conexion_String", ParamList);
+            CnnStr = wm01.CallWebService("Create_Conexion_String", ParamList);
 
-            if (verstionApp != "")
+            if (CnnStr != "")
             {
                 selVar = "select versionno from ActualVersion";
 
-                ParamList = "ConexionStr=" + Uri.EscapeDataString(verstionApp) + "&Select_var=" + selVar + "&WhereFields=&Wherevalues=";
+                ParamList = "ConexionStr=" + Uri.EscapeDataString(CnnStr) + "&Select_var=" + selVar + "&WhereFields=&Wherevalues=";
                 tmpResult = wm01.CallWebService("DisconnectedSelect", ParamList);
                 if (tmpResult != "")
                 {

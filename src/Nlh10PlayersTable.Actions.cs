@@ -106,17 +106,17 @@ namespace DaldeLia
                 Command_Stop_Flag = 1;
                 WakeUp_Stop_Flag = false;
                 Comm_Layer.Close_Conexion();
-                ContentPage Pg_TBR = null;
+                ContentPage ToRemove = null;
                 foreach (ContentPage pg in Global_Variables.GametableList.Children)
                 {
                     if (pg.Title == this.Title)
                     {
-                        Pg_TBR = pg;
+                        ToRemove = pg;
                     }
                 }
                 Global_Variables.ActiveGamesVar = new NlhGames();
                 Application.Current.MainPage = (new NavigationPage(Global_Variables.ActiveGamesVar));
-                Global_Variables.GametableList.Children.Remove(Pg_TBR);
+                Global_Variables.GametableList.Children.Remove(ToRemove);
 
 
 
@@ -268,7 +268,6 @@ namespace DaldeLia
             Global_Turn_Flag = true;
 
             decimal BetAmt = Convert.ToDecimal(BetBtn.Text.Substring(4));
-            decimal Player_Bet_Amt = BetAmt;
 
             Device.BeginInvokeOnMainThread(() =>
             {
@@ -286,7 +285,7 @@ namespace DaldeLia
 
 
 
-            PanPokerDbStructure T = Cmm_Pull.SetCommandValues("PACTI", "BET", "", "", "", "", "", "", "", "", "", "", Player_Bet_Amt.ToString(), "", "", "", "", "", "", "", "", BetAmt.ToString(), "", "", "", "", "", "", dummybytearray);
+            PanPokerDbStructure T = Cmm_Pull.SetCommandValues("PACTI", "BET", "", "", "", "", "", "", "", "", "", "", BetAmt.ToString(), "", "", "", "", "", "", "", "", BetAmt.ToString(), "", "", "", "", "", "", dummybytearray);
 
             SendSerialized(T);
 
@@ -498,7 +497,7 @@ namespace DaldeLia
             AvatarList.Clear();
             for (ix = 1; ix < 13; ix++)
             {
-                AvatarList.Add(new GlobalModels.AvatarList { AvatarImg = new Image { Source = "Avatar" + Convert.ToInt32("0" + ix.ToString()).ToString("00") + ".png" }, Source = "Avatar" + Convert.ToInt32("0" + ix.ToString()).ToString("00") + ".png" });
+                AvatarList.Add(new GlobalModels.AvatarList { AvatarImg = new Image { Source = "Avatar" + ix.ToString("00") + ".png" }, Source = "Avatar" + ix.ToString("00") + ".png" });
                 AvatarFrm.IsVisible = true;
             }
             AvatarListview.ItemsSource = AvatarList;
@@ -591,17 +590,16 @@ namespace DaldeLia
                     AA.user_cd=C.user_cd";
 
 
-                WebMethods CK = new WebMethods("http://" + Global_Variables.Global_Services_Host + "/JDSSservices.asmx/");
+                WebMethods wm = new WebMethods("http://" + Global_Variables.Global_Services_Host + "/JDSSservices.asmx/");
 
                 SQLParams = "sever=" + Global_Variables.Global_Db_Host + "&DataBaseName= poker_db&User= <DB_USER>&Password=<DB_PASSWORD>";
 
-                string Constr = CK.CallWebService("Create_Conexion_String", SQLParams);
+                string Constr = wm.CallWebService("Create_Conexion_String", SQLParams);
                 if (Constr != "")
                 {
-                    var Select_var = SQLCom;
-                    SQLParams = "ConexionStr=" + Uri.EscapeDataString(Constr) + "&Select_var=" + Select_var + "&WhereFields=AA.sesion_cd|AA.game_cd|AA.tables_cd&Wherevalues=" + Public_Sesion_cd.ToString() + "|" + Public_Game_cd.ToString() + "|" + Public_Tables_cd.ToString();
+                    SQLParams = "ConexionStr=" + Uri.EscapeDataString(Constr) + "&Select_var=" + SQLCom + "&WhereFields=AA.sesion_cd|AA.game_cd|AA.tables_cd&Wherevalues=" + Public_Sesion_cd.ToString() + "|" + Public_Game_cd.ToString() + "|" + Public_Tables_cd.ToString();
 
-                    string _Data = CK.CallWebService("DisconnectedSelect", SQLParams);
+                    string _Data = wm.CallWebService("DisconnectedSelect", SQLParams);
                     if (_Data != "")
                     {
                         var data = JsonConvert.DeserializeObject(_Data, typeof(System.Data.DataTable));
@@ -639,10 +637,9 @@ namespace DaldeLia
                                 ,card5
                                 from
                                 [dbo].[Board_Card_History] A";
-                            Select_var = SQLCom;
-                            SQLParams = "ConexionStr=" + Uri.EscapeDataString(Constr) + "&Select_var=" + Select_var + "&WhereFields=sesion_cd|game_cd|tables_cd&Wherevalues=" + Public_Sesion_cd.ToString() + "|" + Public_Game_cd.ToString() + "|" + Public_Tables_cd.ToString();
+                            SQLParams = "ConexionStr=" + Uri.EscapeDataString(Constr) + "&Select_var=" + SQLCom + "&WhereFields=sesion_cd|game_cd|tables_cd&Wherevalues=" + Public_Sesion_cd.ToString() + "|" + Public_Game_cd.ToString() + "|" + Public_Tables_cd.ToString();
 
-                            _Data = CK.CallWebService("DisconnectedSelect", SQLParams);
+                            _Data = wm.CallWebService("DisconnectedSelect", SQLParams);
                             if (_Data != "")
                             {
                                 data = JsonConvert.DeserializeObject(_Data, typeof(System.Data.DataTable));

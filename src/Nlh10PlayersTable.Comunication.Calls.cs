@@ -35,21 +35,21 @@ namespace DaldeLia
             decimal BetAmt = 0.00M;
 
             {
-                string p = new string((char[])T.Command_Sequential).Trim();
+                string p = new string(T.Command_Sequential).Trim();
 
                 if (p != "") { ActionPanelConfig = p; }
 
-                p = new string((char[])T.Player_Bet_Total_Amt).Trim();
+                p = new string(T.Player_Bet_Total_Amt).Trim();
                 if (p != "") { MaxStreetAmt = Convert.ToDecimal(p); }
 
-                p = new string((char[])T.PlayerActionAmount).Trim();
+                p = new string(T.PlayerActionAmount).Trim();
                 if (p != "") { CalltAmt = Convert.ToDecimal(p); }
 
-                p = new string((char[])T.NextPlayerMinBet).Trim();
+                p = new string(T.NextPlayerMinBet).Trim();
                 if (p != "") { BetAmt = Convert.ToDecimal(p); }
             }
 
-            string SubsCommand = new string((char[])T.SubCommand).Trim();
+            string SubsCommand = new string(T.SubCommand).Trim();
 
             int MaximumTablePlayers = Convert.ToInt32(new String(T.MaxTablePlayers).Trim());
             int Player_pos = Convert.ToInt32(new String(T.Player_Pos).Trim());
@@ -189,7 +189,7 @@ namespace DaldeLia
         {
             Adjacent_Players_Card_Cls Adjacent_Players_Card_Tmp = new Adjacent_Players_Card_Cls();
 
-            string SubsCommand = new string((char[])T.SubCommand).Trim();
+            string SubsCommand = new string(T.SubCommand).Trim();
             string Card = new String(T.Card).Trim();
             int CardNum = Convert.ToInt32(new String(T.CardNUmber).Trim());
             int MaximumTablePlayers = Convert.ToInt32(new String(T.MaxTablePlayers).Trim());
@@ -269,7 +269,7 @@ namespace DaldeLia
 
         void POTBL(PanPokerDbStructure T)
         {
-            decimal PotAmount = Convert.ToDecimal(new string((char[])T.PotAmount).Trim());
+            decimal PotAmount = Convert.ToDecimal(new string(T.PotAmount).Trim());
 
 
 
@@ -289,7 +289,7 @@ namespace DaldeLia
 
         void TPOTBL(PanPokerDbStructure T)
         {
-            decimal PotAmount = Convert.ToDecimal(new string((char[])T.PotAmount).Trim());
+            decimal PotAmount = Convert.ToDecimal(new string(T.PotAmount).Trim());
 
 
             Device.BeginInvokeOnMainThread(() =>

@@ -115,7 +115,7 @@ namespace DaldeLia
 
 
             var TableInfo1 = TableInfoLbl_Param.Split('|');
-            this.Title = TableInfo1[4].ToString();
+            this.Title = TableInfo1[4];
             Public_Sesion_cd = int.Parse(TableInfo1[0]);
             Public_Game_cd = int.Parse(TableInfo1[1]);
             Public_Tables_cd = int.Parse(TableInfo1[2]);
@@ -131,8 +131,8 @@ namespace DaldeLia
             Comm_Layer = (ComunicationLayer)Comm_Layer_Param;
             Cmm_Pull = (Command_Pull)Cmm_Pull_Param;
 
-            TableInfoLbl01.Text = "  " + TableInfo1[4].ToString();
-            TableInfoLbl02.Text = "  " + TableInfo1[5].ToString();
+            TableInfoLbl01.Text = "  " + TableInfo1[4];
+            TableInfoLbl02.Text = "  " + TableInfo1[5];
             
 
             foreach (var My_sit in PlayerName)
@@ -206,8 +206,7 @@ namespace DaldeLia
                         if (Comm_Layer.Client_Is_Connected())
                         {
 
-                            var myService = DependencyService.Get<ISet_Locks>();
-                            myService?.Set_Locks();
+                            DependencyService.Get<ISet_Locks>()?.Set_Locks();
 
                             var Temp_Buffer = Cmm_Pull.Get_First_Command_Struct();
 
@@ -221,18 +220,18 @@ namespace DaldeLia
                         else
                         {
 
-                            ContentPage flg = null;
+                            ContentPage ToRemove = null;
                             foreach (var page in Global_Variables.GametableList.Children.ToList())
                             {
                                 if (page.Title == this.Title)
                                 {
-                                    flg = page;
+                                    ToRemove = page;
                                 }
                             }
 
                             Device.BeginInvokeOnMainThread(() =>
                             {
-                                Global_Variables.GametableList.Children.Remove(flg);
+                                Global_Variables.GametableList.Children.Remove(ToRemove);
                                 this.DisplayAlert("Información", "Se ha desconectado del servidor", "OK");
                                 Application.Current.MainPage = new NavigationPage(new NlhGames());
                             });
@@ -270,8 +269,7 @@ namespace DaldeLia
                     {
                         System.Threading.Tasks.Task.Delay(5000 ).Wait();
 
-                        var myService = DependencyService.Get<ISet_Locks>();
-                        myService?.Set_Locks();
+                        DependencyService.Get<ISet_Locks>()?.Set_Locks();
 
                         if (Comm_Layer.Client_Is_Connected())
                         {
@@ -508,13 +506,13 @@ namespace DaldeLia
 
         void PUTBIG(PanPokerDbStructure T)
         {
-            var Barcode = new string(T.SubCommand).Trim();
+            var SubsCommand = new string(T.SubCommand).Trim();
             int Player_pos = Int32.Parse(new string(T.Player_Pos).Trim());
             int Player_pos_tmp = Player_pos;
             int Maxplayers = Int32.Parse(new string(T.MaxTablePlayers).Trim());
             decimal Big_blind = Decimal.Parse(new string(T.Big_Blind).Trim());
             
-            if (Barcode != "LOBBY")
+            if (SubsCommand != "LOBBY")
                 Player_pos = Get_Table_Relative_Pos(Player_pos, Maxplayers);
 
 
@@ -632,11 +630,11 @@ namespace DaldeLia
         {
             var SitStatus = "";
 
-            var Barcode = new string(T.SubCommand).Trim();
+            var SubsCommand = new string(T.SubCommand).Trim();
             int Maxplayers = Convert.ToInt32(new string(T.MaxTablePlayers).Trim());
             int Player_pos = Convert.ToInt32(new string(T.Player_Pos).Trim());
 
-            if (Barcode != "Lobby")
+            if (SubsCommand != "Lobby")
             {
                  Player_pos = Get_Table_Relative_Pos(Player_pos, Maxplayers);
                  SitStatus = "Libre";
@@ -743,14 +741,14 @@ namespace DaldeLia
             
             var RiverCard = new string(T.River).Trim();
             var Res  = App.Server_Original_card.Find(x => x.Contains (RiverCard));
-            var SplitList=App.Server_Original_card.IndexOf (Res );
-            RiverCard = App.Mobile_card[SplitList ];
+            var Index=App.Server_Original_card.IndexOf (Res );
+            RiverCard = App.Mobile_card[Index ];
 
             Device.BeginInvokeOnMainThread(() =>
             {
-                ISimpleAudioPlayer Audio_PlayerB = Plugin.SimpleAudioPlayer .CrossSimpleAudioPlayer.Current;
-                Audio_PlayerB.Load("cardSlide5.wav");
-                Audio_PlayerB.Play();
+                ISimpleAudioPlayer Audio_Player = Plugin.SimpleAudioPlayer .CrossSimpleAudioPlayer.Current;
+                Audio_Player.Load("cardSlide5.wav");
+                Audio_Player.Play();
 
 
                 SidePotTxt[0].Text = "0.00";
@@ -768,16 +766,16 @@ namespace DaldeLia
 
             var TurnCard = new string(T.Turn).Trim();
             var Res = App.Server_Original_card.Find(x => x.Contains(TurnCard));
-            var SplitList = App.Server_Original_card.IndexOf(Res);
-            TurnCard = App.Mobile_card[SplitList];
+            var Index = App.Server_Original_card.IndexOf(Res);
+            TurnCard = App.Mobile_card[Index];
 
 
             Device.BeginInvokeOnMainThread(() =>
             {
 
-                ISimpleAudioPlayer Audio_PlayerB = Plugin.SimpleAudioPlayer.CrossSimpleAudioPlayer.Current;
-                Audio_PlayerB.Load("cardSlide5.wav");
-                Audio_PlayerB.Play();
+                ISimpleAudioPlayer Audio_Player = Plugin.SimpleAudioPlayer.CrossSimpleAudioPlayer.Current;
+                Audio_Player.Load("cardSlide5.wav");
+                Audio_Player.Play();
 
 
                 SidePotTxt[0].Text = "0.00";
@@ -793,7 +791,7 @@ namespace DaldeLia
 
             SidePotIndex = SidePotIndex + 1;
             int Pot_Index = SidePotIndex;
-            if (SidePotIndex < 5 )
+            if (SidePotIndex < SidePotTxt.Length )
                 Device.BeginInvokeOnMainThread(() =>
                 {
                     SidePotTxt[Pot_Index].Text = SidePotamt.ToString("0.00");
@@ -807,12 +805,12 @@ namespace DaldeLia
 
         void WINAM(PanPokerDbStructure T) 
         {
-            var Barcode = new string(T.SubCommand).Trim();
+            var SubsCommand = new string(T.SubCommand).Trim();
             decimal PlayerBalancevar = Convert.ToDecimal(new string(T.PlayerBalance).Trim());
             int Player_pos = Convert.ToInt32(new string(T.Player_Pos).Trim());
             int Maxplayers = Convert.ToInt32(new string(T.MaxTablePlayers).Trim());
 
-            if (Barcode != "Lobby")
+            if (SubsCommand != "Lobby")
                 Player_pos = Get_Table_Relative_Pos(Player_pos, Maxplayers);
             decimal Current_Balance = Convert.ToDecimal(Playerbalance[Player_pos - 1].Text);
             decimal Total_Balance = Current_Balance + PlayerBalancevar;
@@ -842,8 +840,8 @@ namespace DaldeLia
                 
                 SidePotTxt[0].Text = "0.00";
                 var Res = App.Server_Original_card.Find(x => x.Contains(FlopCard1));
-                var SplitList = App.Server_Original_card.IndexOf(Res);
-                var Flop_Client_card = App.Mobile_card[SplitList];
+                var Index = App.Server_Original_card.IndexOf(Res);
+                var Flop_Client_card = App.Mobile_card[Index];
                 Boardcard[0].Source = Flop_Client_card;
                 Boardcard[0].IsVisible = (true);
 
@@ -855,8 +853,8 @@ namespace DaldeLia
                 RoatetImageAsync(Boardcard[0]);
                 Boardcard[0].Rotation = 0;
                 Res = App.Server_Original_card.Find(x => x.Contains(FlopCard2));
-                 SplitList = App.Server_Original_card.IndexOf(Res);
-                 Flop_Client_card = App.Mobile_card[SplitList];
+                 Index = App.Server_Original_card.IndexOf(Res);
+                 Flop_Client_card = App.Mobile_card[Index];
                 Boardcard[1].Source = Flop_Client_card;
                 Boardcard[1].IsVisible = (true);
 
@@ -868,8 +866,8 @@ namespace DaldeLia
                 RoatetImageAsync(Boardcard[1]);
                 Boardcard[1].Rotation = 0;
                 Res = App.Server_Original_card.Find(x => x.Contains(FlopCard3));
-                 SplitList = App.Server_Original_card.IndexOf(Res);
-                 Flop_Client_card = App.Mobile_card[SplitList];
+                 Index = App.Server_Original_card.IndexOf(Res);
+                 Flop_Client_card = App.Mobile_card[Index];
                 Boardcard[2].Source = Flop_Client_card;
                 Boardcard[2].IsVisible = (true);
 
@@ -886,11 +884,11 @@ namespace DaldeLia
         void UPDPB(PanPokerDbStructure T)
         {
 
-            var Barcode = new string(T.SubCommand).Trim();
+            var SubsCommand = new string(T.SubCommand).Trim();
             var Maxplayers = Convert.ToInt32(new string(T.MaxTablePlayers).Trim());
             int Player_pos = Convert.ToInt32(new string(T.Player_Pos).Trim());
 
-            if (Barcode != "Lobby")
+            if (SubsCommand != "Lobby")
                 Player_pos = Get_Table_Relative_Pos(Player_pos, Maxplayers);
 
             decimal PlayerBalancevar = Convert.ToDecimal(new string(T.PlayerBalance).Trim());
@@ -903,7 +901,7 @@ namespace DaldeLia
         void PLACT(PanPokerDbStructure T)
         {
 
-            var Barcode = new string(T.SubCommand).Trim();
+            var SubsCommand = new string(T.SubCommand).Trim();
             string Player_Action_Cd = new string(T.PlayerAction).Trim();
             decimal PlayerActionAmount = Convert.ToDecimal(new string(T.PlayerActionAmount).Trim());
             int Player_pos = Convert.ToInt32(new string(T.Player_Pos).Trim());
@@ -915,7 +913,7 @@ namespace DaldeLia
 
             int CalculedPos=0;
             
-            if (Barcode == "Lobby")
+            if (SubsCommand == "Lobby")
             { CalculedPos = Player_pos; }
             else { CalculedPos = Player_pos1; }
 

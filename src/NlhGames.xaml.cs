@@ -160,7 +160,7 @@ namespace DaldeLia
             ComunicationLayer Comm_Layer;
             Command_Pull Cmm_Pull;
             PanPokerDbStructure T = new PanPokerDbStructure();
-            ContentPage Tbmx = null;
+            ContentPage OpenTable = null;
             bool findflag = false;
 
             busyindicator.Title = "Entrando en la mesa, por favor espere...";
@@ -180,14 +180,14 @@ namespace DaldeLia
                 if (item.Title == selecteditem.Tablename)
                 {
                     findflag = true;
-                    Tbmx = item;
+                    OpenTable = item;
                     break;
                 }
             }
             if (findflag)
             {
                 App.Current.MainPage = new NavigationPage(Global_Variables.GametableList);
-                Global_Variables.GametableList.SelectedItem = Tbmx;
+                Global_Variables.GametableList.SelectedItem = OpenTable;
                 return;
             }
             else

@@ -327,7 +327,7 @@ namespace DaldeLia
         private void CheckBtn_Click(object sender, EventArgs e)
         {
             PanPokerDbStructure Cmm_T = new PanPokerDbStructure();
-            byte[] Ping_T = new byte[1024];
+            byte[] binary_Data = new byte[1024];
             Global_Turn_Flag = true;
 
             Device.BeginInvokeOnMainThread(() =>
@@ -338,7 +338,7 @@ namespace DaldeLia
             });
 
             Cmm_T = Cmm_Pull.SetCommandValues("PACTI", "CHECK", "", "", "", "", "", "", "", "", "", "", "0.00", "", "", "", "", "", "", "",
-                                                                      "", "0.00", "", "", "", "", "", "", Ping_T);
+                                                                      "", "0.00", "", "", "", "", "", "", binary_Data);
             SendSerialized(Cmm_T);
         }
 
@@ -346,12 +346,12 @@ namespace DaldeLia
 
         private void CallBtn_Click(object sender, EventArgs e)
         {
-            byte[] Ping_T = new byte[1024];
+            byte[] binary_Data = new byte[1024];
             Global_Turn_Flag = true;
 
             decimal baseamt = Convert.ToDecimal(BetLbl[0].Text);
-            decimal bampot = Convert.ToDecimal(CallBtn.Text.Substring(5));
-            decimal amtToSend = baseamt + bampot;
+            decimal CallAmt = Convert.ToDecimal(CallBtn.Text.Substring(5));
+            decimal amtToSend = baseamt + CallAmt;
 
             Device.BeginInvokeOnMainThread(() =>
             {
@@ -361,7 +361,7 @@ namespace DaldeLia
             });
 
             PanPokerDbStructure Cmm_T = Cmm_Pull.SetCommandValues("PACTI", "CALL", "", "", "", "", "", "", "", "", "", "", amtToSend.ToString(), "", "", "", "", "", "", "",
-                                                                   "", bampot.ToString(), "", "", "", "", "", "", Ping_T);
+                                                                   "", CallAmt.ToString(), "", "", "", "", "", "", binary_Data);
             SendSerialized(Cmm_T);
         }
 
@@ -369,7 +369,7 @@ namespace DaldeLia
 
         private void FoldBtn_Click(object sender, EventArgs e)
         {
-            byte[] Ping_T = new byte[1024];
+            byte[] binary_Data = new byte[1024];
             Global_Turn_Flag = true;
             decimal saldo;
             saldo = Convert.ToDecimal(BetLbl[0].Text);
@@ -382,14 +382,14 @@ namespace DaldeLia
             });
 
             PanPokerDbStructure Cmm_T = Cmm_Pull.SetCommandValues("PACTI", "FOLD", "", "", "", "", "", "", "", "", "", "", "0.00", "", "", "", "", "", "", "", "",
-                                                                      "0.00", "", "", "", "", "", "", Ping_T);
+                                                                      "0.00", "", "", "", "", "", "", binary_Data);
             SendSerialized(Cmm_T);
 
         }
 
         private void RaiseBtn_Click(object sender, EventArgs e)
         {
-            byte[] Ping_T = new byte[1024];
+            byte[] binary_Data = new byte[1024];
             if (!decimal.TryParse(ActionAmountTxt.Text, out decimal amount))
             {
                 return;
@@ -418,19 +418,17 @@ namespace DaldeLia
                 ProgressPlayer[0].Progress = 0;
             });
             PanPokerDbStructure Cmm_T = Cmm_Pull.SetCommandValues("PACTI", amount == Balance ? "ALLIN" : RaiseBtn.Text, "", "", "", "", "", "", "", "", "", "", amtToSend.ToString(), "", "", "", "", "", "", "",
-                                                                    "", amount.ToString(), "", "", "", "", "", "", Ping_T);
+                                                                    "", amount.ToString(), "", "", "", "", "", "", binary_Data);
             SendSerialized(Cmm_T);
         }
 
 
         private void BetBtn_Click(object sender, EventArgs e)
         {
-            byte[] Ping_T = new byte[1024];
+            byte[] binary_Data = new byte[1024];
             Global_Turn_Flag = true;
 
             decimal baseamt = Convert.ToDecimal(BetBtn.Text.Substring(4));
-            decimal bampot = baseamt;
-            decimal amtToSend = baseamt;
 
             Device.BeginInvokeOnMainThread(() =>
             {
@@ -439,8 +437,8 @@ namespace DaldeLia
                 ProgressPlayer[0].Progress = 0;
             });
 
-            PanPokerDbStructure Cmm_T = Cmm_Pull.SetCommandValues("PACTI", "BET", "", "", "", "", "", "", "", "", "", "", amtToSend.ToString(), "", "", "", "", "", "", "",
-                                                                  "", bampot.ToString(), "", "", "", "", "", "", Ping_T);
+            PanPokerDbStructure Cmm_T = Cmm_Pull.SetCommandValues("PACTI", "BET", "", "", "", "", "", "", "", "", "", "", baseamt.ToString(), "", "", "", "", "", "", "",
+                                                                  "", baseamt.ToString(), "", "", "", "", "", "", binary_Data);
             SendSerialized(Cmm_T);
         }
 
@@ -529,14 +527,14 @@ namespace DaldeLia
 
         private void ImBack(object sender, EventArgs e)
         {
-            byte[] Ping_T = new byte[1024];
+            byte[] binary_Data = new byte[1024];
             Device.BeginInvokeOnMainThread(() =>
             {
                 ImBackBtn.IsVisible = false;
                 PlayerBloc[0].IsEnabled = true;
             });
             PanPokerDbStructure Cmm_T = Cmm_Pull.SetCommandValues("IMBCK", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "",
-                                                                    "", "", "", "", "", "", "", "", Ping_T);
+                                                                    "", "", "", "", "", "", "", "", binary_Data);
             SendSerialized(Cmm_T);
         }
 
@@ -554,14 +552,14 @@ namespace DaldeLia
 
         private async void FondosBtn_Click(object sender, EventArgs e)
         {
-            byte[] Ping_T = new byte[1024];
+            byte[] binary_Data = new byte[1024];
 
             MenuExp.IsExpanded = false;
 
             MenuExp.SetValue(AbsoluteLayout.LayoutBoundsProperty, new Rectangle(.055, .01, 25, 25));
 
             PanPokerDbStructure Cmm_T = Cmm_Pull.SetCommandValues("GUSRBL", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "",
-                                                                  "", "", "", "", "", "", "", "", Ping_T);
+                                                                  "", "", "", "", "", "", "", "", binary_Data);
             SendSerialized(Cmm_T);
 
             await System.Threading.Tasks.Task.Run(() =>
@@ -584,7 +582,7 @@ namespace DaldeLia
 
         private void AddFondosBtn_Click(object sender, EventArgs e)
         {
-            byte[] Ping_T = new byte[1024];
+            byte[] binary_Data = new byte[1024];
             MenuExp.IsExpanded = false;
             MenuExp.SetValue(AbsoluteLayout.LayoutBoundsProperty, new Rectangle(.055, .01, 25, 25));
 
@@ -598,7 +596,7 @@ namespace DaldeLia
                 if ((amount + actualMount) <= Public_Min_Entry_Amt)
                 {
                     PanPokerDbStructure Cmm_T = Cmm_Pull.SetCommandValues("ADDFO", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "",
-                                                              Global_Myposition.ToString(), "", "", "", amount.ToString("0.00"), "", "", "", "", "", Ping_T);
+                                                              Global_Myposition.ToString(), "", "", "", amount.ToString("0.00"), "", "", "", "", "", binary_Data);
                     SendSerialized(Cmm_T);
 
 
@@ -669,8 +667,8 @@ namespace DaldeLia
             {
                 AvaLst = new GlobalModels.AvatarList();
                 AvaLst.AvatarImg = new Image();
-                AvaLst.AvatarImg.Source = "Avatar" + Convert.ToInt32("0" + index.ToString()).ToString("00") + ".png";
-                AvaLst.Source = "Avatar" + Convert.ToInt32("0" + index.ToString()).ToString("00") + ".png";
+                AvaLst.AvatarImg.Source = "Avatar" + index.ToString("00") + ".png";
+                AvaLst.Source = "Avatar" + index.ToString("00") + ".png";
                 AvatarList.Add(AvaLst);
                 AvatarFrm.IsVisible = true;
             }
@@ -682,11 +680,11 @@ namespace DaldeLia
 
         private void AvatarSelected(object sender, Syncfusion.ListView.XForms.ItemSelectionChangedEventArgs e)
         {
-            byte[] Ping_T = new byte[1024];
+            byte[] binary_Data = new byte[1024];
             var selectedAvatar = (GlobalModels.AvatarList)AvatarListview.SelectedItem;
 
             PanPokerDbStructure Cmm_T = Cmm_Pull.SetCommandValues("ADDAV", "", "", "", Global_Variables.Global_user_cd, "", "", "", "", "", "", "", "", "", "", "", "", "", "", "",
-                                                                    "", "", "", "", "", "", "", selectedAvatar.Source, Ping_T);
+                                                                    "", "", "", "", "", "", "", selectedAvatar.Source, binary_Data);
 
             SendSerialized(Cmm_T);
 

@@ -344,17 +344,17 @@ namespace DaldeLia
 
         void BigWaitChng(Object sender, EventArgs e)
         {
-            byte[] ResParse = new byte[1024];
+            byte[] binary_Data = new byte[1024];
             if (Cmm_Pull != null)
             {
                 if (WaitForBigChk.IsChecked == false)
                 {
-                    PanPokerDbStructure SendStruct = Cmm_Pull.SetCommandValues("OFFWAI", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", ResParse);//Build Send Structure
+                    PanPokerDbStructure SendStruct = Cmm_Pull.SetCommandValues("OFFWAI", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", binary_Data);//Build Send Structure
                     SendSerialized(SendStruct);//Send Serilized
                 }
                 else
                 {
-                    PanPokerDbStructure SendStruct = Cmm_Pull.SetCommandValues("ONWAI", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", ResParse);//Build Send Structure
+                    PanPokerDbStructure SendStruct = Cmm_Pull.SetCommandValues("ONWAI", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", binary_Data);//Build Send Structure
                     SendSerialized(SendStruct);//Send Serilized
                 }
             }
@@ -557,7 +557,7 @@ namespace DaldeLia
             decimal SidePotamt = System.Convert.ToDecimal(new String(T.PotAmount).Trim());
             SidePotIndex++;
             int Pot_Index = SidePotIndex;
-            if (Pot_Index < 5)
+            if (Pot_Index < SidePotTxt.Length)
             {
                 Device.BeginInvokeOnMainThread(() =>
                 {
@@ -667,7 +667,7 @@ namespace DaldeLia
             PlayerActionAmount = System.Convert.ToDecimal(new String(T.PlayerActionAmount).Trim());
             Player_pos = System.Convert.ToInt32(new String(T.Player_Pos).Trim());
             maxplayer = System.Convert.ToInt32(new String(T.MaxTablePlayers).Trim());
-            int iRs = Get_Table_Relative_Pos(Player_pos, maxplayer);
+            int Player_rel_pos = Get_Table_Relative_Pos(Player_pos, maxplayer);
             Player_Bet_Total_Amt = System.Convert.ToDecimal(new String(T.Player_Bet_Total_Amt).Trim());
             PlayerBalanceAmount = System.Convert.ToDecimal(new String(T.PlayerBalance).Trim());
             Public_Player_Bet_Total_Amt = Player_Bet_Total_Amt;
@@ -678,7 +678,7 @@ namespace DaldeLia
             }
             else
             {
-                CalculedPos = iRs;
+                CalculedPos = Player_rel_pos;
             }
 
 

@@ -17,10 +17,7 @@ namespace DaldeLia
 
         void WPACT(PanPokerDbStructure T)
         {
-            List<string> PlayerActionConf_Array = new List<string>();
             Image _Image = new Image();
-            Adjacent_Players_Card_Cls Adjacent_Players_Card_tmp = new Adjacent_Players_Card_Cls();
-            byte[] TahitiArray = new byte[1024];
             string ActionPanelConfig = "";
             decimal MaxStreetAmt = 0;
             decimal CalltAmt = 0;
@@ -72,8 +69,7 @@ namespace DaldeLia
 
             if(Player_pos == 1)
             {
-                var service = DependencyService.Get<IHideButtomBar>();
-                service?.hideButtombar();
+                DependencyService.Get<IHideButtomBar>()?.hideButtombar();
 
                 if (SubComando != "Lobby")
                 {
@@ -212,7 +208,6 @@ namespace DaldeLia
         {
             Image _Image = new Image();
             Adjacent_Players_Card_Cls Adjacent_Players_Card_tmp = new Adjacent_Players_Card_Cls();
-            byte[] TahitiArray = new byte[1024];
 
             string SubCmd;
             string Card;
@@ -676,8 +671,6 @@ namespace DaldeLia
 
         void Sit(int Player_pos)
         {
-            byte[] TahitiArray = new byte[1024];
-
             PlayerBtnAndBetBlock01();
 
             busyindicator.IsBusy = true;
@@ -703,14 +696,14 @@ namespace DaldeLia
 
         async Task Send_Enter_Table(int Player_pos)
         {
-            byte[] TahitiArray = new byte[1024];
+            byte[] binary_Data = new byte[1024];
 
 
             Status_Sit_Flag = false;
 
 
             var PokerObj = new PanPokerDbStructure();
-            PokerObj = Cmm_Pull.SetCommandValues("PRTEC", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", Player_pos.ToString(), "", "", "", "", "", "", "", "", "", TahitiArray);
+            PokerObj = Cmm_Pull.SetCommandValues("PRTEC", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", Player_pos.ToString(), "", "", "", "", "", "", "", "", "", binary_Data);
 
             //app web socket send object
             SendSerialized(PokerObj);
@@ -738,8 +731,7 @@ namespace DaldeLia
                     return;
                 });
 
-                var service = DependencyService.Get<IHideButtomBar>();
-                service?.hideButtombar();
+                DependencyService.Get<IHideButtomBar>()?.hideButtombar();
 
             }
             else if (Status_Sit_Value == "ER")
@@ -754,8 +746,7 @@ namespace DaldeLia
 
                 await DisplayAlert("Alerta", "No se pudo obtener el lugar!", "OK");
 
-                var service = DependencyService.Get<IHideButtomBar>();
-                service?.hideButtombar();
+                DependencyService.Get<IHideButtomBar>()?.hideButtombar();
             }
 
 

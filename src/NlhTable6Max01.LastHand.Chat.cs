@@ -21,7 +21,6 @@ namespace DaldeLia
         //=========================== Ultima Mano Jugada ==============================================
         private void LastHand_Clicked(object sender, EventArgs e)
         {
-            DataSet ds = new DataSet();
             string Query;
             string Parameters = string.Empty;
 
@@ -94,16 +93,12 @@ namespace DaldeLia
                     AA.user_cd=C.user_cd";
                 WebMethods wm = new WebMethods("http://" + Global_Variables.Global_Services_Host + "/JDSSservices.asmx/");
 
-                List<GlobalModels.GameInfo> lgi = new List<GlobalModels.GameInfo>();
-
                 Parameters = "sever=" + Global_Variables.Global_Db_Host + "&DataBaseName= poker_db&User= poker_sa&Password=YOUR_DB_PASSWORD";
                 var Conexion_value = wm.CallWebService("Create_Conexion_String", Parameters);
 
                 if (Conexion_value != "")
                 {
-                    var query = Query;
-
-                    Parameters = "ConexionStr=" + Uri.EscapeDataString(Conexion_value) + "&Select_var=" + query + "&WhereFields=AA.sesion_cd|AA.game_cd|AA.tables_cd" + "&Wherevalues=" + Public_Sesion_cd.ToString() + "|" + Public_Game_cd.ToString() + "|" + Public_Tables_cd.ToString(); ;
+                    Parameters = "ConexionStr=" + Uri.EscapeDataString(Conexion_value) + "&Select_var=" + Query + "&WhereFields=AA.sesion_cd|AA.game_cd|AA.tables_cd" + "&Wherevalues=" + Public_Sesion_cd.ToString() + "|" + Public_Game_cd.ToString() + "|" + Public_Tables_cd.ToString(); ;
                     var result = wm.CallWebService("DisconnectedSelect", Parameters);
 
                     if (result != "")
@@ -144,9 +139,7 @@ namespace DaldeLia
                                 from
                                 [dbo].[Board_Card_History] A";
 
-                            query = Query;
-
-                            Parameters = "ConexionStr=" + Uri.EscapeDataString(Conexion_value) + "&Select_var=" + query + "&WhereFields=sesion_cd|game_cd|tables_cd" + "&Wherevalues=" + Public_Sesion_cd.ToString() + "|" + Public_Game_cd.ToString() + "|" + Public_Tables_cd.ToString(); ;
+                            Parameters = "ConexionStr=" + Uri.EscapeDataString(Conexion_value) + "&Select_var=" + Query + "&WhereFields=sesion_cd|game_cd|tables_cd" + "&Wherevalues=" + Public_Sesion_cd.ToString() + "|" + Public_Game_cd.ToString() + "|" + Public_Tables_cd.ToString(); ;
                             result = wm.CallWebService("DisconnectedSelect", Parameters);
 
                             if (result != "")

@@ -85,7 +85,6 @@ namespace DaldeLia
         {
             Decimal BoardPot_var = 12.00M;
             string[] TableInfoLbl_var = new string[3];
-            ScreenSize_Cls ScreenSt=new ScreenSize_Cls();
 
             InitializeComponent();
 
@@ -105,7 +104,7 @@ namespace DaldeLia
 
             
             TableInfoLbl_var = TableInfoLbl_Param.Split('|');
-            this.Title = TableInfoLbl_var[4].ToString();
+            this.Title = TableInfoLbl_var[4];
             Public_Sesion_cd = Int32.Parse(TableInfoLbl_var[0]);
             Public_Game_cd = Int32.Parse(TableInfoLbl_var[1]);
             Public_Tables_cd = Int32.Parse(TableInfoLbl_var[2]);
@@ -119,13 +118,13 @@ namespace DaldeLia
             Comm_Layer = (ComunicationLayer)Comm_Layer_Param;
             Cmm_Pull = (Command_Pull)Cmm_Pull_Param;
 
-            if (Int32.Parse(TableInfoLbl_var[9].ToString()) == 0)
+            if (Int32.Parse(TableInfoLbl_var[9]) == 0)
             {
-                TableStartNameLbl.Text = "Mesa: " + TableInfoLbl_var[4].ToString();
-                TableStartLbl.Text = "Inicia con: " + TableInfoLbl_var[8].ToString() + " jugadores";
-                TableBlindsLbl.Text = "Siegas: " + TableInfoLbl_var[5].ToString();
+                TableStartNameLbl.Text = "Mesa: " + TableInfoLbl_var[4];
+                TableStartLbl.Text = "Inicia con: " + TableInfoLbl_var[8] + " jugadores";
+                TableBlindsLbl.Text = "Siegas: " + TableInfoLbl_var[5];
                 StartMessage01.Text = "NLH";
-                StartMessage02.Text = TableInfoLbl_var[10].ToString() + " - MAX";
+                StartMessage02.Text = TableInfoLbl_var[10] + " - MAX";
 
                 StartMessage01.IsVisible = true;
                 StartMessage02.IsVisible = true;
@@ -134,7 +133,7 @@ namespace DaldeLia
                 TableBlindsLbl.IsVisible = true;
             }
 
-            TableDescr.Text = Public_Tables_cd.ToString() + " | " + TableInfoLbl_var[4].ToString() + " | " + TableInfoLbl_var[5].ToString();
+            TableDescr.Text = Public_Tables_cd.ToString() + " | " + TableInfoLbl_var[4] + " | " + TableInfoLbl_var[5];
 
             Start_Process_Command();
             Listen_Connection_Status();
@@ -237,10 +236,8 @@ namespace DaldeLia
 
         void Format_And_Location_Controls()
         {
-            Double ScreenWidthDouble = Global_Variables.ScreenWidth;
-            Double ScreenHeightDouble = Global_Variables.ScreenHeight;
-            Double ScreenWidthValue = ScreenWidthDouble / Global_Variables.density;
-            Double ScreenHeightValue = ScreenHeightDouble / Global_Variables.density;
+            Double ScreenWidthValue = Global_Variables.ScreenWidth / Global_Variables.density;
+            Double ScreenHeightValue = Global_Variables.ScreenHeight / Global_Variables.density;
 
             double RowHeight1 = ScreenHeightValue * 85.0 / 100.0;
             double RowHeight2;

@@ -7,7 +7,6 @@ using System.Timers;
 using System.Threading.Tasks;
 using Plugin.SimpleAudioPlayer;
 using Xamarin.Essentials;
-using LansaNexDbStructure = DaldeLia.PanPokerDbStructure;
 
 namespace DaldeLia
 {
@@ -205,7 +204,7 @@ namespace DaldeLia
         /// </summary>
         /// <returns>The serialized.</returns>
         /// <param name="T">T.</param>
-        public int SendSerialized(LansaNexDbStructure T)
+        public int SendSerialized(PanPokerDbStructure T)
         {
             Comm_Layer.Send(T, Cmm_Pull);
             return 1;
@@ -239,12 +238,12 @@ namespace DaldeLia
                 Global_Turn_Flag = true;
                 Comm_Layer.Close_Conexion();
 
-                ContentPage flg = null;
+                ContentPage ToRemove = null;
                 foreach (ContentPage item in Global_Variables.GametableList.Children)
                 {
                     if (item.Title == this.Title)
                     {
-                        flg = item;
+                        ToRemove = item;
                     }
                 }
 
@@ -255,7 +254,7 @@ namespace DaldeLia
 
                 Device.BeginInvokeOnMainThread(() =>
                 {
-                    Global_Variables.GametableList.Children.Remove(flg);
+                    Global_Variables.GametableList.Children.Remove(ToRemove);
                 });
 
                 Comm_Layer = null;
@@ -281,12 +280,12 @@ namespace DaldeLia
                 Global_Turn_Flag = true;
                 Comm_Layer.Close_Conexion();
 
-                ContentPage flg01 = null;
+                ContentPage ToRemove = null;
                 foreach (ContentPage item in Global_Variables.GametableList.Children)
                 {
                     if (item.Title == this.Title)
                     {
-                        flg01 = item;
+                        ToRemove = item;
                     }
                 }
 
@@ -299,7 +298,7 @@ namespace DaldeLia
 
                     Device.BeginInvokeOnMainThread(() =>
                     {
-                       Global_Variables.GametableList.Children.Remove(flg01);
+                       Global_Variables.GametableList.Children.Remove(ToRemove);
                     });
                 }
                 else
@@ -316,7 +315,7 @@ namespace DaldeLia
 
                     Device.BeginInvokeOnMainThread(() =>
                     {
-                        Global_Variables.GametableList.Children.Remove(flg01);
+                        Global_Variables.GametableList.Children.Remove(ToRemove);
                     });
                 }
 
@@ -334,7 +333,7 @@ namespace DaldeLia
         /// </summary>
         private async void Leave_From_table()
         {
-            LansaNexDbStructure spo = new LansaNexDbStructure();
+            PanPokerDbStructure Sender_Structure = new PanPokerDbStructure();
             byte[] binary_Data = new byte[1024];
             DatalayerCls DataLayer = new DatalayerCls();
             try
@@ -343,22 +342,22 @@ namespace DaldeLia
 
                 if (answer == true)
                 {
-                    spo = Cmm_Pull.SetCommandValues("EXTBL", "", "", "", "", "", "",
+                    Sender_Structure = Cmm_Pull.SetCommandValues("EXTBL", "", "", "", "", "", "",
                         "", "", "", "", "", "", "", "", "", "",
                         "", "", "", "", "", "", "", "", "", "", "", binary_Data);
-                    SendSerialized(spo);
+                    SendSerialized(Sender_Structure);
                     Command_Stop_Flag = 1;
                     WakeUp_Stop_Flag = false;
                     Global_Turn_Flag = true;
                     Comm_Layer.Close_Conexion();
                     Cmm_Pull.ClearCommandPull();
 
-                    ContentPage flg = null;
+                    ContentPage ToRemove = null;
                     foreach (ContentPage item in Global_Variables.GametableList.Children)
                     {
                         if (item.Title == this.Title)
                         {
-                            flg = item;
+                            ToRemove = item;
                         }
 
                     }
@@ -367,7 +366,7 @@ namespace DaldeLia
                     {
                         Device.BeginInvokeOnMainThread(() =>
                         {
-                            Global_Variables.GametableList.Children.Remove(flg);
+                            Global_Variables.GametableList.Children.Remove(ToRemove);
                         });
                     }
                     else
@@ -379,7 +378,7 @@ namespace DaldeLia
 
                         Device.BeginInvokeOnMainThread(() =>
                         {
-                            Global_Variables.GametableList.Children.Remove(flg);
+                            Global_Variables.GametableList.Children.Remove(ToRemove);
                         });
                     }
 
@@ -427,13 +426,13 @@ namespace DaldeLia
                 ProgressPlayer[0].IsVisible = false;
                 ProgressPlayer[0].Progress = 0;
             });
-            LansaNexDbStructure spo = new LansaNexDbStructure();
+            PanPokerDbStructure Sender_Structure = new PanPokerDbStructure();
             byte[] binary_Data = new byte[1024];
 
-            spo = Cmm_Pull.SetCommandValues("PACTI", "CHECK", "", "", "", "", "",
+            Sender_Structure = Cmm_Pull.SetCommandValues("PACTI", "CHECK", "", "", "", "", "",
                         "", "", "", "", "", "0.00", "", "", "", "",
                         "", "", "", "", "0.00", "", "", "", "", "", "", binary_Data);
-            SendSerialized(spo);
+            SendSerialized(Sender_Structure);
         }
 
         private void CallBtn_Click(object sender, EventArgs e)
@@ -452,11 +451,11 @@ namespace DaldeLia
                 ProgressPlayer[0].Progress = 0;
             });
 
-            LansaNexDbStructure spo = Cmm_Pull.SetCommandValues("PACTI", "CALL", "", "", "", "", "",
+            PanPokerDbStructure Sender_Structure = Cmm_Pull.SetCommandValues("PACTI", "CALL", "", "", "", "", "",
                             "", "", "", "", "", Call_bet.ToString(), "",
                             "", "", "", "", "", "", "", CallAmt.ToString(), "",
                             "", "", "", "", "", binary_Data);
-            SendSerialized(spo);
+            SendSerialized(Sender_Structure);
         }
 
         private void FoldBtn_Click(object sender, EventArgs e)
@@ -471,10 +470,10 @@ namespace DaldeLia
                 ProgressPlayer[0].Progress = 0;
             });
 
-            LansaNexDbStructure spo = Cmm_Pull.SetCommandValues("PACTI", "FOLD", "", "", "", "", "",
+            PanPokerDbStructure Sender_Structure = Cmm_Pull.SetCommandValues("PACTI", "FOLD", "", "", "", "", "",
                             "", "", "", "", "", "0.00",
                             "", "", "", "", "", "", "", "", "0.00", "", "", "", "", "", "", binary_Data);
-            SendSerialized(spo);
+            SendSerialized(Sender_Structure);
         }
 
         private void RaiseBtn_Click(object sender, EventArgs e)
@@ -514,11 +513,11 @@ namespace DaldeLia
                     RaiseBtn.Text = "ALLIN";
             });
 
-            LansaNexDbStructure spo = Cmm_Pull.SetCommandValues("PACTI", Action, "", "", "", "", "",
+            PanPokerDbStructure Sender_Structure = Cmm_Pull.SetCommandValues("PACTI", Action, "", "", "", "", "",
                                 "", "", "", "", "", Call_Amt.ToString(), "",
                                 "", "", "", "", "", "", "", RiseAmt.ToString(), "",
                                 "", "", "", "", "", binary_Data);
-            SendSerialized(spo);
+            SendSerialized(Sender_Structure);
         }
 
         private void BetBtn_Click(object sender, EventArgs e)
@@ -526,7 +525,6 @@ namespace DaldeLia
             byte[] binary_Data = new byte[1024];
             Global_Turn_Flag = true;
             decimal Amt = Convert.ToDecimal(BetBtn.Text.Substring(4));
-            decimal BetTotal = Amt;
             Device.BeginInvokeOnMainThread(() =>
             {
                 ActionPanel.IsVisible = false;
@@ -534,12 +532,12 @@ namespace DaldeLia
                 ProgressPlayer[0].Progress = 0;
             });
 
-            LansaNexDbStructure spo = Cmm_Pull.SetCommandValues("PACTI", "BET", "", "", "", "", "",
-                            "", "", "", "", "", BetTotal.ToString(), "",
+            PanPokerDbStructure Sender_Structure = Cmm_Pull.SetCommandValues("PACTI", "BET", "", "", "", "", "",
+                            "", "", "", "", "", Amt.ToString(), "",
                             "", "", "", "", "", "", "", Amt.ToString(), "", "", "",
                             "", "", "", binary_Data);
 
-            SendSerialized(spo);
+            SendSerialized(Sender_Structure);
         }
 
         private void CheckBtn_Chg(object sender, EventArgs e)
@@ -605,12 +603,12 @@ namespace DaldeLia
         /// </summary>
         private void Register()
         {
-            LansaNexDbStructure spo = new LansaNexDbStructure();
+            PanPokerDbStructure Sender_Structure = new PanPokerDbStructure();
             byte[] binary_Data = new byte[1024];
-            spo = Cmm_Pull.SetCommandValues("REGPL", "", "", "", "", "", "",
+            Sender_Structure = Cmm_Pull.SetCommandValues("REGPL", "", "", "", "", "", "",
                     "", "", "", "", "", "", "", "", "", "",
                     "", "", "", "", "", "", "", "", "", "", "", binary_Data);
-            Comm_Layer.Send(spo, Cmm_Pull);
+            Comm_Layer.Send(Sender_Structure, Cmm_Pull);
         }
 
         private async void TableListPage(object sender, EventArgs e)
@@ -628,10 +626,10 @@ namespace DaldeLia
                 PlayerBloc[0].IsEnabled = true;
             });
 
-            LansaNexDbStructure spo = Cmm_Pull.SetCommandValues("IMBCK", "", "", "", "", "", "",
+            PanPokerDbStructure Sender_Structure = Cmm_Pull.SetCommandValues("IMBCK", "", "", "", "", "", "",
                 "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "",
                 "", "", "", "", "", binary_Data);
-            SendSerialized(spo);
+            SendSerialized(Sender_Structure);
         }
 
         private void ToggleRighttable(object sender, EventArgs e)
@@ -650,10 +648,10 @@ namespace DaldeLia
             byte[] binary_Data = new byte[1024];
             int i = 0;
             MenuExp.IsVisible = false;
-            LansaNexDbStructure spo = Cmm_Pull.SetCommandValues("GUSRBL", "", "", "", "",
+            PanPokerDbStructure Sender_Structure = Cmm_Pull.SetCommandValues("GUSRBL", "", "", "", "",
                     "", "", "", "", "", "", "", "", "", "",
                     "", "", "", "", "", "", "", "", "", "", "", "", "", binary_Data);
-            SendSerialized(spo);
+            SendSerialized(Sender_Structure);
 
             await Task.Run(() =>
             {
@@ -694,11 +692,11 @@ namespace DaldeLia
 
                 if ((amt + currentBalance) <= Public_Min_Entry_Amt)
                 {
-                    LansaNexDbStructure spo = Cmm_Pull.SetCommandValues("ADDFO", "", "", "", "",
+                    PanPokerDbStructure Sender_Structure = Cmm_Pull.SetCommandValues("ADDFO", "", "", "", "",
                             "", "", "", "", "", "", "", "", "", "", "", "", "",
                             Global_Myposition.ToString(), "", "", "", amt.ToString("0.00"), "", "", "", "", "",
                             binary_Data);
-                    SendSerialized(spo);
+                    SendSerialized(Sender_Structure);
                     Device.BeginInvokeOnMainThread(() =>
                     {
                         AddFoundsFrm.IsVisible = false;

@@ -402,16 +402,16 @@ namespace DaldeLia
         /// <param name="T"></param>
         private void CLRACA(PanPokerDbStructure T)
         {
-            int subCmmdAdjust = 0;
+            int Player_rel_pos = 0;
 
             int Player_pos = int.Parse(new string(T.Player_Pos).Trim());
             int Table_Max_Players = int.Parse(new string(T.MaxTablePlayers).Trim());
 
-            subCmmdAdjust = Get_Table_Relative_Pos(Player_pos, Table_Max_Players);
+            Player_rel_pos = Get_Table_Relative_Pos(Player_pos, Table_Max_Players);
 
             Device.BeginInvokeOnMainThread(() =>
             {
-                PlyActiveCard[subCmmdAdjust - 1].IsVisible = false;
+                PlyActiveCard[Player_rel_pos - 1].IsVisible = false;
             });
         }
 
@@ -431,10 +431,10 @@ namespace DaldeLia
             decimal Big_Blind = decimal.Parse(new string(T.Big_Blind).Trim());
             decimal Small_Blind = decimal.Parse(new string(T.Small_Blind).Trim());
 
-            int subCmmdAdjust = 0;
+            int Player_rel_pos = 0;
 
-            subCmmdAdjust = Get_Table_Relative_Pos(Button_Pos, Table_Max_Players);
-            Lit_DealButtons(subCmmdAdjust);
+            Player_rel_pos = Get_Table_Relative_Pos(Button_Pos, Table_Max_Players);
+            Lit_DealButtons(Player_rel_pos);
         }
 
 
@@ -774,7 +774,7 @@ namespace DaldeLia
 
             SidePotIndex = SidePotIndex + 1;
             int Index = SidePotIndex;
-            if (SidePotIndex < 5)
+            if (SidePotIndex < SidePotTxt.Length)
             {
                 Device.BeginInvokeOnMainThread(() =>
                 {

@@ -11,7 +11,6 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.Internals;
-using LansaNexDbStructure = DaldeLia.PanPokerDbStructure;
 
 namespace DaldeLia
 {
@@ -34,7 +33,7 @@ namespace DaldeLia
             
         }
 
-        private void WPACT(LansaNexDbStructure T)
+        private void WPACT(PanPokerDbStructure T)
         {
             String tmp_Str;
             List<String> Actions_Buttons = new List<string>();
@@ -185,7 +184,7 @@ namespace DaldeLia
             });
         }
 
-        private void DEALP(LansaNexDbStructure T)
+        private void DEALP(PanPokerDbStructure T)
         {
             Image My_card_Img = new Image();
             Adjacent_Players_Card_Cls Adjacent_Players_Card_Tmp = new Adjacent_Players_Card_Cls();
@@ -253,7 +252,7 @@ namespace DaldeLia
             await img.RotateTo(360, 250, null);
         }
 
-        private void POTBL(LansaNexDbStructure T)
+        private void POTBL(PanPokerDbStructure T)
         {
             Decimal Pot_Amt = Convert.ToDecimal(new String(T.PotAmount).Trim());
             if (Pot_Amt > 0.00m)
@@ -268,7 +267,7 @@ namespace DaldeLia
             }
         }
 
-        private void TPOTBL(LansaNexDbStructure T)
+        private void TPOTBL(PanPokerDbStructure T)
         {
             Decimal Pot_Amt = Convert.ToDecimal(new String(T.PotAmount).Trim());
             Device.BeginInvokeOnMainThread(() =>
@@ -281,7 +280,7 @@ namespace DaldeLia
             });
         }
 
-        private void PUTBI(LansaNexDbStructure T)
+        private void PUTBI(PanPokerDbStructure T)
         {
             String SubCmd = new String(T.SubCommand).Trim();
             int Max_number_Of_Players = Convert.ToInt32(new String(T.MaxTablePlayers).Trim());
@@ -293,7 +292,7 @@ namespace DaldeLia
                 Set_User_Balance(Player_pos, Convert.ToDecimal(new String(T.PlayerBalance).Trim()));
         }
 
-        private void PUTSM(LansaNexDbStructure T)
+        private void PUTSM(PanPokerDbStructure T)
         {
             String SubCmd = new String(T.SubCommand).Trim();
             int Max_number_Of_Players = Convert.ToInt32(new String(T.MaxTablePlayers).Trim());
@@ -329,7 +328,7 @@ namespace DaldeLia
             });
         }
 
-        private void MOBT(LansaNexDbStructure T)
+        private void MOBT(PanPokerDbStructure T)
         {
             Adjacent_Players_Card.Clear();
             String SubCmd = new String(T.SubCommand).Trim();
@@ -350,7 +349,7 @@ namespace DaldeLia
             });
         }
 
-        private void CLRPLY(LansaNexDbStructure T)
+        private void CLRPLY(PanPokerDbStructure T)
         {
             Device.BeginInvokeOnMainThread(() =>
             {
@@ -359,10 +358,10 @@ namespace DaldeLia
                     if (PlayerBoc != null)
                         PlayerBoc.IsVisible = false;
                 }
-                foreach (Label RecogidoLabel in Playerbalance)
+                foreach (Label BalanceLbl in Playerbalance)
                 {
-                    if (RecogidoLabel != null)
-                        RecogidoLabel.IsVisible = false;
+                    if (BalanceLbl != null)
+                        BalanceLbl.IsVisible = false;
                 }
                 foreach (Playercards_cls EachPlayerCard in Playercard)
                 {
@@ -387,17 +386,17 @@ namespace DaldeLia
                     if (BetLb != null)
                         BetLb.IsVisible = false;
                 }
-                foreach (Image ActionBtn in Boton)
+                foreach (Image ButtonsIcon in Boton)
                 {
-                    if (ActionBtn != null)
-                        ActionBtn.IsVisible = false;
+                    if (ButtonsIcon != null)
+                        ButtonsIcon.IsVisible = false;
                 }
                 Clear_Active_Player_Cards();
             });
             Global_Turn_Flag = true;
         }
 
-        private void USRST(LansaNexDbStructure T)
+        private void USRST(PanPokerDbStructure T)
         {
             string User_cd = new string(T.User_cd).Trim();
             string Avatar_cd = new string(T.Avatar).Trim();
@@ -448,7 +447,7 @@ namespace DaldeLia
                 return 0;
         }
 
-        private void SHWNE(LansaNexDbStructure T)
+        private void SHWNE(PanPokerDbStructure T)
         {
             Device.BeginInvokeOnMainThread(() =>
             {
@@ -496,10 +495,10 @@ namespace DaldeLia
             Byte[] Command_Data = new Byte[1024];
             Entering_Sit_Flag = true;
             Status_Sit_Flag = false;
-            LansaNexDbStructure A;
-            LansaNexDbStructure jjj = new LansaNexDbStructure();
-            jjj = Cmm_Pull.SetCommandValues("PRTEC", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", Player_pos.ToString(), "", "", "", "", "", "", "", "", "", Command_Data);
-            SendSerialized(jjj);
+            PanPokerDbStructure A;
+            PanPokerDbStructure Sender_Structure = new PanPokerDbStructure();
+            Sender_Structure = Cmm_Pull.SetCommandValues("PRTEC", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", Player_pos.ToString(), "", "", "", "", "", "", "", "", "", Command_Data);
+            SendSerialized(Sender_Structure);
             await Task.Run(() =>
             {
                 while (!Status_Sit_Flag)

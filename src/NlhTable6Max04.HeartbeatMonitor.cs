@@ -14,55 +14,55 @@ namespace DaldeLia
     {
         private sealed partial class HeartbeatMonitor
         {
-            readonly NlhTable6Max04 iz;
+            readonly NlhTable6Max04 Table_Page;
             PanPokerDbStructure T;
             DateTime starttime, actualtime;
-            bool flg;
-            TimeSpan difference02;
+            bool No_Answer_Flag;
+            TimeSpan Elapsed;
 
             internal HeartbeatMonitor(NlhTable6Max04 page)
             {
-                iz = page;
+                Table_Page = page;
             }
 
-            internal async Task mStartTaskAsync1()
+            internal async Task Start_Heartbeat_Async()
             {
-                while (iz.Command_Stop_Flag == 0)
+                while (Table_Page.Command_Stop_Flag == 0)
                 {
                     await Task.Delay(5000);
                     try
                     {
-                        T = iz.Cmm_Pull.SetCommandValues("HRTBT", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", new byte[1024]);
-                        iz.Comm_Layer.SendNoConfirmation(T, iz.Cmm_Pull);
+                        T = Table_Page.Cmm_Pull.SetCommandValues("HRTBT", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", new byte[1024]);
+                        Table_Page.Comm_Layer.SendNoConfirmation(T, Table_Page.Cmm_Pull);
 
                         starttime = DateTime.Now;
                         actualtime = DateTime.Now;
-                        flg = true;
+                        No_Answer_Flag = true;
 
-                        difference02 = actualtime - starttime;
+                        Elapsed = actualtime - starttime;
 
-                        while (difference02.TotalMilliseconds < 3000)
+                        while (Elapsed.TotalMilliseconds < 3000)
                         {
-                            T = iz.Cmm_Pull?.Get_First_Command_By_Descr("HRTBT");
+                            T = Table_Page.Cmm_Pull?.Get_First_Command_By_Descr("HRTBT");
                             if (T != null)
                             {
                                 if (new string(T.Command).Trim() == "HRTBT")
                                 {
-                                    iz.Cmm_Pull.Remove_Command(T);
-                                    flg = false;
+                                    Table_Page.Cmm_Pull.Remove_Command(T);
+                                    No_Answer_Flag = false;
                                     break;
                                 }
                             }
                             actualtime = DateTime.Now;
-                            difference02 = actualtime - starttime;
+                            Elapsed = actualtime - starttime;
                         }
 
-                        iz.IsDisconnectedVar = flg;
+                        Table_Page.IsDisconnectedVar = No_Answer_Flag;
                     }
                     catch (Exception error)
                     {
                         string errorMsg = error.Message;
-                        iz.IsDisconnectedVar = true;
+                        Table_Page.IsDisconnectedVar = true;
                     }
                 }
             }

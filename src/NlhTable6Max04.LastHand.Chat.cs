@@ -59,8 +59,8 @@ namespace DaldeLia
 
                     AvatarList.Add(new AvatarList()
                     {
-                        AvatarImg = new Image { Source = "Avatar" + Convert.ToInt32("0" + I.ToString()).ToString("00") + ".png" },
-                        Source = "Avatar" + Convert.ToInt32("0" + I.ToString()).ToString("00") + ".png"
+                        AvatarImg = new Image { Source = "Avatar" + I.ToString("00") + ".png" },
+                        Source = "Avatar" + I.ToString("00") + ".png"
                     });
 
                 AvatarFrm.IsVisible = true;
@@ -174,11 +174,9 @@ namespace DaldeLia
 
                 if (RetVar != "")
                 {
-                    string S = SQLStr;
-
 
                     Var = "ConexionStr=" + Uri.EscapeDataString(RetVar) +
-                    "&Select_var=" + S +
+                    "&Select_var=" + SQLStr +
                     "&WhereFields=" + "AA.sesion_cd" + "|" + "AA.game_cd"
                     + "|" + "AA.tables_cd" +
 
@@ -237,11 +235,9 @@ namespace DaldeLia
                                 from
                                 [dbo].[Board_Card_History] A";
 
-                            S = SQLStr;
-
 
                             Var = "ConexionStr=" + Uri.EscapeDataString(RetVar) +
-                             "&Select_var=" + S +
+                             "&Select_var=" + SQLStr +
                              "&WhereFields=" + "sesion_cd" + "|" + "game_cd"
                             + "|" + "tables_cd" +
 

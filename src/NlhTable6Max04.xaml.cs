@@ -81,7 +81,7 @@ namespace DaldeLia
             Gsvm = new GettingStartedViewModel();
             Status_Sit_Flag = false;
             TableInfoLblPar_Array = TableInfoLbl_Param.Split('|');
-            Title = TableInfoLblPar_Array[4].ToString();
+            Title = TableInfoLblPar_Array[4];
             Public_Sesion_cd = int.Parse(TableInfoLblPar_Array[0]);
             Public_Game_cd = int.Parse(TableInfoLblPar_Array[1]);
             Public_Tables_cd = int.Parse(TableInfoLblPar_Array[2]);
@@ -91,20 +91,20 @@ namespace DaldeLia
             ActionPanel.IsVisible = false;
             Comm_Layer = (ComunicationLayer)Comm_Layer_Param;
             Cmm_Pull = (Command_Pull)Cmm_Pull_Param;
-            if (int.Parse(TableInfoLblPar_Array[9].ToString()) == 0)
+            if (int.Parse(TableInfoLblPar_Array[9]) == 0)
             {
-                TableStartNameLbl.Text = "Mesa: " + TableInfoLblPar_Array[4].ToString();
-                TableStartLbl.Text = "Inicia con: " + TableInfoLblPar_Array[8].ToString() + " jugadores";
-                TableBlindsLbl.Text = "Siegas: " + TableInfoLblPar_Array[5].ToString();
+                TableStartNameLbl.Text = "Mesa: " + TableInfoLblPar_Array[4];
+                TableStartLbl.Text = "Inicia con: " + TableInfoLblPar_Array[8] + " jugadores";
+                TableBlindsLbl.Text = "Siegas: " + TableInfoLblPar_Array[5];
                 StartMessage01.Text = "NLH";
-                StartMessage02.Text = TableInfoLblPar_Array[10].ToString() + " - MAX";
+                StartMessage02.Text = TableInfoLblPar_Array[10] + " - MAX";
             }
 
-            TableDescr.Text = Public_Tables_cd.ToString() + " | " + TableInfoLblPar_Array[4].ToString() + " | " + TableInfoLblPar_Array[5].ToString();
+            TableDescr.Text = Public_Tables_cd.ToString() + " | " + TableInfoLblPar_Array[4] + " | " + TableInfoLblPar_Array[5];
             Command_Stopped = 0;
             IsConnected();
             Start_Process_Command();
-            new HeartbeatMonitor(this).mStartTaskAsync1();
+            new HeartbeatMonitor(this).Start_Heartbeat_Async();
 
             if (TableInfoLblPar_Array[11] != "0")
             {
@@ -114,7 +114,7 @@ namespace DaldeLia
 
             }
         }
-        private void Test001(object sender, EventArgs e)
+        private void ToggleMenu(object sender, EventArgs e)
         {
             MenuExp.IsVisible = !MenuExp.IsVisible;
             return;

@@ -9,15 +9,13 @@ namespace DaldeLia
         public PanPokerDbStructure ByteToObj(byte[] arr)
         {
 
-            var type_data = JsonConvert.DeserializeObject<PanPokerDbStructure>(System.Text.Encoding.UTF8.GetString(arr));
-            return type_data;
+            return JsonConvert.DeserializeObject<PanPokerDbStructure>(System.Text.Encoding.UTF8.GetString(arr));
         }
 
         // Serializar un objeto
         public byte[] ObjToByte(PanPokerDbStructure data)
         {
-            var jsonString = JsonConvert.SerializeObject(data);
-            return System.Text.Encoding.UTF8.GetBytes(jsonString);
+            return System.Text.Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(data));
 
         }
     }

@@ -87,9 +87,3 @@ namespace Syncfusion.XForms.Graphics
     }
 }
 
-namespace Syncfusion.XForms.SmartTextLabel
-{
-    internal static class NamespaceAnchor
-    {
-    }
-}

@@ -14,7 +14,7 @@ namespace DaldeLia.Tests
         private static (HttpStatusCode, string) Call(string Method, string Body)
         {
             Servers.Start();
-            HttpResponseMessage Resp = Http.PostAsync("http://localhost:5080/JDSSservices.asmx/" + Method, new StringContent(Body, Encoding.UTF8, "application/x-www-form-urlencoded")).Result;
+            HttpResponseMessage Resp = Http.PostAsync("http://" + Global_Variables.Global_Services_Host + "/JDSSservices.asmx/" + Method, new StringContent(Body, Encoding.UTF8, "application/x-www-form-urlencoded")).Result;
             string Text = Resp.Content.ReadAsStringAsync().Result;
             return (Resp.StatusCode, Resp.IsSuccessStatusCode ? XElement.Parse(Text).Value : "");
         }

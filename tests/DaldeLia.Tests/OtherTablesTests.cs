@@ -20,7 +20,7 @@ namespace DaldeLia.Tests
             Servers.Open_Lobby();
             Command_Pull Pull = new Command_Pull(1, table, Global_Variables.Global_user_cd);
             ComunicationLayer Link = new ComunicationLayer(Pull);
-            Link.Start_Conexion("localhost", 5090);
+            Link.Start_Conexion("localhost", Global_Variables.Port);
             Link.Send(Pull.SetCommandValues("REGPL", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", "", new byte[1024]), Pull);
             Servers.Wait_Until(() => Pull.Get_First_Command_By_Descr("STASIT") != null);
             Pull.Remove_Command(Pull.Get_First_Command_By_Descr("STASIT"));
@@ -100,7 +100,7 @@ namespace DaldeLia.Tests
 
                 // The server drops every link and comes back: the IsConnected loop opens a new link and takes the seat again.
                 Servers.Game.Stop();
-                Servers.Game.Start(5090);
+                Servers.Game.Start(Global_Variables.Port);
                 Servers.Wait_Until(() =>
                 {
                     Servers.Game.Send_Line("DEALP Card=A-Corazon CardNUmber=1 Player_Pos=2 MaxTablePlayers=6");
@@ -253,7 +253,7 @@ namespace DaldeLia.Tests
             }
             finally
             {
-                Servers.Game.Start(5090);
+                Servers.Game.Start(Global_Variables.Port);
                 Servers.Close_Tables();
             }
         }

@@ -36,9 +36,9 @@ namespace DaldeLia.Tests
                 string Dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
                 Directory.CreateDirectory(Dir);
                 Db_Path = Path.Combine(Dir, "jdss.db");
-                JdssHost.Start("http://localhost:5080", Db_Path);
+                JdssHost.Start("http://" + Global_Variables.Global_Services_Host, Db_Path);
                 Game = new GameServer.Server();
-                Game.Start(5090);
+                Game.Start(Global_Variables.Port);
                 Phone.Register_Device_Services();
                 Page.AlertHandler = (page, title, message, accept, cancel) =>
                 {
