@@ -3,7 +3,7 @@ using System.Net.Cache;
 
 using Xamarin.Forms;
 
-using Syncfusion.SfChat.XForms;
+using Syncfusion.XForms.Chat;
 using Newtonsoft.Json;
 using Xamarin.Essentials;
 using System.Net.Sockets;

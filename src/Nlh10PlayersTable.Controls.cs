@@ -7,9 +7,9 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using Newtonsoft.Json;
 using Xamarin.Essentials;
-using Syncfusion.SfChat.XForms;
+using Syncfusion.XForms.Chat;
 using System.Linq;
-using Syncfusion.SfPopupLayout.XForms;
+using Syncfusion.XForms.PopupLayout;
 
 namespace DaldeLia
 {

@@ -4,7 +4,7 @@ using Xamarin.Essentials;
 
 using Syncfusion.SfBusyIndicator.XForms;
 
-using Syncfusion.SfPopupLayout.XForms;
+using Syncfusion.XForms.PopupLayout;
 using Syncfusion.XForms.ProgressBar;
 
 using Xamarin.Forms.Internals;

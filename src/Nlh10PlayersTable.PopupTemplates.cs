@@ -1,4 +1,4 @@
-using Syncfusion.SfChat.XForms;
+using Syncfusion.XForms.Chat;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

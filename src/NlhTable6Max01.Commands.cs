@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Syncfusion.SfChat.XForms;
+using Syncfusion.XForms.Chat;
 using Syncfusion.ListView.XForms;
 using System.Runtime.CompilerServices;
 using System.Timers;

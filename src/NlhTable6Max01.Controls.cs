@@ -1,4 +1,4 @@
-using Syncfusion.SfChat.XForms;
+using Syncfusion.XForms.Chat;
 using Syncfusion.XForms.ProgressBar;
 using Xamarin.Essentials;
 using Xamarin.Forms;

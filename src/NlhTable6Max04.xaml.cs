@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Essentials;
-using Syncfusion.SfChat.XForms;
+using Syncfusion.XForms.Chat;
 using GlobalModels;
 using System.Globalization;
 using Plugin.SimpleAudioPlayer;

@@ -31,11 +31,3 @@ namespace Syncfusion.XForms.Chat
         }
     }
 }
-
-namespace Syncfusion.SfChat.XForms
-{
-    // The files name this namespace; nothing is used from it.
-    internal static class NamespaceAnchor
-    {
-    }
-}

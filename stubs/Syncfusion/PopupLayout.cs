@@ -33,11 +33,3 @@ namespace Syncfusion.XForms.PopupLayout
         }
     }
 }
-
-namespace Syncfusion.SfPopupLayout.XForms
-{
-    // The files name this namespace; nothing is used from it.
-    internal static class NamespaceAnchor
-    {
-    }
-}
