@@ -173,6 +173,12 @@ namespace GameServer
                         Send(c, "USRST", "User_cd", p.User, "Avatar", p.Avatar, "Player_Pos", p.Seat.ToString(), "MaxTablePlayers", max_s, "PlayerBalance", Amt(p.Stack));
                     }
                     break;
+                case "UTONEW":
+                    foreach (var p in Seated(c))
+                    {
+                        Send(c, "USRST", "User_cd", p.User, "Avatar", p.Avatar, "Player_Pos", p.Seat.ToString(), "MaxTablePlayers", max_s, "PlayerBalance", Amt(p.Stack));
+                    }
+                    break;
                 case "GUSRBL":
                     Send(c, "GUSRBL", "PlayerBalance", Amt(Balance(c)));
                     break;

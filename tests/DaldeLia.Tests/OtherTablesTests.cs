@@ -123,11 +123,16 @@ namespace DaldeLia.Tests
             try
             {
                 Servers.On_Main(() => Program.Do("tap EntrarBtn04"));
-                Servers.Wait_Until(() => Table.FindByName<Label>("playername01").Text == "UserTest01");
-                Servers.Game.Send_Line("UPDPB Player_Pos=4 MaxTablePlayers=6 PlayerBalance=100.00");
+                Servers.Wait_Until(() => Table.FindByName<Label>("playername01").Text == "UserTest01"
+                    && Enumerable.Range(1, 6).All(n => !Table.FindByName<SfButton>("EntrarBtn0" + n).IsVisible));
                 Servers.On_Main(() => Program.Do("type ActionAmountTxt x"));
                 Servers.Game.Send_Line("WPACT Player_Pos=4 MaxTablePlayers=6 Command_Sequential=CA|RA|FO PlayerActionAmount=2.00 Player_Bet_Total_Amt=4.00 PlayerMaxTimetoAct=30");
-                Servers.Wait_Until(() => Table.FindByName<Grid>("ActionPanel").IsVisible && Table.FindByName<Label>("playerbalance01").Text == "100.00");
+                // The seat's state that answers UTONEW may still come after the balance: send it until it stays.
+                Servers.Wait_Until(() =>
+                {
+                    Servers.Game.Send_Line("UPDPB Player_Pos=4 MaxTablePlayers=6 PlayerBalance=100.00");
+                    return Table.FindByName<Grid>("ActionPanel").IsVisible && Table.FindByName<Label>("playerbalance01").Text == "100.00";
+                });
 
                 Servers.On_Main(() => Program.Do("type ActionAmountTxt"));
                 Servers.On_Main(() => Program.Do("tap RaiseBtn"));
