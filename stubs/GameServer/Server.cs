@@ -167,6 +167,7 @@ namespace GameServer
                     }
                     c.Seat = seat;
                     Send(c, "STASIT", "SubCommand", "OK");
+                    Send(c, "CLRPLY");
                     To_Table(c, true, "USRST", "User_cd", c.User, "Avatar", c.Avatar, "Player_Pos", seat.ToString(), "MaxTablePlayers", max_s, "PlayerBalance", Amt(c.Stack));
                     foreach (var p in Seated(c).Where(p => p != c))
                     {
