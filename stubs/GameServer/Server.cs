@@ -169,16 +169,10 @@ namespace GameServer
                     Send(c, "STASIT", "SubCommand", "OK");
                     Send(c, "CLRPLY");
                     To_Table(c, true, "USRST", "User_cd", c.User, "Avatar", c.Avatar, "Player_Pos", seat.ToString(), "MaxTablePlayers", max_s, "PlayerBalance", Amt(c.Stack));
-                    foreach (var p in Seated(c).Where(p => p != c))
-                    {
-                        Send(c, "USRST", "User_cd", p.User, "Avatar", p.Avatar, "Player_Pos", p.Seat.ToString(), "MaxTablePlayers", max_s, "PlayerBalance", Amt(p.Stack));
-                    }
+                    Send_Seats(c, max_s, Seated(c).Where(p => p != c));
                     break;
                 case "UTONEW":
-                    foreach (var p in Seated(c))
-                    {
-                        Send(c, "USRST", "User_cd", p.User, "Avatar", p.Avatar, "Player_Pos", p.Seat.ToString(), "MaxTablePlayers", max_s, "PlayerBalance", Amt(p.Stack));
-                    }
+                    Send_Seats(c, max_s, Seated(c));
                     break;
                 case "GUSRBL":
                     Send(c, "GUSRBL", "PlayerBalance", Amt(Balance(c)));
@@ -221,6 +215,15 @@ namespace GameServer
             {
                 To_Table(c, false, "CLSIT", "Player_Pos", c.Seat.ToString(), "MaxTablePlayers", c.Max.ToString());
                 c.Seat = 0;
+            }
+        }
+
+        // A USRST to c for each of players.
+        void Send_Seats(Client c, string max_s, IEnumerable<Client> players)
+        {
+            foreach (var p in players)
+            {
+                Send(c, "USRST", "User_cd", p.User, "Avatar", p.Avatar, "Player_Pos", p.Seat.ToString(), "MaxTablePlayers", max_s, "PlayerBalance", Amt(p.Stack));
             }
         }
 
